@@ -1,0 +1,22 @@
+using AppConfig;
+
+using CoreBase.Component;
+using CoreBase.Controller;
+using CoreBase.Manager;
+using CoreBase.UI;
+
+
+using UnityEngine;
+using UnityEngine.UI;
+
+using static CoreBase.Async.Executor;
+
+namespace CoreBase
+{
+    /// <summary>
+    /// Adds no members to BaseGameScript; chess screens derive from this type.
+    /// </summary>
+    public class BaseChessGameScript : BaseGameScript
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using AppConfig;
+
+using CoreBase.Controller;
+
+namespace CoreBase
+{
+    /// <summary>
+    /// Adds no members; game screens derive from it to inherit BaseAppScript behaviour.
+    /// </summary>
+    public class BaseGameScript : BaseAppScript
+    {
+    }
+}

@@ -1,0 +1,30 @@
+using GameProtocol.Protocol;
+using Photon.SocketServer.Rpc;
+using System;
+using System.Collections.Generic;
+
+namespace GameProtocol.ATH
+{
+	/// <summary>
+	/// Reply ATH5, carrying a username and password that are both required.
+	/// </summary>
+	[Serializable]
+	public class ATH5_Response : ResponseBase
+	{
+		public ATH5_Response(Dictionary<byte, object> data) : base(data)
+		{
+			CodeRun = "ATH5";
+			
+		}
+
+		[DataMember(Code = (byte)ParameterCode.Username, IsOptional = false)]
+		public string Username { get; set; }
+
+		[DataMember(Code = (byte)ParameterCode.Password, IsOptional = false)]
+		public string Password { get; set; }
+		public override void SetCodeRun()
+		{
+			CodeRun = "ATH5";
+		}
+	}
+}

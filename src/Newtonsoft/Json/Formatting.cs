@@ -1,0 +1,11 @@
+namespace Newtonsoft.Json
+{
+  /// <summary>
+  /// None is 0, so output is unindented by default.
+  /// </summary>
+  public enum Formatting
+  {
+    None,
+    Indented,
+  }
+}

@@ -1,0 +1,7 @@
+namespace Newtonsoft.Json.Utilities
+{
+  /// <summary>
+  /// Parameterless factory for T.
+  /// </summary>
+  internal delegate T Creator<T>();
+}

@@ -1,0 +1,10 @@
+namespace Spine
+{
+    public interface IUpdatable
+    {
+        /// <summary>
+        /// Takes no arguments and returns nothing.
+        /// </summary>
+        void Update();
+    }
+}

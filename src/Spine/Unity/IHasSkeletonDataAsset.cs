@@ -1,0 +1,8 @@
+namespace Spine.Unity {
+	/// <summary>
+	/// Exposes only a getter for the SkeletonDataAsset.
+	/// </summary>
+	public interface IHasSkeletonDataAsset {
+		SkeletonDataAsset SkeletonDataAsset { get; }
+	}
+}

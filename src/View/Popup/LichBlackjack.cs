@@ -1,0 +1,7 @@
+namespace View.Popup
+{
+    /// <summary>
+    /// Takes no arguments; click details are not passed to handlers.
+    /// </summary>
+    public delegate void OnButtonClick();
+}

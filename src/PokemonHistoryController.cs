@@ -1,8 +1,8 @@
 using GameProtocol.SLF;
 using Interface;
-using BrareVo.CoreBase.Controller;
+using CoreBase.Controller;
 using Listener;
-using BrareVo.Network;
+using Network;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

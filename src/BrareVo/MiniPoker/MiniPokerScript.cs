@@ -1,6 +1,6 @@
 using DG.Tweening;
 using epic.common;
-using BrareVo.Broadcast;
+using Broadcast;
 using UnityEngine;
 using UnityEngine.UI;
 

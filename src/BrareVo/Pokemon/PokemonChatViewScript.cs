@@ -1,11 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BrareVo.CoreBase;
+using CoreBase;
 using UnityEngine.UI;
 using DG.Tweening;
-using BrareVo.Interface;
-using BrareVo.GameProtocol.MSG;
+using Interface;
+using GameProtocol.MSG;
 using epic.common;
 using AppConfig;
 

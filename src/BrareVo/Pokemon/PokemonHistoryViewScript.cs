@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using BrareVo.CoreBase;
-using BrareVo.Interface;
+using CoreBase;
+using Interface;
 using GameProtocol.SLF;
 using epic.common;
 

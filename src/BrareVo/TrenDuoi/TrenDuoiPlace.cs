@@ -362,6 +362,11 @@ namespace BrareVo.TrenDuoi
         }
         #endregion
 
+        /// <summary>
+        /// Values of Data.status, the cases of UpdatePlace.
+        /// </summary>
+        public static class EState { public const int NEW_TURN = 1, SHOW_RESULT = 2, TIME_LEFT_NEW_TURN = 3; }
+
         public class Data
         {
             public int status;

@@ -3,6 +3,7 @@ using Photon.SocketServer.Rpc;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using ParameterCode = GameProtocol.ANN.ANN_ParameterCode;
 
 namespace GameProtocol.ANN
 {

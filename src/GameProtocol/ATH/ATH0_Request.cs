@@ -1,6 +1,7 @@
 using GameProtocol.Protocol;
 using Photon.SocketServer;
 using Photon.SocketServer.Rpc;
+using ParameterCode = GameProtocol.ATH.ATH_ParameterCode;
 
 namespace GameProtocol.ATH
 {

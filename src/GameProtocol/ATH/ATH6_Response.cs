@@ -1,6 +1,7 @@
 using GameProtocol.Protocol;
 using Photon.SocketServer.Rpc;
 using System.Collections.Generic;
+using ParameterCode = GameProtocol.ATH.ATH_ParameterCode;
 
 
 namespace GameProtocol.ATH

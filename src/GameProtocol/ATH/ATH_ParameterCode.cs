@@ -54,6 +54,10 @@ namespace GameProtocol.ATH
         DotChat=52,
         DotMail=53,
         TotalMsg =54,
-        InviteTotal =55
+        InviteTotal =55,
+        GameID = GameId,
+        VipID = VipId,
+        NextKickTime = CountDown,
+        Url = 56
     }
 }

@@ -2,6 +2,7 @@ using GameProtocol.Protocol;
 using Photon.SocketServer.Rpc;
 using System;
 using System.Collections.Generic;
+using ParameterCode = GameProtocol.BSF.BSF_ParameterCode;
 
 namespace GameProtocol.BSF
 {

@@ -2,6 +2,7 @@ using GameProtocol.Protocol;
 using Photon.SocketServer;
 using Photon.SocketServer.Rpc;
 using System;
+using ParameterCode = GameProtocol.BSF.BSF_ParameterCode;
 
 namespace GameProtocol.BSF
 {

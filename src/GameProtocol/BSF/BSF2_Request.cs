@@ -1,6 +1,7 @@
 using GameProtocol.Protocol;
 using Photon.SocketServer;
 using Photon.SocketServer.Rpc;
+using ParameterCode = GameProtocol.BSF.BSF_ParameterCode;
 
 namespace GameProtocol.BSF
 {

@@ -27,6 +27,10 @@ namespace GameProtocol.BSF
         Message = 28,
         FromID = 29,
         ToID = 30,
-        Action = 31
+        Action = 31,
+        State = GameState,
+        SlotID = SlotId,
+        Session = GameSession,
+        Player = Players
     }
 }

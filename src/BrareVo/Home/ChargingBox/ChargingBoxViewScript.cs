@@ -9,13 +9,12 @@ using GameProtocol.ACC;
 using GameProtocol.COU;
 using GameProtocol.PAY;
 
-using BrareVo.AppConfig;
+using AppConfig;
 using BrareVo.Home.AccountBox;
 using AssetBundles;
 
 using CoreBase;
 using CoreBase.MonoPopup;
-using CoreBase.ViewScript;
 
 using DG.Tweening;
 

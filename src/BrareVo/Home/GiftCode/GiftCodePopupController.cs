@@ -1,4 +1,3 @@
-using CoreBase.ViewScript;
 using DG.Tweening;
 using GameProtocol;
 using System.Collections;

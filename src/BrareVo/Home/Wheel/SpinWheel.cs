@@ -4,7 +4,6 @@ using System.Linq;
 using Base.Utils;
 using Broadcast;
 using CoreBase;
-using CoreBase.ViewScript;
 using DG.Tweening;
 using Envm;
 using epic.common;

@@ -7,7 +7,7 @@ using BrareVo.LoginScene.Controller;
 using BrareVo.Utilities.Label;
 using BrareVo.Utilities.Facebook;
 using Facebook.Unity;
-using AppConfig.ClientConfig;
+using static AppConfig.ClientConfig;
 using UnityEngine.UI;
 using GameProtocol.ATH;
 using CoreBase;

@@ -5,7 +5,6 @@ namespace View.GamePlay.GreyhoundRacing
     using System.Collections;
     using CoreBase;
     using View.GamePlay.Slot;
-    using CoreBase.ViewScript;
     using System;
     using System.Collections.Generic;
    using UnityEngine.UI;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CoUp.View;
 using CoreBase;
-using CoreBase.ViewScript;
 using epic.common;
 using AppConfig;
 using System.Collections;

@@ -2,7 +2,6 @@ using Co;
 using Controller.GamePlay.TaiXiu;
 using CoUp.View;
 using CoreBase;
-using CoreBase.ViewScript;
 using DG.Tweening;
 using GameProtocol.BSF;
 using Interface;

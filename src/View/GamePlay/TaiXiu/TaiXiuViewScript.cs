@@ -12,7 +12,6 @@ using UnityEngine.Events;
 using Utilites;
 using UnityEngine.EventSystems;
 using CoUp.View;
-using CoreBase.ViewScript;
 using CustomEventListener;
 using Co;
 using DG.Tweening;

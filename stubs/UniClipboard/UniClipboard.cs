@@ -1,0 +1,9 @@
+// Stand-in for the UniClipboard plug-in (UniClipboard): not the real plug-in; the clipboard is kept in memory.
+public static class UniClipboard
+{
+    static string text = string.Empty;
+
+    public static void SetText(string str) { text = str ?? string.Empty; }
+
+    public static string GetText() { return text; }
+}

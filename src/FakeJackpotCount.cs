@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrareVo.Base.Helpers;
 
 /// <summary>
 /// Both Unity callbacks are empty, so this component has no effect at runtime.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Common;
 using Interface;
 using CoreBase;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 using Interface;
 using CoreBase;
 using GameProtocol.LPG;

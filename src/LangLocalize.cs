@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using static AppConfig.ClientConfig;
+using AppConfig;
 
 public class LangLocalize : MonoBehaviour, Messenger
 {

@@ -1,5 +1,4 @@
 using AssetBundles;
-using Home;
 using UnityEngine;
 using UnityEngine.UI;
 

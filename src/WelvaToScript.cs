@@ -1,7 +1,6 @@
 using CoreBase;
 using CoUp.View;
 using DG.Tweening;
-using Home;
 using Interface;
 using System.Collections;
 using UnityEngine;

@@ -13,7 +13,7 @@ namespace AppConfig
     {
         //--------------------------------------------------
         //-------------FOR ANDROID ONLY---------------------
-        public static PAY.Product[] iapProducts;
+        public static GameProtocol.PAY.Product[] iapProducts;
 
         public static string GetDeviceAccount()
         {
@@ -46,6 +46,8 @@ namespace AppConfig
             }
         }
         //--------------------------------------------------
+
+        public static bool UseLobby = true; // the racing table plays over the game connection (Model.Network.SocketClientLobby)
 
         #region Client Config
         public static void InitClient()

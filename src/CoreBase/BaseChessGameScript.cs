@@ -1,8 +1,6 @@
 using AppConfig;
 
-using CoreBase.Component;
 using CoreBase.Controller;
-using CoreBase.Manager;
 using CoreBase.UI;
 
 

@@ -42,6 +42,7 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public float scaleFactor { get; set; } = 1f;
+        public int sortingOrder { get; set; }
     }
 
     /// <summary>Renders nothing; the target texture is kept.</summary>

@@ -1,7 +1,5 @@
-using Assets.Scripts.Core.Base;
 using CoreBase;
 using DG.Tweening;
-using Extension;
 using GameProtocol;
 using Interface;
 using Listener;

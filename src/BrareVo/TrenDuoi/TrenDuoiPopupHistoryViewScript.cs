@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Core.Base;
 using CoreBase;
 using DG.Tweening;
 using Interface;

@@ -124,7 +124,7 @@ namespace epic.scene
 
 			btnFanpage.onClick.AddListener(() =>
 			{
-				string url = (string)DataDispatcher.Instance().GetExtra(GameConfig.KeyDatadispatcher.HOME, GameConfig.KeyDatadispatcher.FANPAGE_URL);
+				string url = (string)DataDispatcher.Instance().GetExtra(AppConfig.GameConfig.KeyDatadispatcher.HOME, AppConfig.GameConfig.KeyDatadispatcher.FANPAGE_URL);
 				Application.OpenURL(url);
 			});
 

@@ -11,7 +11,6 @@ using BrareVo.Home.Controller;
 using UnityEngine;
 using UnityEngine.UI;
 using CoreBase;
-using View.Scene.HomeScene;
 using ExitGames.Client.Photon;
 using Interface;
 using UnityEngine.SceneManagement;

@@ -9,7 +9,6 @@ using Base.Utils;
 using Broadcast;
 using Co;
 using CoreBase;
-using CoreBase.Network;
 using epic;
 using epic.common;
 using epic.home;
@@ -790,7 +789,7 @@ namespace BrareVo.Home.View
                                     // every poll.
                                     if (!dicJackpotGO.ContainsKey(gameConfig.GameID + gameConfig.Blinds[j]))
                                     {
-                                        jackpotGO = Co.ObjectPool.Spawn(ObjectPool.instance.startupPools[(int)PrefabMapping.JackpotGame].prefab, jackpotTF, Vector3.zero, Quaternion.identity);
+                                        jackpotGO = Co.ObjectPool.Spawn(Co.ObjectPool.instance.startupPools[(int)PrefabMapping.JackpotGame].prefab, jackpotTF, Vector3.zero, Quaternion.identity);
                                         dicJackpotGO.Add(gameConfig.GameID + gameConfig.Blinds[j], jackpotGO);
                                     }
                                     else

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using StoreInfo;
-using Homepage.Poker;
 using Utilities.Custom;
 using BrareVo.Lobby.Policy;
 using DG.Tweening;

@@ -4,7 +4,6 @@ using System;
 using BrareVo.Home.Login;
 using BrareVo.Home.Register;
 using BrareVo.LoginScene.Controller;
-using BrareVo.Utilities.Label;
 using BrareVo.Utilities.Facebook;
 using Facebook.Unity;
 using static AppConfig.ClientConfig;
@@ -15,7 +14,6 @@ using System.Collections.Generic;
 using Candlelight.UI;
 using CoUp;
 using CoUp.View;
-using pimaster;
 using SimpleJSON;
 
 namespace BrareVo.LoginScene.View

@@ -1,4 +1,3 @@
-using Callback;
 using CoreBase.Controller;
 using Interface;
 using ExitGames.Client.Photon;

@@ -5,7 +5,6 @@ using AssetBundles;
 using GameProtocol.UDT;
 using System.Linq;
 using UnityEngine.UI;
-using Manager.Config;
 using AppConfig;
 using epic.common;
 using BravaTia.Splash.Controller;

@@ -38,7 +38,7 @@ namespace Controller.GamePlay.GreyhoundRacing
             switch (pActionName)
             {
                 case "StartNetWork":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         // Init is skipped while a login is in progress or already done, which
                         // keeps repeated StartNetWork calls (for example from the retry popup)
@@ -51,23 +51,22 @@ namespace Controller.GamePlay.GreyhoundRacing
                     break;                                  
 
                 case "RequestBetting":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
-                        // Both values are cast to byte. The view passes an int door index and a
-                        // long amount, so the boxed types must match the cast or it will throw.
-                        SocketClientLobby.Instance.GreyhoundRacingBettingRequest((byte)parameters[0], (byte)parameters[1]);
+                        // The view passes an int door index and a long amount.
+                        SocketClientLobby.Instance.GreyhoundRacingBettingRequest(Convert.ToByte(parameters[0]), Convert.ToInt64(parameters[1]));
                     }
                     break;
 
                 case "RequestOutGame":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         SocketClientLobby.Instance.GreyhoundRacingSendQuitGame();
                     }
                     break;
 
                 case "SendHasCode":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         SocketClientLobby.Instance.SendHashCode();
                     }
@@ -75,26 +74,26 @@ namespace Controller.GamePlay.GreyhoundRacing
 
                 case "SitGame":
                     Log("SitGame:"+ parameters[0]);
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         SocketClientLobby.Instance.GreyhoundRacingSitGame((byte)parameters[0]);
                     }
                     break;
 
                 case "SuSaiTest":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         SocketClientLobby.Instance.SuSaiTest((string)parameters[0], (int)parameters[1]);
                     }
                     break;
                 case "SetBetTest":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         SocketClientLobby.Instance.GreyhoundRacingBettingRequest((byte)parameters[0], (byte)parameters[1]);
                     }
                     break;
                  case "SendChat":
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         // Chat goes out as a player-state message with type 1 and the text as its
                         // payload.
@@ -105,6 +104,17 @@ namespace Controller.GamePlay.GreyhoundRacing
                     break;
                 default:
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Throws the emote chosen on a player's avatar at that player (RAD10).
+        /// </summary>
+        public void Request_EffectDOG10(long toId, string action)
+        {
+            if (AppConfig.ClientConfig.UseLobby)
+            {
+                SocketClientLobby.Instance.GreyhoundRacingSendEffect(toId, action);
             }
         }
 
@@ -124,7 +134,7 @@ namespace Controller.GamePlay.GreyhoundRacing
 
                 case EventManager.NETWORK_EVENT_LOGIN_SSS_SUCCESS:
 
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         // Joining the seat right after lobby login and clearing IsReceiveResult
                         // lets the next race request its result again.
@@ -134,7 +144,7 @@ namespace Controller.GamePlay.GreyhoundRacing
                     }
                     break;
                 case EventManager.NETWORK_EVENT_GAMESTATE:
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         Log("NETWORK_EVENT_GAMESTATE  stage:" + SocketClientLobby.Instance.StageType + " time:" + SocketClientLobby.Instance.RemainTime);
                         // Only the betting stage needs totals, odds, own bets and player info
@@ -157,11 +167,10 @@ namespace Controller.GamePlay.GreyhoundRacing
                         {
                             pUpdateView.ExcuteCommand("ShowStateGame", SocketClientLobby.Instance.StageType, SocketClientLobby.Instance.RemainTime);
                             pUpdateView.ExcuteCommand("UpdateTotalBet", SocketClientLobby.Instance.TotalBet);
-                            pUpdateView.ExcuteCommand("UpdateWinFactors", (byte)SocketClientLobby.Instance.RaceLeaderFinalRank, SocketClientLobby.Instance.WinFactors);
+                            for (int door = 0; door < SocketClientLobby.Instance.WinFactors.Length; door++) pUpdateView.ExcuteCommand("UpdateWinFactors", (byte)door, SocketClientLobby.Instance.WinFactors[door]);
                             pUpdateView.ExcuteCommand("UpdateMoneyMyBet", SocketClientLobby.Instance.MyBet);
-                            // Seat 0 is the local player. The same cash value fills both the money
-                            // and the total-bet arguments.
-                            pUpdateView.ExcuteCommand("FillBasicPlayerInfo", 0, AppConfig.AppConfig.ClientConfig.UserInfo.SP_GAME_ID, AppConfig.AppConfig.ClientConfig.UserInfo.DISPLAY_NAME, AppConfig.AppConfig.ClientConfig.UserInfo.CASH_GOLD, AppConfig.AppConfig.ClientConfig.UserInfo.AVATAR, AppConfig.AppConfig.ClientConfig.UserInfo.CASH_GOLD);
+                            // Seat 0 is the local player.
+                            pUpdateView.ExcuteCommand("FillBasicPlayerInfo", 0, AppConfig.ClientConfig.UserInfo.DISPLAY_NAME, AppConfig.ClientConfig.UserInfo.CASH_GOLD, AppConfig.ClientConfig.UserInfo.AVATAR, AppConfig.ClientConfig.UserInfo.USER_ID);
                         }
                     }
                     break;
@@ -176,26 +185,44 @@ namespace Controller.GamePlay.GreyhoundRacing
                     break;
 
                 case EventManager.NETWORK_EVENT_CASHINFO:
+                    pUpdateView.ExcuteCommand("ShowMoneyWin", parameters[0]);
                     break;
                 case EventManager.NETWORK_EVENT_GAMEBET:
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                     {
                         Log("NETWORK_EVENT_GAMEBET ReceiveResult:" + SocketClientLobby.Instance.ReceiveResult);
                         ((GreyhoundRacingView)pUpdateView).IsReceiveResult = false;
                         RacingDog[] dogs = SocketClientLobby.Instance.Dogs;
-                        // The 20f is boxed as a float. The view's UpdateRacingGame casts param[1]
-                        // to long, which throws and lands in its catch block.
-                        pUpdateView.ExcuteCommand("UpdateRacingGame", dogs, 20f);
-                        pUpdateView.ExcuteCommand("UpdateResultBetting", dogs);
+                        pUpdateView.ExcuteCommand("UpdateRacingGame", dogs, 20L);
+                        pUpdateView.ExcuteCommand("StartRacingDog", dogs, 20L);
+                        pUpdateView.ExcuteCommand("UpdateResultBetting", (object)dogs);
 
                     }
                     break;
                    
                 case EventManager.NETWORK_EVENT_LAST_RESULT:
+                    pUpdateView.ExcuteCommand("ShowResult", parameters[0]);
+                    pUpdateView.ExcuteCommand("UpdateResultBettingWhenEndGame", parameters[0]);
+                    break;
+
+                case SocketClientLobby.NETWORK_EVENT_PLAYER_BET:
+                    pUpdateView.ExcuteCommand("PlayerBettingChip", parameters);
+                    break;
+
+                case SocketClientLobby.NETWORK_EVENT_PLAYER_LEAVE:
+                    pUpdateView.ExcuteCommand("RemovePlayer", parameters[0]);
+                    pUpdateView.ExcuteCommand("RemovePlayerInRacing", parameters[0]);
+                    break;
+
+                case SocketClientLobby.NETWORK_EVENT_PLAYER_EFFECT:
+                    if (parameters[0] is RAD10_Push)
+                        ((GreyhoundRacingView)pUpdateView)._bettingView.OnPushEffect((RAD10_Push)parameters[0]);
+                    else
+                        ((GreyhoundRacingView)pUpdateView)._bettingView.OnResponseEffect((RAD10_Response)parameters[0]);
                     break;
 
                 case EventManager.NETWORK_EVENT_PLAYER_SIT:
-                    if (AppConfig.AppConfig.ClientConfig.UseLobby)
+                    if (AppConfig.ClientConfig.UseLobby)
                         SocketClientLobby.Instance.GreyhoundRacingSendState((byte)1, "");
                     break;
                 case EventManager.NETWORK_EVENT_PLAYER_STATE:
@@ -212,22 +239,21 @@ namespace Controller.GamePlay.GreyhoundRacing
                             // than the server's player list.
                             case 0:
                                 pUpdateView.ExcuteCommand("FillBasicPlayerInfo", postion,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.SP_GAME_ID,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.DISPLAY_NAME,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.CASH_GOLD,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.AVATAR,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.CASH_GOLD);
+                                    AppConfig.ClientConfig.UserInfo.DISPLAY_NAME,
+                                    AppConfig.ClientConfig.UserInfo.CASH_GOLD,
+                                    AppConfig.ClientConfig.UserInfo.AVATAR,
+                                    AppConfig.ClientConfig.UserInfo.USER_ID);
 
                                 pUpdateView.ExcuteCommand("FillBasicPlayerInfoInRacing", postion,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.SP_GAME_ID,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.DISPLAY_NAME,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.CASH_GOLD,
-                                    AppConfig.AppConfig.ClientConfig.UserInfo.AVATAR);
+                                    AppConfig.ClientConfig.UserInfo.DISPLAY_NAME,
+                                    AppConfig.ClientConfig.UserInfo.CASH_GOLD,
+                                    AppConfig.ClientConfig.UserInfo.AVATAR);
                                 break;
                             default:
                                 string name = "";
                                 string avatar = "";
                                 long money = 0;
+                                long userId = 0;
                                 // The money from PlayerInfos[0][1] is used only when the seat's
                                 // own row has fewer than 7 fields. Otherwise it is overwritten
                                 // below with field 6 of that seat's row.
@@ -244,12 +270,10 @@ namespace Controller.GamePlay.GreyhoundRacing
                                     name = SocketClientLobby.Instance.PlayerInfos[postion][2].ToString();
                                     avatar = SocketClientLobby.Instance.PlayerInfos[postion][3].ToString();
                                     money = Convert.ToInt64(SocketClientLobby.Instance.PlayerInfos[postion][6].ToString());
+                                    userId = Convert.ToInt64(SocketClientLobby.Instance.PlayerInfos[postion][0].ToString());
                                 }
 
-                                // The view expects (pos, name, money, avatar, totalBet), but this
-                                // passes name in the id slot's place and money where a string is
-                                // expected. The argument order differs from the seat-0 branch.
-                                pUpdateView.ExcuteCommand("FillBasicPlayerInfo", postion, name, money, avatar, money);
+                                pUpdateView.ExcuteCommand("FillBasicPlayerInfo", postion, name, money, avatar, userId);
                                 pUpdateView.ExcuteCommand("FillBasicPlayerInfoInRacing", postion, name, money, avatar);
                                 break;
                         }
@@ -259,7 +283,8 @@ namespace Controller.GamePlay.GreyhoundRacing
                     // Chat is forwarded only when both the sender and the text are present.
                     if (parameters.Length >= 2)
                     { 
-                        pUpdateView.ExcuteCommand("PlayerChat", parameters[0], parameters[1]);
+                        pUpdateView.ExcuteCommand("PlayerChatInBeting", parameters[0], parameters[1]);
+                        pUpdateView.ExcuteCommand("PlayerChatInRacing", parameters[0], parameters[1]);
                     }
                     break;
 

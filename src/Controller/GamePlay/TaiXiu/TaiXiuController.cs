@@ -13,6 +13,7 @@ namespace Controller.GamePlay.TaiXiu
     using Interface;
     using Listener;
     using Network;
+    using Network = global::Network;
     using UnityEngine;
     using Utilities.Common;
     using Utilities.Custom;

@@ -63,7 +63,7 @@ namespace Controller.GamePlay.TaiXiu
             }
             int lenght = response.Histories.Length;
 
-            View.OnUpdateView("ShowHistory", response.Histories);
+            View.OnUpdateView("ShowHistory", new object[] { response.Histories });
             yield return null;
         }
 
@@ -75,7 +75,7 @@ namespace Controller.GamePlay.TaiXiu
             {
                 yield break;
             }
-            View.OnUpdateView("ShowDetail", response.Histories);
+            View.OnUpdateView("ShowDetail", new object[] { response.Histories });
             yield return null;
         }
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Global;
-using UI.Chat;
 using Utilites;
-using Http;
 using Utilites;
 
 namespace View.GamePlay.GreyhoundRacing

@@ -12,7 +12,6 @@ namespace View.GamePlay.GreyhoundRacing
     using System.Linq;
     using DG.Tweening;
     using Spine.Unity;
-    using View.GamePlay.CSSlot;
     using CoUp.View;
     using AssetBundles;
     using Controller.GamePlay.GreyhoundRacing;
@@ -42,6 +41,12 @@ namespace View.GamePlay.GreyhoundRacing
         Transform parentFeautures;
 
         GreyhoundRacingController controller;
+
+        /// <summary>
+        /// Set while this race's result has been asked for and not yet come in.
+        /// </summary>
+        [System.NonSerialized]
+        public bool IsReceiveResult;
 
         /// <summary>
         /// This field is not read here; the live chip set is curBlind.
@@ -117,6 +122,7 @@ namespace View.GamePlay.GreyhoundRacing
             _atlasRacingDog = GetComponent<AtlasGreyhoundRacing>();
             _dogsManager = transform.Find("PanelRackTrack/Dogs").GetComponent<GreyhoundRacingDogsManager>();
             _bettingView = transform.Find("PanelBetting").GetComponent<GreyhoundRacingBettingViewScript>();
+            _bettingView.controller = controller;
             _raceTrackView = transform.Find("PanelRackTrack").GetComponent<GreyhoundRacingRaceTrackView>();
             _racingResult = transform.Find("PanelResult").GetComponent<GreyhoundRacingRacingDogResultView>();
             ScreenShort = transform.Find("ScreenShot").GetComponent<Image>();
@@ -143,7 +149,7 @@ namespace View.GamePlay.GreyhoundRacing
         {
             Controller.OnHandleUIEvent("RequestOutGame");
             epic.common.Static.Instance.ShowLoading(true);
-            AssetBundles.LoadAssetBundle.LoadScene(AssetBundles.TagAssetBundle.Tag_Scene.TAG_SCENE_HOME, AssetBundles.TagAssetBundle.SceneName.HOME_SCENE, () =>
+            LoadAssetBundle.LoadScene(AssetBundles.TagAssetBundle.Tag_Scene.TAG_SCENE_HOME, AssetBundles.TagAssetBundle.SceneName.HOME_SCENE, () =>
             {
                 epic.common.Static.Instance.ShowLoading(false);
             }, 0.2f);
@@ -235,7 +241,8 @@ namespace View.GamePlay.GreyhoundRacing
             controller = new GreyhoundRacingController(this);
             // Awake sets _bettingView before the controller is created; the betting panel sends
             // its actions through this same controller.
-            _bettingView.controller = controller;
+            if (_bettingView != null)
+                _bettingView.controller = controller;
             return controller;
         }
         protected override void DestroyGameScript()
@@ -563,7 +570,7 @@ namespace View.GamePlay.GreyhoundRacing
             long money = (long)param[2];
             string avatar = (string)param[3];
             long totalbeted = (long)param[4];
-            _bettingView.FillBasicPlayerInfo(totalbeted, pos, name, money, avatar);
+            _bettingView.FillBasicPlayerInfo(totalbeted, pos, avatar, money, name);
         }
         void FillBasicPlayerInfoInRacing(params object[] param)
         {

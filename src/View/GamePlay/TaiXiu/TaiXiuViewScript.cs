@@ -14,6 +14,7 @@ using UnityEngine.EventSystems;
 using CoUp.View;
 using CustomEventListener;
 using Co;
+using ObjectPool = Co.ObjectPool;
 using DG.Tweening;
 using View.GamePlay.Slot;
 using BrareVo.Home.ChargingBox;

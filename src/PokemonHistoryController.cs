@@ -34,7 +34,7 @@ public class PokemonHistoryController : UIController
         SLF3_Request request = new SLF3_Request();
 
         DataListener listener = new DataListener(OnResponse_ListSLF3);
-        Network.SendOperation(request, listener);
+        Network.Network.SendOperation(request, listener);
     }
 
     IEnumerator OnResponse_ListSLF3(string coderun, Dictionary<byte, object> data)

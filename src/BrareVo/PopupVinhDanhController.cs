@@ -1,7 +1,6 @@
 using CoreBase.Controller;
 using GameProtocol.SLT;
 using Interface;
-using BrareVo.Popup;
 using Listener;
 using Network;
 using System.Collections;

@@ -1,9 +1,7 @@
 using CoreBase;
-using CoreBase.ViewComponent;
 using DG.Tweening;
 using epic.common;
 using Interface;
-using BrareVo.Popup;
 using System;
 using System.Collections;
 using System.Collections.Generic;

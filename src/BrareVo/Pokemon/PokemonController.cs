@@ -6,7 +6,6 @@ using GameProtocol.SLT;
 using Interface;
 using Broadcast;
 using CoreBase.Controller;
-using BrareVo.Setting;
 using Listener;
 using Network;
 using System.Collections;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Broadcast;
 using DG.Tweening;
 using epic.common;
-using BrareVo.Convert;
-using BrareVo.View.PopupView.RoomView;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using CoreBase.Interface;
+using Interface;
 
 namespace BrareVo.Pokemon
 {

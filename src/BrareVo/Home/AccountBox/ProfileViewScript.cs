@@ -205,10 +205,10 @@ namespace BrareVo.Home.AccountBox
 				listVip [i].Find ("name").GetComponent<UnityEngine.UI.Text> ().text = vipDetails [i].VipName;
 			
 				// With no tier reached, numVipCurrent and limit stay 0 and the bar stays empty.
-				if (BrareVo.Home.AppConfig.ClientConfig.UserInfo.VIP_POINT >= vipDetails [i].MinVip) {
+				if (AppConfig.ClientConfig.UserInfo.VIP_POINT >= vipDetails [i].MinVip) {
 				
 					numVipCurrent = i;
-					limit = BrareVo.Home.AppConfig.ClientConfig.UserInfo.VIP_POINT - vipDetails [i].MinVip;
+					limit = AppConfig.ClientConfig.UserInfo.VIP_POINT - vipDetails [i].MinVip;
 
 					// On the last tier there is no next threshold, so limitMax is 0; limit is
 					// reset at the same time.

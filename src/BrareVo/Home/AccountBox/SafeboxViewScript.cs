@@ -6,6 +6,7 @@ using epic.common;
 using UnityEngine;
 using UnityEngine.UI;
 using CoUp.View;
+using BrareVo.Home.View;
 
 #endregion
 

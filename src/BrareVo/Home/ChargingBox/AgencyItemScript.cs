@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using utils;
 using epic.common;
 using CoUp.View;
 

@@ -183,7 +183,7 @@ namespace BrareVo.Home.ChargingBox
 			{
 				GameProtocol.ACC.Distributor distributor = distributors[i];
 				// Pool slot 6 holds the suggestion row prefab; AgencyViewScript uses slot 7.
-				GameObject go = ObjectPool.Spawn(ObjectPool.instance.startupPools[6].prefab, holder, Vector3.zero,
+				GameObject go = Co.ObjectPool.Spawn(Co.ObjectPool.instance.startupPools[6].prefab, holder, Vector3.zero,
 					Quaternion.identity);
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;

@@ -13,11 +13,8 @@ using GameProtocol.LOG;
 using GameProtocol.PAY;
 using GameProtocol.TOP;
 using Network;
-using UI;
-using UI.Dialog;
 using UnityEngine;
 using UnityEngine.UI;
-using Utility;
 using Debug = UnityEngine.Debug;
 
 namespace BrareVo.Home.ChargingBox

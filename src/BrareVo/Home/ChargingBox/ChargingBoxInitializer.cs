@@ -27,7 +27,7 @@ namespace BrareVo.Home.ChargingBox
 			}
 		}
 
-		public void ShowPopup(bool isShow)
+		public void ShowPopup(bool isShow = true)
 		{
 			if (isShow)
 			{

@@ -14,7 +14,6 @@ using BrareVo.Home.AccountBox;
 using AssetBundles;
 
 using CoreBase;
-using CoreBase.MonoPopup;
 
 using DG.Tweening;
 

@@ -5,7 +5,6 @@ using Base.Utils;
 using Broadcast;
 using CoreBase;
 using DG.Tweening;
-using Envm;
 using epic.common;
 using GameProtocol;
 using GameProtocol.SPN;
@@ -19,8 +18,6 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using CoUp.View;
-using epic.common.types;
-using Cards;
 
 namespace BrareVo.Home.Wheel
 {

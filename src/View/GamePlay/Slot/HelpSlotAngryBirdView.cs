@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CoUp.View;
-using View.GamePlay.Component;
 using View.GamePlay.DuaCho;
 using DG.Tweening;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using View.GamePlay.Component;
 using View.GamePlay.DuaCho;
 using CoUp.View;
 

@@ -5,19 +5,11 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 using Co;
-using Cogon.Utils;
 using CoreBase;
-using Core.Common;
-using Core.Common.Holder;
 using Interface;
-using Controller.GamePlay.Chat;
-using Controller.GamePlay.ConGa;
 using Controller.GamePlay.Slot;
 using CoUp.View;
 using Utilites;
-using View.Account;
-using View.GamePlay.TableDragon;
-using View.Shop;
 
 namespace View.GamePlay.Slot
 {

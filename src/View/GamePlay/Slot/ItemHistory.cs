@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using View.GamePlay.Component;
 using CoUp.View;
 using Utilites;
 

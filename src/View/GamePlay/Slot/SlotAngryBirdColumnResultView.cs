@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-using View.GamePlay.Component.ScrollView;
 
 namespace View.GamePlay.Slot
 {

@@ -10,8 +10,7 @@ using Controller.GamePlay.Slot;
 using DG.Tweening;
 using Broadcast;
 using Utilites;
-using BrareVo.View.Card;
-using BrareVo.View.Player;
+using SLT = GameProtocol.SLT;
 using BrareVo.Home.ChargingBox;
 
 namespace View.GamePlay.Slot

@@ -85,7 +85,6 @@ namespace CoreBase
         public virtual void OnUpdateView(string Function, params object[] Params)
         {
             DlgUpdateView handler;
-            if (Params != null && Params.GetType() != typeof(object[])) Params = new object[] { Params }; // one typed array (Product[] ...) is one argument, as the handlers read it
             if (Function != null && updateEvents.TryGetValue(Function, out handler))
             {
                 handler(Params);

@@ -566,7 +566,7 @@ namespace BrareVo.Home.ChargingBox
 
 		void Exchange_ShowListExchangeItems(params object[] param)
 		{
-			ItemCashout[] listData = (ItemCashout[])param [0];
+			ItemCashout[] listData = (ItemCashout[])param;
 
 			_exchange.ShowListExchangeIems (listData);
 		}
@@ -605,14 +605,14 @@ namespace BrareVo.Home.ChargingBox
 
 		void Payment_ShowListIapGoogle(params object[] param)
 		{
-			Product[] listProduct = (Product[])param [0];
+			Product[] listProduct = (Product[])param;
 
 			_payment.ShowListIapGoogle (listProduct);
 		}
 
 		void Payment_ShowListIapApple(params object[] param)
 		{
-			Product[] listProduct = (Product[])param [0];
+			Product[] listProduct = (Product[])param;
 
 			_payment.ShowListIapApple (listProduct);
 		}
@@ -631,7 +631,7 @@ namespace BrareVo.Home.ChargingBox
 
 		void Agency_ShowListAgency(params object[] param)
 		{
-			Distributor[] listAgency = (Distributor[])param [0];
+			Distributor[] listAgency = (Distributor[])param;
 
 			// The panels are rebuilt only when the count changes. A list of the same length with
 			// different entries keeps the old cache and views, for example 5 agencies replaced by

@@ -31,7 +31,6 @@ namespace BrareVo.Home.EventBox
         [SerializeField]
         private Text txtEventInfo;
 
-        private EventDetail[] events = new EventDetail[0];
         private bool isWaitingEvents;
 
         protected override Interface.IController CreateController()
@@ -109,10 +108,8 @@ namespace BrareVo.Home.EventBox
                     shown.Add(detail);
                 }
             }
-            events = shown.ToArray();
-            for (int i = 0; i < events.Length; i++)
+            foreach (EventDetail detail in shown)
             {
-                EventDetail detail = events[i];
                 GameObject tab = Instantiate(tabPrefab, tabParent, false);
                 tab.name = "Event_" + detail.EventId;
                 tab.SetActive(true);
@@ -126,9 +123,9 @@ namespace BrareVo.Home.EventBox
             }
             txtEventInfo.text = string.Empty;
             imgEvent.gameObject.SetActive(false);
-            if (events.Length > 0)
+            if (shown.Count > 0)
             {
-                ShowEvent(events[0]);
+                ShowEvent(shown[0]);
             }
         }
 

@@ -8,7 +8,7 @@ namespace View.GamePlay.Slot
     /// <summary>
     /// Counts the Text on the same object from START_VALUE up (or down) to END_VALUE over
     /// DURATION seconds. Effect starts the count; enabling the object starts it too, so a panel
-    /// that only sets the values counts when it is shown.
+    /// that only sets the values counts when it is shown (unless both are still 0).
     /// </summary>
     public class EffectText : MonoBehaviour
     {
@@ -20,7 +20,9 @@ namespace View.GamePlay.Slot
 
         void OnEnable()
         {
-            Effect();
+            // Nothing set yet (0 to 0): the text is left to whoever writes it.
+            if (START_VALUE != 0 || END_VALUE != 0)
+                Effect();
         }
 
         void OnDisable()

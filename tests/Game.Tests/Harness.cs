@@ -90,6 +90,38 @@ namespace Game.Tests
         }
     }
 
+    /// <summary>Finds and clicks scene objects as the player does (PATH from a root object's name).</summary>
+    public static class Scene
+    {
+        public static GameObject Find(string path)
+        {
+            string[] segs = path.Split(new[] { '/' }, 2);
+            foreach (GameObject root in Hierarchy.Roots())
+                if (root && root.name == segs[0])
+                {
+                    if (segs.Length == 1) return root;
+                    Transform t = root.transform.FindExisting(segs[1]);
+                    if (t != null) return t.gameObject;
+                }
+            return null;
+        }
+
+        public static string Text(GameObject parent, string child)
+        {
+            return parent.transform.FindExisting(child).gameObject.ExistingComponent<UnityEngine.UI.Text>().text;
+        }
+
+        public static void Click(GameObject go)
+        {
+            UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData();
+            go.ExistingComponent<UnityEngine.EventSystems.IPointerDownHandler>().OnPointerDown(data);
+            go.ExistingComponent<UnityEngine.EventSystems.IPointerUpHandler>().OnPointerUp(data);
+            go.ExistingComponent<UnityEngine.EventSystems.IPointerClickHandler>().OnPointerClick(data);
+        }
+
+        public static void Click(string path) { Click(Find(path)); }
+    }
+
     /// <summary>Records the broadcasts of one message code.</summary>
     public sealed class Recorder : Messenger
     {

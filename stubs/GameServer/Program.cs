@@ -109,6 +109,18 @@ namespace GameServer
                     messages[type.Name] = type;
                 }
             }
+            // A class also answers under its own code run (SLT0_Response is the "JKP0" reply).
+            foreach (Type type in new List<Type>(messages.Values))
+            {
+                try
+                {
+                    MessageBase message = Create(type, "");
+                    message.SetCodeRun();
+                    string key = message.CodeRun + type.Name.Substring(type.Name.LastIndexOf('_'));
+                    if (!string.IsNullOrEmpty(message.CodeRun) && !messages.ContainsKey(key)) messages[key] = type;
+                }
+                catch (Exception) { }
+            }
         }
 
         private static void ReloadScript()

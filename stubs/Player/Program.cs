@@ -1,10 +1,11 @@
 // Stand-in for the Unity player (the host program): builds the first scene from the asset table, runs the
 // frame loop in real time and takes commands on standard input:
 //   click PATH | type PATH TEXT | wait SECONDS | show [PATH] | load SCENE | quit
-// PATH starts with a root object's name: "LoginScene/btnLogin".
+// PATH starts with a root object's name: "LoginScene/btnLogin"; NAME#N is the N-th of same-named siblings.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using System.Text;
 using System.Threading;
@@ -80,18 +81,23 @@ static class Program
         return true;
     }
 
+    /// <summary>PATH segments are object names; NAME#N picks the N-th (from 0) of several siblings so named.</summary>
     static GameObject Resolve(string path)
     {
-        string[] segs = path.Split(new[] { '/' }, 2);
-        foreach (GameObject root in Hierarchy.Roots())
+        Transform found = null;
+        List<Transform> level = new List<Transform>();
+        foreach (GameObject root in Hierarchy.Roots()) if (root) level.Add(root.transform);
+        foreach (string seg in path.Split('/'))
         {
-            if (root.name != segs[0] || !root) continue;
-            if (segs.Length == 1) return root;
-            Transform t = root.transform.FindExisting(segs[1]);
-            if (t != null) return t.gameObject;
+            int hash = seg.LastIndexOf('#'), index = 0;
+            string name = seg;
+            if (hash > 0 && int.TryParse(seg.Substring(hash + 1), out index)) name = seg.Substring(0, hash); else index = 0;
+            found = level.FindAll(t => t.name == name).ElementAtOrDefault(index);
+            if (found == null) { Console.WriteLine("not found: " + path); return null; }
+            level.Clear();
+            for (int i = 0; i < found.childCount; i++) level.Add(found.GetChild(i));
         }
-        Console.WriteLine("not found: " + path);
-        return null;
+        return found.gameObject;
     }
 
     static T Handler<T>(GameObject go) where T : class

@@ -15,6 +15,7 @@ namespace UnityEngine
     ///   resource PATH: Type, ...              (Resources.Load; a non-component type = that asset's type)
     ///   path NAME: a/b/c[=Type], ...          (blank children made at build, optionally with a component; scene paths start with a root name)
     ///   array TYPE.FIELD: N | name, name...   (an empty serialized array/list field gets N blank elements, or named ones)
+    ///   scale TYPE.FIELD: S                   (the blank object made for that field starts at local scale S, as saved)
     /// '#' starts a comment. Objects built from it are blank scene content.
     /// </summary>
     internal static class Assets

@@ -212,8 +212,11 @@ namespace UnityEngine
                     if (FieldScan.IsPlainSerializable(ft) && nest < 3) FillObject(cur, host, nest + 1, prefix + f.Name + ".");
                     continue;
                 }
-                object v = Value(ft, prefix + f.Name, host, nest);
+                Assets.Entry at = Assets.Find("field", target.GetType().FullName + "." + f.Name);
+                object v = Value(ft, prefix + f.Name, at == null ? host : host.transform.Find(at.types[0]).gameObject, nest);
                 if (v != null) f.SetValue(target, v);
+                Assets.Entry scale = Assets.Find("scale", target.GetType().FullName + "." + f.Name);
+                if (scale != null && v is Component) ((Component)v).transform.localScale = Vector3.one * float.Parse(scale.types[0], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

@@ -9,7 +9,9 @@
 // numbers); the reply echoes the request's id (SenderId) and code run. "pushes" are sent after the
 // reply, each built from the *_Push class of its CodeRun (else *_Response). An array of entries
 // answers the 1st, 2nd, ... request of that code run, and its last entry repeats. "noreply": true
-// sends nothing. A code run missing from the script gets an empty reply (id and code run only).
+// sends nothing. "class": "TCC6_Response" builds the reply from that message class instead (a request
+// answered in another message's layout, e.g. the Bau Cua x2 bet). A code run missing from the script
+// gets an empty reply (id and code run only).
 // The file is read again whenever it changes. Example:
 //   {
 //     "UDT0": { "reply": { "LatestVersion": "4.0.2", "BundleUrl": "bundles", "IsEpicCard": 1, "GooglePurchase": [] } },
@@ -197,7 +199,7 @@ namespace GameServer
             {
                 return;
             }
-            Dictionary<byte, object> reply = Build(code, "_Response", "_Push", entry == null ? null : entry["reply"] as JObject);
+            Dictionary<byte, object> reply = Build(code, "_Response", "_Push", entry == null ? null : entry["reply"] as JObject, entry == null ? null : entry.Value<string>("class"));
             if (senderId != null)
             {
                 reply[(byte)ParameterCode.SenderId] = senderId;
@@ -231,13 +233,13 @@ namespace GameServer
         /// The wire dictionary of the code run's message class with the given fields set by
         /// property name; the class's own conversion (MessageBase.ToDictionary) makes it.
         /// </summary>
-        private static Dictionary<byte, object> Build(string code, string suffix, string otherSuffix, JObject fields)
+        private static Dictionary<byte, object> Build(string code, string suffix, string otherSuffix, JObject fields, string className = null)
         {
             string name = code.Replace('-', '_');
             Type type;
-            if (!messages.TryGetValue(name + suffix, out type) && !messages.TryGetValue(name + otherSuffix, out type))
+            if (className != null ? !messages.TryGetValue(className, out type) : !messages.TryGetValue(name + suffix, out type) && !messages.TryGetValue(name + otherSuffix, out type))
             {
-                Console.WriteLine("!! no message class for " + code + "; sending only the code run");
+                Console.WriteLine("!! no message class " + (className ?? "for " + code) + "; sending only the code run");
                 return new Dictionary<byte, object> { { (byte)ParameterCode.CodeRun, code } };
             }
             MessageBase message = Create(type, code);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (Animator, AudioSource, CanvasGroup, Canvas, Camera, ParticleSystem): not the real engine.
+// Stand-in for the Unity engine (Animator and its clip events, AudioSource, CanvasGroup, Canvas, Camera, ParticleSystem): not the real engine.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,7 +14,12 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { this.stateName = stateName; stateHash = stateName == null ? 0 : stateName.GetHashCode(); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            this.stateName = stateName;
+            stateHash = stateName == null ? 0 : stateName.GetHashCode();
+            if (stateName != null && isActiveAndEnabled) Clips.Play(gameObject.ExistingComponent<MonoBehaviour>(), stateName);
+        }
         public void Play(int stateNameHash) { stateName = null; stateHash = stateNameHash; }
         public void SetBool(string name, bool value) { bools[name] = value; }
     }
@@ -56,5 +62,39 @@ namespace UnityEngine
     {
         internal bool playing;
         public void Play() { playing = true; }
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Animation-clip events: a table line "clip KEY: SECONDS METHOD, ..." (KEY = an Animator state played, or the full
+    /// name of a script whose object is enabled, i.e. its default clip) calls METHOD on the object's scripts that many
+    /// seconds later, as the clip's event would. The call is dropped when the object is disabled first.
+    /// </summary>
+    internal static class Clips
+    {
+        internal static void Play(MonoBehaviour host, string key)
+        {
+            Assets.Entry e = host == null ? null : Assets.Find("clip", key);
+            if (e == null) return;
+            foreach (string clipEvent in e.types)
+            {
+                string[] parts = clipEvent.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                host.StartCoroutine(Call(host.gameObject, float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), parts[1]));
+            }
+        }
+
+        static System.Collections.IEnumerator Call(GameObject go, float seconds, string method)
+        {
+            yield return new WaitForSeconds(seconds);
+            foreach (MonoBehaviour b in go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c))
+            {
+                System.Reflection.MethodInfo m = b.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (m == null) continue;
+                try { m.Invoke(b, null); }
+                catch (System.Reflection.TargetInvocationException ex) { EngineLoop.ReportException(ex.InnerException ?? ex, b); }
+            }
+        }
     }
 }

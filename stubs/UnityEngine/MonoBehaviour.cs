@@ -59,6 +59,7 @@ namespace UnityEngine
             {
                 enabledState = true;
                 Send(MsgOnEnable);
+                Clips.Play(this, GetType().FullName);
             }
         }
 

@@ -19,6 +19,8 @@ namespace Game.Tests
     {
         readonly Process process;
         public readonly int Port;
+        /// <summary>The requests the server logged ("&lt;- CODE #id {fields}"), in order.</summary>
+        public readonly List<string> Requests = new List<string>();
 
         public ServerProcess(string scriptJson)
         {
@@ -35,7 +37,7 @@ namespace Game.Tests
             info.Environment["GAME_SERVER_HOST"] = "127.0.0.1";
             info.Environment["GAME_SERVER_PORT"] = Port.ToString();
             process = Process.Start(info);
-            process.OutputDataReceived += (s, e) => { };
+            process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("<- ")) lock (Requests) Requests.Add(e.Data); };
             process.ErrorDataReceived += (s, e) => { };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();

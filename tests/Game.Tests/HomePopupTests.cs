@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using AppConfig;
 using Broadcast;
@@ -13,8 +14,10 @@ using static Game.Tests.LoginTests;
 namespace Game.Tests
 {
     /// <summary>J12-J14: the lucky wheel, the gift code and gift box pop-ups and the inbox, opened from home.</summary>
-    public class HomePopupTests
+    public class HomePopupTests : IDisposable
     {
+        public void Dispose() { LogOut(); }
+
         static string Script(int spins, string rest)
         {
             return "{" + Udt0 + PlayNow + @"""ATH0"": { ""reply"": { ""UserId"": 77, ""Nickname"": ""bob"", ""Cash"": 100000, ""Session"": ""s1"", ""TotalSpin"": " + spins + " } }, " + rest + "}";

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using AppConfig;
 using epic.common;
 using GameProtocol.ACC;
@@ -29,16 +28,17 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("TWITTER_STANDIN_USER_ID", null);
             Environment.SetEnvironmentVariable("TWITTER_STANDIN_USER_NAME", null);
             Facebook.Unity.FB.LogOut();
+            LogOut();
         }
 
-        /// <summary>Collects the requests the server logs ("&lt;- CODE #id {fields}") from now on.</summary>
-        internal static List<string> Requests(ServerProcess server)
+        /// <summary>Forgets the logged-in user, or a later test's connection would log in again with it.</summary>
+        internal static void LogOut()
         {
-            List<string> lines = new List<string>();
-            Process p = (Process)typeof(ServerProcess).GetField("process", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
-            p.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("<- ")) lock (lines) lines.Add(e.Data); };
-            return lines;
+            ClientConfig.UserInfo.UNAME = string.Empty;
+            ClientConfig.UserInfo.ClearUserInfo();
         }
+
+        internal static List<string> Requests(ServerProcess server) { return server.Requests; }
 
         /// <summary>The fields of every request of one code run so far, keyed by parameter code.</summary>
         internal static List<JObject> Sent(List<string> log, string code)

@@ -81,7 +81,7 @@ namespace UnityEngine
         /// asset cache (for tests). Frame subscribers stay.</summary>
         public static void Reset()
         {
-            foreach (GameObject root in Hierarchy.Roots()) DestroyNow(root);
+            for (int pass = 0; pass < 8 && Hierarchy.roots.Count > 0; pass++) foreach (GameObject root in Hierarchy.Roots()) DestroyNow(root);
             Hierarchy.roots.Clear();
             behaviours.Clear();
             coroutines.Clear();

@@ -192,6 +192,8 @@ namespace UnityEngine
                 if (FieldScan.IsEngineType(f.DeclaringType) ? !f.IsDefined(typeof(SerializeField), false) : !FieldScan.IsSerialized(f)) continue;
                 Type ft = f.FieldType;
                 object cur = f.GetValue(target);
+                Assets.Entry at = Assets.Find("field", target.GetType().FullName + "." + f.Name);
+                GameObject fieldHost = at == null ? host : host.transform.Find(at.types[0]).gameObject;
                 bool isList = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
                 if (ft.IsArray || isList)
                 {
@@ -201,7 +203,7 @@ namespace UnityEngine
                     IList list = ft.IsArray ? Array.CreateInstance(et, names.Count) : (IList)Activator.CreateInstance(ft);
                     for (int i = 0; i < names.Count; i++)
                     {
-                        object e = Value(et, prefix + names[i], host, nest);
+                        object e = Value(et, prefix + names[i], fieldHost, nest);
                         if (ft.IsArray) list[i] = e; else list.Add(e);
                     }
                     f.SetValue(target, list);
@@ -212,11 +214,18 @@ namespace UnityEngine
                     if (FieldScan.IsPlainSerializable(ft) && nest < 3) FillObject(cur, host, nest + 1, prefix + f.Name + ".");
                     continue;
                 }
-                Assets.Entry at = Assets.Find("field", target.GetType().FullName + "." + f.Name);
-                object v = Value(ft, prefix + f.Name, at == null ? host : host.transform.Find(at.types[0]).gameObject, nest);
+                Assets.Entry bind = Assets.Find("bind", target.GetType().FullName + "." + f.Name);
+                if (bind != null)
+                {
+                    GameObject root = Hierarchy.roots.Find(r => r && r.name == bind.types[0]);
+                    if (root != null && typeof(Component).IsAssignableFrom(ft)) f.SetValue(target, root.ExistingComponent(ft));
+                    continue;
+                }
+                object v = Value(ft, prefix + f.Name, fieldHost, nest);
                 if (v != null) f.SetValue(target, v);
                 Assets.Entry scale = Assets.Find("scale", target.GetType().FullName + "." + f.Name);
                 if (scale != null && v is Component) ((Component)v).transform.localScale = Vector3.one * float.Parse(scale.types[0], System.Globalization.CultureInfo.InvariantCulture);
+                if (v is Component && Assets.Find("inactive", target.GetType().FullName + "." + f.Name) != null) ((Component)v).gameObject.SetActive(false);
             }
         }
 

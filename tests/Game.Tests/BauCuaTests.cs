@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Reflection;
 using AppConfig;
 using epic.common;
 using Newtonsoft.Json.Linq;
@@ -48,6 +46,8 @@ namespace Game.Tests
 
         static bool Shown(string path) { return Table(path).gameObject.activeSelf; }
 
+        static string Sprite(Transform t) { Image i = t.gameObject.ExistingComponent<Image>(); return i == null || i.sprite == null ? null : i.sprite.name; }
+
         static int Chips(int door)
         {
             int n = 0;
@@ -55,13 +55,14 @@ namespace Game.Tests
             return n;
         }
 
-        /// <summary>The requests the server logs ("&lt;- CODE #id {fields}") of one code run from now on.</summary>
-        static List<JObject> Requests(ServerProcess server, string code)
+        /// <summary>The fields of each request of one code run that the server has logged so far.</summary>
+        static List<JObject> Sent(ServerProcess server, string code)
         {
-            List<JObject> seen = new List<JObject>();
-            Process p = (Process)typeof(ServerProcess).GetField("process", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
-            p.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("<- " + code + " ")) lock (seen) seen.Add(JObject.Parse(e.Data.Substring(e.Data.IndexOf('{')))); };
-            return seen;
+            List<JObject> found = new List<JObject>();
+            lock (server.Requests)
+                foreach (string line in server.Requests)
+                    if (line.StartsWith("<- " + code + " ")) found.Add(JObject.Parse(line.Substring(line.IndexOf('{'))));
+            return found;
         }
 
         static void ToHome()
@@ -74,7 +75,7 @@ namespace Game.Tests
             EngineLoop.RunFor(0.5f);
         }
 
-        /// <summary>Home on the lobby, then the table loaded straight away; true once seat 0 shows the balance.</summary>
+        /// <summary>Home on the lobby, then the table loaded straight away, until seat 0 shows the balance.</summary>
         static void ToTable()
         {
             ToHome();
@@ -100,8 +101,8 @@ namespace Game.Tests
             using (new ServerProcess("{" + Lobby + @"""ATH8"": { ""reply"": { ""Games"": [ { ""GameID"": ""TOM_CUA_CA"", ""Active"": true, ""IsShow"": true,
                     ""Address"": ""127.0.0.1"", ""Port"": " + table.Port + @", ""Jackpots"": [], ""Blinds"": [] } ] } } }").UseAsLobby())
             {
-                List<JObject> bets = Requests(table, "TCC2"), leaves = Requests(table, "TCC1");
                 ToHome();
+                Assert.True(Frames.Until(() => Scene.Find("HomeScene/TOM_CUA_CA_4.0.2").activeSelf));
                 Scene.Click("HomeScene/TOM_CUA_CA_4.0.2");
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "BauCuaScene" && Scene.Find("BauCuaScene/playerManager/players_1/textCash") != null
                     && Text("playerManager/players_1/textCash") == "9.000", 20));
@@ -112,6 +113,8 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Text("btnPayBets_3/textCashBet") == "1.000"));
                 Assert.Equal("49.000", Text("playerManager/players_0/textCash"));
                 Assert.Equal(1, Chips(3));
+                List<JObject> bets = null;
+                Assert.True(Frames.Until(() => (bets = Sent(table, "TCC2")).Count == 1));
                 Assert.Equal(1000L, (long)bets[0]["16"]);
                 Assert.Equal(3, (int)bets[0]["15"]);
 
@@ -121,7 +124,7 @@ namespace Game.Tests
 
                 Scene.Click("BauCuaScene/btnBack");
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && ServerConfig.GAMESERVER_PORT == 0, 20));
-                Assert.Single(leaves);
+                Assert.Single(Sent(table, "TCC1"));
             }
         }
 
@@ -135,7 +138,7 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Text("playerManager/players_2/textCash") == "3.000"));
                 Assert.False(Shown("playerManager/players_3/tfActive"));
 
-                server.Command(@"push TCC0 { ""Player"": { ""UserId"": 8, ""Cash"": -1 } }");
+                server.Command("push TCC0 { \"Player\": " + Player(8, -1) + " }");
                 Assert.True(Frames.Until(() => Shown("playerManager/players_1/tfSlot")));
                 Assert.False(Shown("playerManager/players_1/tfActive"));
                 Assert.Equal(string.Empty, Text("playerManager/players_1/textCash"));
@@ -161,7 +164,6 @@ namespace Game.Tests
                 + @", ""TotalBets"": " + Doors(2, 2900, 3, 3000) + " } } ] }";
             using (ServerProcess server = new ServerProcess(script).UseAsLobby())
             {
-                List<JObject> bets = Requests(server, "TCC2");
                 ToTable();
                 Assert.Equal("700", Text("btnPayBets_2/textCashBet"));
                 Assert.Equal(2, Chips(2));
@@ -180,6 +182,8 @@ namespace Game.Tests
                 Assert.Equal("1.400", Text("btnPayBets_2/textCashBet"));
                 Assert.Equal(4, Chips(3));
                 Assert.Equal("46.300", Text("playerManager/players_0/textCash"));
+                List<JObject> bets = null;
+                Assert.True(Frames.Until(() => (bets = Sent(server, "TCC2")).Count == 3));
                 Assert.True((bool)bets[2]["33"]);
                 Assert.False((bool)bets[2]["34"]);
             }
@@ -190,13 +194,21 @@ namespace Game.Tests
         {
             Frames.Fresh();
             string script = "{" + Lobby + Join(Player(8, 9000), Doors(), Doors())
-                + @"""TCC2"": { ""reply"": { ""CurrentCash"": 49000, ""TotalBet"": 1000, ""CashBet"": 1000, ""SlotId"": 3 } } }";
+                + @"""TCC2"": [ { ""reply"": { ""CurrentCash"": 49000, ""TotalBet"": 1000, ""CashBet"": 1000, ""SlotId"": 3 } },
+                    { ""reply"": { ""CurrentCash"": 48000, ""TotalBet"": 1000, ""CashBet"": 1000, ""SlotId"": 1 } } ] }";
             using (ServerProcess server = new ServerProcess(script).UseAsLobby())
             {
                 ToTable();
                 Bet(1000, 3);
                 Bet(1000, 1);
                 Assert.True(Frames.Until(() => Chips(1) == 1 && Chips(3) == 1));
+                Transform bowl = Table("bauCuaPlateBowl/tfBowl");
+                float closed = bowl.localPosition.y;
+                server.Command(@"push TCC4 { ""Dices"": ""AwQF"" }");
+                Assert.True(Frames.Until(() => Sprite(Table("tfDiceResults").GetChild(2)) == "sprDiceResults_5"));
+                Assert.Equal("sprDices_1", Sprite(Table("btnHistory").GetChild(0)));
+                Assert.True(Frames.Until(() => bowl.localPosition.y > closed + 100));
+                Assert.True(Frames.Until(() => Sprite(Table("btnHistory").GetChild(0)) == "sprDices_3"));
                 server.Command(@"push TCC3 { ""WinSlots"": [3], ""LoseSlots"": [1], ""MoneyPaySlots"": [ { ""SlotId"": 3, ""TotalPayMoney"": 3000, ""Players"": [
                     { ""UserId"": 7, ""WinLoseCash"": 2000, ""xWinCash"": 2, ""WinCash"": 2000 } ] }, { ""SlotId"": 5, ""TotalPayMoney"": 1000, ""Players"": [
                     { ""UserId"": 8, ""WinLoseCash"": 1000, ""xWinCash"": 1, ""WinCash"": 1000 } ] } ], ""Players"": [
@@ -207,6 +219,7 @@ namespace Game.Tests
                 Assert.False(Shown("btnPayBets_1/tfHover"));
                 Assert.False(Shown("btnPayBets_5/textCashWin"));
                 Assert.Equal(51000L, ClientConfig.UserInfo.CASH_GOLD);
+                Assert.True(Frames.Until(() => bowl.localPosition.y == closed));
                 Assert.True(Frames.Until(() => Chips(1) == 0));
 
                 Assert.True(Frames.Until(() => Shown("playerManager/players_0/textCashWin")));
@@ -232,6 +245,7 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => (confirm = Static.Instance.transform.FindExisting("tfPopups/ConfirmDialog(Clone)")) != null));
                 Assert.Equal("Số dư không đủ vui lòng nạp thêm.", Scene.Text(confirm.gameObject, "txtMessage"));
                 Assert.Equal("Nạp", Scene.Text(confirm.gameObject, "txtBtnConfirm"));
+                EngineLoop.RunFor(0.5f);
                 Scene.Click(confirm.FindExisting("btnConfirm").gameObject);
                 Assert.True(Frames.Until(() => Scene.Find("ChargingBoxInitializer/ChargingBoxPopup") != null));
 

@@ -76,6 +76,9 @@ namespace Game.Tests
             Application.SetDataPath(Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N")));
             ServerConfig.GAMESERVER_HOST = string.Empty;
             ServerConfig.GAMESERVER_PORT = 0;
+            ClientConfig.UserInfo.UNAME = string.Empty;
+            ClientConfig.UserInfo.ClearUserInfo();
+            GameConfig.GameID.CURRENT_GAME_ID = string.Empty;
         }
 
         /// <summary>Runs frames, with real time for the network, until the condition holds (false after the time-out).</summary>

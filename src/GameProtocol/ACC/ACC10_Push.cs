@@ -29,7 +29,7 @@ namespace GameProtocol.ACC
         [DataMember(Code = 56, IsOptional = true)]
         public long InviteTotal { get; set; }
 
-        [DataMember(Code = 56, IsOptional = true)]
+        [DataMember(Code = 58, IsOptional = true)]
         public int MsgTotal { get; set; }
     }
 }

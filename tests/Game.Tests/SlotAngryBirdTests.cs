@@ -37,9 +37,7 @@ namespace Game.Tests
 
         static Servers EnterMachine(Dictionary<string, object> game)
         {
-            Servers s = Enter("SLOT3", "AngryBirdScene", 5000, game);
-            Assert.True(Frames.Until(() => Seated(1) == 8 && Sent(s.GameLog, "JKP0").Count > 0));
-            return s;
+            return Enter("SLOT3", "AngryBirdScene", 5000, game, s => Seated(1) == 8 && Sent(s.GameLog, "JKP0").Count > 0);
         }
 
         static GameObject Find(string path) { return Scene.Find("AngryBirdScene/" + path); }

@@ -21,17 +21,7 @@ namespace Game.Tests
             public ServerProcess Game, Lobby;
             public List<string> GameLog { get { return Game.Requests; } }
             public List<string> LobbyLog { get { return Lobby.Requests; } }
-            /// <summary>Leaves the game scene in a frame (its controller still reaches the live network client, as on a
-            /// scene change), then stops both servers.</summary>
-            public void Dispose()
-            {
-                SceneManager.LoadScene(0);
-                EngineLoop.RunFor(0.1f);
-                Lobby.Dispose();
-                Game.Dispose();
-                ClientConfig.UserInfo.UNAME = string.Empty;
-                ClientConfig.UserInfo.ClearUserInfo();
-            }
+            public void Dispose() { if (Lobby != null) Lobby.Dispose(); Game.Dispose(); ClientConfig.UserInfo.UNAME = string.Empty; ClientConfig.UserInfo.ClearUserInfo(); }
         }
 
         internal static object Reply(object fields) { return new { reply = fields }; }
@@ -68,24 +58,33 @@ namespace Game.Tests
         /// <summary>True when no request of the code run reaches the server within half a second.</summary>
         internal static bool NoneSent(List<string> log, string code) { return !Frames.Until(() => Sent(log, code).Count > 0, 0.5f); }
 
-        /// <summary>Splash, play now, home, the game's tile; the tile's server answers from `game` (ATH0 added).</summary>
-        internal static Servers Enter(string gameId, string sceneName, long cash, Dictionary<string, object> game)
+        /// <summary>Splash, play now, home, the game's tile; the tile's server answers from `game` (ATH0 added). Returns once
+        /// `ready` holds; on a failure on the way both servers are stopped.</summary>
+        internal static Servers Enter(string gameId, string sceneName, long cash, Dictionary<string, object> game, Func<Servers, bool> ready)
         {
             Frames.Fresh();
             ClientConfig.UserInfo.UNAME = string.Empty;
             ClientConfig.UserInfo.ClearUserInfo();
             game["ATH0"] = Reply(new { UserId = 7, Nickname = "bob", Cash = cash, Session = "s1", Avatar = "", GameId = gameId });
             Servers s = new Servers { Game = new ServerProcess(JsonConvert.SerializeObject(game)) };
-            s.Lobby = new ServerProcess(LobbyScript(gameId, s.Game.Port, cash)).UseAsLobby();
-            SceneManager.LoadScene(0);
-            Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "LoginScene" && Scene.Find("LoginScene/btnPlayNow") != null));
-            EngineLoop.RunFor(0.2f);
-            Scene.Click("LoginScene/btnPlayNow");
-            GameObject tile = null;
-            Assert.True(Frames.Until(() => (tile = Scene.Find("HomeScene/" + gameId + "_4.0.2")) != null && tile.activeInHierarchy && tile.ExistingComponent<Button>() != null));
-            Scene.Click(tile);
-            Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == sceneName && Sent(s.GameLog, "ATH0").Count == 1));
-            return s;
+            try
+            {
+                s.Lobby = new ServerProcess(LobbyScript(gameId, s.Game.Port, cash)).UseAsLobby();
+                SceneManager.LoadScene(0);
+                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "LoginScene" && Scene.Find("LoginScene/btnPlayNow") != null));
+                EngineLoop.RunFor(0.2f);
+                Scene.Click("LoginScene/btnPlayNow");
+                GameObject tile = null;
+                Assert.True(Frames.Until(() => (tile = Scene.Find("HomeScene/" + gameId + "_4.0.2")) != null && tile.activeInHierarchy && tile.ExistingComponent<Button>() != null));
+                Scene.Click(tile);
+                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == sceneName && Sent(s.GameLog, "ATH0").Count == 1 && ready(s)));
+                return s;
+            }
+            catch
+            {
+                s.Dispose();
+                throw;
+            }
         }
 
         internal static void Push(ServerProcess server, string code, object fields) { server.Command("push " + code + " " + JsonConvert.SerializeObject(fields)); }
@@ -107,9 +106,7 @@ namespace Game.Tests
 
         static Servers EnterTable(Dictionary<string, object> game)
         {
-            Servers s = Enter("TAI_XIU", "TaiXiuScene", 300000, game);
-            Assert.True(Frames.Until(() => Seat(1, "txtUserName") == "ann" && Scene.Text(Find("Background"), "Clock") != ""));
-            return s;
+            return Enter("TAI_XIU", "TaiXiuScene", 300000, game, s => Seat(1, "txtUserName") == "ann" && Scene.Text(Find("Background"), "Clock") != "");
         }
 
         static Dictionary<string, object> Table() { return new Dictionary<string, object> { { "BSF0", Betting() }, { "BSF1", Reply(new { }) } }; }
@@ -271,9 +268,8 @@ namespace Game.Tests
         {
             Dictionary<string, object> game = Table();
             game["BSF0"] = new { noreply = true };
-            using (Servers s = Enter("TAI_XIU", "TaiXiuScene", 300000, game))
+            using (Servers s = Enter("TAI_XIU", "TaiXiuScene", 300000, game, g => Sent(g.GameLog, "BSF0").Count == 1))
             {
-                Assert.True(Frames.Until(() => Sent(s.GameLog, "BSF0").Count == 1));
                 Push(s.Game, "BSF0", new { Player = Player("dan", 70000, 13) });
                 Push(s.Game, "BSF5", new { GameState = 2, RemainTime = 15 });
                 Push(s.Game, "ACC5", new { Cash = 300000, Message = "marker" });

@@ -45,11 +45,15 @@ namespace Game.Tests
                 { "ATH0", Reply(new { UserId = 7, Nickname = "bob", Cash = 300000, Session = "s1", Avatar = "", GameId = "" }) },
                 { "ATH8", Reply(new { Games = new[] { new { GameID = gameId, Active = true, IsShow = true, Address = "127.0.0.1", Port = s.Game.Port, Jackpots = new[] { 0, 0, 0 }, Blinds = new[] { 100, 1000, 10000 } } } }) }
             })).UseAsLobby();
-            ToHome();
-            GameObject tile = null;
-            Assert.True(Frames.Until(() => (tile = Scene.Find("HomeScene/" + gameId + "_4.0.2")) != null && tile.activeInHierarchy && tile.ExistingComponent<CoUp.View.UIButton>() != null));
-            Scene.Click(tile);
-            Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == sceneName && Sent(s.Game.Requests, "ATH0").Count == 1));
+            try
+            {
+                ToHome();
+                GameObject tile = null;
+                Assert.True(Frames.Until(() => (tile = Scene.Find("HomeScene/" + gameId + "_4.0.2")) != null && tile.activeInHierarchy && tile.ExistingComponent<CoUp.View.UIButton>() != null));
+                Scene.Click(tile);
+                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == sceneName && Sent(s.Game.Requests, "ATH0").Count == 1));
+            }
+            catch (Exception) { s.Dispose(); throw; }
             return s;
         }
 

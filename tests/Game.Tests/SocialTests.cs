@@ -36,16 +36,7 @@ namespace Game.Tests
             rest["ATH0"] = Reply(new { UserId = 7, Nickname = "bob", Cash = 100000, Session = "s1", Avatar = "" });
             ServerProcess server = new ServerProcess(JsonConvert.SerializeObject(rest)).UseAsLobby();
             try { ToHome(); }
-            catch (Exception)
-            {
-                object pc = typeof(Network.PhotonClient).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                Func<string, object> f = n => typeof(Network.PhotonClient).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pc);
-                object peer = pc == null ? null : f("peer");
-                System.Console.WriteLine("DIAG pc=" + (pc == null ? "null" : ((UnityEngine.Object)pc == null ? "destroyed" : "alive active=" + ((Component)pc).gameObject.activeInHierarchy + " state=" + ((Network.PhotonClient)pc).State + " wanted=" + f("wanted") + " retrying=" + f("retrying") + " attempts=" + f("attempts")))
-                    + " peer=" + (peer == null ? "null" : ((ExitGames.Client.Photon.PhotonPeer)peer).PeerState + " " + ((ExitGames.Client.Photon.PhotonPeer)peer).ServerAddress) + " lobby=" + AppConfig.ServerConfig.CurrentAddress() + " port=" + server.Port
-                    + " roots=" + string.Join(",", Hierarchy.Roots().ConvertAll(r => r.name)) + " scene=" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " uname=" + AppConfig.ClientConfig.UserInfo.UNAME);
-                throw;
-            }
+            catch (Exception) { server.Dispose(); throw; }
             return server;
         }
 
@@ -102,20 +93,6 @@ namespace Game.Tests
             foreach (string b in new[] { "btnAddFriend", "btnConfirmFriend", "btnCancelFriend", "btnChat", "btnLike" })
                 if (Shown(Buttons + b)) shown.Add(b);
             return string.Join(",", shown);
-        }
-
-        [Fact]
-        public void TmpSeq()
-        {
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J32_ProfileAddsAcceptsLikesAndUnfriendsRefetchingAfterEach"); t.J32_ProfileAddsAcceptsLikesAndUnfriendsRefetchingAfterEach(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J36_ChatWithAdminJoinsPollsSendsAndLeavesAndSendsNoBlankMessage"); t.J36_ChatWithAdminJoinsPollsSendsAndLeavesAndSendsNoBlankMessage(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== WhoTrustPagesFollowTheServerStopAfterAnEmptyPageAndRestartOnReopen"); t.WhoTrustPagesFollowTheServerStopAfterAnEmptyPageAndRestartOnReopen(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J37_PrivateChatFromTheProfileJoinsPollsSendsAndLeaves"); t.J37_PrivateChatFromTheProfileJoinsPollsSendsAndLeaves(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J34_WhoTrustListsThePlayersAndARowOpensTheirProfile"); t.J34_WhoTrustListsThePlayersAndARowOpensTheirProfile(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J33_FriendsListsFriendsRequestsAndSuggestionsByTabEachFromPageOne"); t.J33_FriendsListsFriendsRequestsAndSuggestionsByTabEachFromPageOne(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J35_VipRankingShowsBadgesForTheTopThreeThenNumbers"); t.J35_VipRankingShowsBadgesForTheTopThreeThenNumbers(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== J38_TheEmotePickerThrowsAtASeatAnotherPlayersEmotePlaysAndTheAvatarOpensTheProfile"); t.J38_TheEmotePickerThrowsAtASeatAnotherPlayersEmotePlaysAndTheAvatarOpensTheProfile(); t.Dispose(); }
-            { SocialTests t = new SocialTests(); UnityEngine.Debug.Log("==== ProfileButtonsFollowTheRelationAndCancellingARequestRejectsIt"); t.ProfileButtonsFollowTheRelationAndCancellingARequestRejectsIt(); t.Dispose(); }
         }
 
         [Fact]

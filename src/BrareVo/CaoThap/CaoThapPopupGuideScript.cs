@@ -1,74 +1,15 @@
 namespace BrareVo.CaoThap
 {
-    using CoreBase;
     using Interface;
 
-    using DG.Tweening;
-
-    using UnityEngine;
-    using UnityEngine.UI;
-
     /// <summary>
-    /// Rules popup with no controller; it only animates itself open and closed.
+    /// Rules popup with no controller; it only animates itself open and closed (MiniPoker.PopupScript).
     /// </summary>
-    public class CaoThapPopupGuideScript : ViewScript
+    public class CaoThapPopupGuideScript : MiniPoker.PopupScript
     {
-        [SerializeField]
-        private Button btnClose = null;
-        [SerializeField]
-        private Transform background = null;
-        [SerializeField]
-        private Transform container = null;
-
-        private float TIME_SHOW_UP = 0.35f;
-        private CanvasGroup cgContainer = null;
-        private Image imgBackground = null;
-
         protected override IController CreateController()
         {
             return null;
-        }
-
-        protected override void InitGameScriptInStart()
-        {
-            base.InitGameScriptInStart();
-
-            if (this.btnClose)
-            {
-                this.btnClose.onClick.AddListener(() => this.Show(false));
-            }
-
-            // Starts at zero scale so the first Show(true) grows from nothing.
-            this.container.localScale = Vector3.zero;
-
-            this.cgContainer = this.container.GetComponent<CanvasGroup>();
-            this.imgBackground = this.background.GetComponent<Image>();
-        }
-
-        public void Show(bool show)
-        {
-            if (show)
-            {
-                this.background.gameObject.SetActive(true);
-                this.container.gameObject.SetActive(true);
-
-                this.cgContainer.alpha = 0;
-
-                this.imgBackground.DOFade(0.5f, this.TIME_SHOW_UP);
-                this.cgContainer.DOFade(1, this.TIME_SHOW_UP);
-                this.container.DOScale(Vector3.one, this.TIME_SHOW_UP).SetEase(Ease.OutBack);
-            }
-            else
-            {
-                // The objects are hidden only when the shrink ends, so the closing animation shows.
-                this.imgBackground.DOFade(0f, this.TIME_SHOW_UP);
-                this.cgContainer.DOFade(0, this.TIME_SHOW_UP);
-                this.container.DOScale(Vector3.zero, this.TIME_SHOW_UP).SetEase(Ease.InBack).OnComplete(() =>
-                {
-                    this.background.gameObject.SetActive(false);
-                    this.container.gameObject.SetActive(false);
-                });
-            }
         }
     }
 }

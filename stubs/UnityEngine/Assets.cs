@@ -184,12 +184,19 @@ namespace UnityEngine
         }
 
         /// <summary>Builds one scene root from a scene entry (inactive while its components are added, then activated).</summary>
+        /// A root named by a "keep" entry is kept across loads; while one lives, a later scene's root of that name is
+        /// not built again and only its paths are added to the kept one.
         internal static GameObject BuildSceneRoot(Entry e)
         {
+            bool keep = Find("keep", e.root) != null;
+            GameObject kept = keep ? Hierarchy.Roots().Find(r => r.dontDestroyOnLoad && r.name == e.root) : null;
+            if (kept != null) { MakePaths(e.name, kept, true); return kept; }
             List<Type> types = new List<Type>();
             foreach (Type t in Types(e))
                 if (typeof(Component).IsAssignableFrom(t)) types.Add(t);
-            return Hierarchy.BuildBlank(e.root, null, types, 0, go => MakePaths(e.name, go, true));
+            GameObject root = Hierarchy.BuildBlank(e.root, null, types, 0, go => MakePaths(e.name, go, true));
+            if (keep) Object.DontDestroyOnLoad(root);
+            return root;
         }
 
         /// <summary>A blank art object (Sprite, Texture2D, AudioClip, Material, ...) standing in for missing art.</summary>

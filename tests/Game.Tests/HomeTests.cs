@@ -175,6 +175,8 @@ namespace Game.Tests
                 Assert.Equal(0L, ClientConfig.UserInfo.USER_ID);
                 Assert.False(ClientConfig.UserInfo.IS_LOGGED_IN);
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "LoginScene"));
+                EngineLoop.RunFor(0.5f);
+                Assert.Equal("logged in elsewhere", LastAlert());
             }
         }
 

@@ -172,6 +172,13 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Sent(s.Requests, "ACC14").Count == 2));
                 Assert.Equal(new[] { 1L, 2L }, Sent(s.Requests, "ACC14").ConvertAll(r => Long(r, ACC_ParameterCode.Page)).ToArray());
                 Assert.Equal(1L, Long(Sent(s.Requests, "ACC13")[0], ACC_ParameterCode.Page));
+
+                // The loaded pop-up lives on with Static: after another scene it opens again.
+                Click("PopupFriends/btnClose");
+                UnityEngine.SceneManagement.SceneManager.LoadScene("HomeScene");
+                EngineLoop.RunFor(0.5f);
+                Scene.Click("HomeScene/btnFriends");
+                Assert.True(Frames.Until(() => Shown("PopupFriends") && Sent(s.Requests, "ACC12").Count == 3));
             }
         }
 

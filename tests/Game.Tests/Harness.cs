@@ -79,6 +79,7 @@ namespace Game.Tests
             ClientConfig.UserInfo.UNAME = string.Empty;
             ClientConfig.UserInfo.ClearUserInfo();
             GameConfig.GameID.CURRENT_GAME_ID = string.Empty;
+            BrareVo.Home.ButtonMiniGameScript.DicGameConfig = new System.Collections.Generic.Dictionary<string, GameProtocol.ATH.GameConfig>();
         }
 
         /// <summary>Runs frames, with real time for the network, until the condition holds (false after the time-out).</summary>

@@ -27,6 +27,8 @@ namespace BrareVo.CaoThap
             RegisterEventHandler(Request_HOL2);
             RegisterEventHandler(Request_UpdateJackpotSLT0);
 
+            // The panel's first open (right after the prefab loads) asks for HOL0 before this start.
+            Request_HOL0();
             View.OnUpdateView("Response_ControllerStarted");
         }
 

@@ -737,14 +737,14 @@ namespace BrareVo.TrenDuoi
 		{
 			if (bettingButton == 0)
 			{
-				var userBet = (long)Convert.ToDouble(textUserCoinUp.text.Replace(",", string.Empty).Trim());
+				var userBet = (long)Convert.ToDouble(textUserCoinUp.text.Replace(".", string.Empty).Trim());
 				userBet += coin;
 
 				textUserCoinUp.text = epic.common.Utils.formatNumber(userBet);
 			}
 			else if (bettingButton == 1)
 			{
-				var userBet = (long)Convert.ToDouble(textUserCoinDown.text.Replace(",", string.Empty).Trim());
+				var userBet = (long)Convert.ToDouble(textUserCoinDown.text.Replace(".", string.Empty).Trim());
 				userBet += coin;
 				
 				textUserCoinDown.text = epic.common.Utils.formatNumber(userBet);
@@ -768,14 +768,14 @@ namespace BrareVo.TrenDuoi
 			
 			if (bettingButton == 0)
 			{
-				userBet = (long)Convert.ToDouble(textUserCoinUp.text.Replace(",", string.Empty).Trim());
+				userBet = (long)Convert.ToDouble(textUserCoinUp.text.Replace(".", string.Empty).Trim());
 				// The server bet type is 1 for the up side and 0 for the down side, the reverse of
 				// bettingButton.
 				lastBetType = 1;
 			}
 			else if (bettingButton == 1)
 			{
-				userBet = (long)Convert.ToDouble(textUserCoinDown.text.Replace(",", string.Empty).Trim());
+				userBet = (long)Convert.ToDouble(textUserCoinDown.text.Replace(".", string.Empty).Trim());
 				lastBetType = 0;
 			}
 

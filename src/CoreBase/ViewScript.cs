@@ -8,7 +8,7 @@ using CoreBase.UI;
 namespace CoreBase
 {
     /// <summary>
-    /// Base of every view script. Awake creates the controller and runs InitGameScriptInAwake;
+    /// Base of every view script. Awake runs InitGameScriptInAwake, then creates the controller;
     /// Start starts the controller, then runs InitGameScriptInStart; OnDestroy stops the
     /// controller, then runs DestroyGameScript. The controller talks back through OnUpdateView,
     /// which calls the handler registered under that method name.
@@ -24,9 +24,9 @@ namespace CoreBase
 
         private void Awake()
         {
-            Controller = CreateController();
             RegisterMarkedEvents();
             InitGameScriptInAwake();
+            Controller = CreateController();
         }
 
         private void Start()

@@ -122,7 +122,6 @@ namespace View.GamePlay.GreyhoundRacing
             _atlasRacingDog = GetComponent<AtlasGreyhoundRacing>();
             _dogsManager = transform.Find("PanelRackTrack/Dogs").GetComponent<GreyhoundRacingDogsManager>();
             _bettingView = transform.Find("PanelBetting").GetComponent<GreyhoundRacingBettingViewScript>();
-            _bettingView.controller = controller;
             _raceTrackView = transform.Find("PanelRackTrack").GetComponent<GreyhoundRacingRaceTrackView>();
             _racingResult = transform.Find("PanelResult").GetComponent<GreyhoundRacingRacingDogResultView>();
             ScreenShort = transform.Find("ScreenShot").GetComponent<Image>();
@@ -241,8 +240,7 @@ namespace View.GamePlay.GreyhoundRacing
             controller = new GreyhoundRacingController(this);
             // Awake sets _bettingView before the controller is created; the betting panel sends
             // its actions through this same controller.
-            if (_bettingView != null)
-                _bettingView.controller = controller;
+            _bettingView.controller = controller;
             return controller;
         }
         protected override void DestroyGameScript()

@@ -10,7 +10,6 @@ namespace Broadcast
     public class BroadcastReceiver
     {
         private static BroadcastReceiver instance;
-        private static readonly object sync = new object();
 
         private readonly Dictionary<MessageCode, List<Messenger>> messengers = new Dictionary<MessageCode, List<Messenger>>();
 
@@ -18,14 +17,11 @@ namespace Broadcast
         {
             get
             {
-                lock (sync)
+                if (instance == null)
                 {
-                    if (instance == null)
-                    {
-                        instance = new BroadcastReceiver();
-                    }
-                    return instance;
+                    instance = new BroadcastReceiver();
                 }
+                return instance;
             }
         }
 
@@ -36,40 +32,29 @@ namespace Broadcast
         {
             if (messenger == null)
                 return;
-            lock (sync)
+            List<Messenger> list;
+            if (!messengers.TryGetValue(code, out list))
             {
-                List<Messenger> list;
-                if (!messengers.TryGetValue(code, out list))
-                {
-                    list = new List<Messenger>();
-                    messengers[code] = list;
-                }
-                if (!list.Contains(messenger))
-                    list.Add(messenger);
+                list = new List<Messenger>();
+                messengers[code] = list;
             }
+            if (!list.Contains(messenger))
+                list.Add(messenger);
         }
 
         public void RemoveMessenger(MessageCode code, Messenger messenger)
         {
-            lock (sync)
-            {
-                List<Messenger> list;
-                if (messengers.TryGetValue(code, out list))
-                    list.Remove(messenger);
-            }
+            List<Messenger> list;
+            if (messengers.TryGetValue(code, out list))
+                list.Remove(messenger);
         }
 
         public void BroadcastMessage(MessageCode code, MessageType type, object msg = null)
         {
-            Messenger[] targets;
-            lock (sync)
-            {
-                List<Messenger> list;
-                if (!messengers.TryGetValue(code, out list) || list.Count == 0)
-                    return;
-                targets = list.ToArray();
-            }
-            foreach (Messenger messenger in targets)
+            List<Messenger> list;
+            if (!messengers.TryGetValue(code, out list) || list.Count == 0)
+                return;
+            foreach (Messenger messenger in list.ToArray())
             {
                 // A Unity object that was destroyed compares equal to null; skip it.
                 if (messenger is UnityEngine.Object && (UnityEngine.Object)messenger == null)

@@ -27,11 +27,10 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
-        public AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions)
+        public AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
         {
             TokenString = tokenString;
             UserId = userId;
-            ExpirationTime = expirationTime;
             Permissions = permissions;
         }
 
@@ -40,7 +39,6 @@ namespace Facebook.Unity
 
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
-        public DateTime ExpirationTime { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
     }
 
@@ -126,7 +124,7 @@ namespace Facebook.Unity
             else
             {
                 List<string> granted = new List<string>(permissions ?? new string[] { "public_profile" });
-                AccessToken token = new AccessToken("standin-" + id, id, DateTime.UtcNow.AddDays(60), granted);
+                AccessToken token = new AccessToken("standin-" + id, id, granted);
                 AccessToken.CurrentAccessToken = token;
                 r = new Result(new JObject(new JProperty("user_id", id), new JProperty("access_token", token.TokenString),
                     new JProperty("permissions", string.Join(",", granted))).ToString(Formatting.None), null, false, token);

@@ -85,17 +85,12 @@ namespace ExitGames.Client.Photon
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
             this.listener = listener;
-            UsedProtocol = protocolType;
             DebugOut = DebugLevel.ERROR;
         }
-
-        public ConnectionProtocol UsedProtocol { get; private set; }
 
         public DebugLevel DebugOut { get; set; }
 
         public PeerStateValue PeerState { get; private set; }
-
-        public string ServerAddress { get; private set; }
 
         public static bool RegisterType(Type customType, byte code, SerializeMethod serializeMethod, DeserializeMethod constructor)
         {
@@ -112,7 +107,6 @@ namespace ExitGames.Client.Photon
                 return false;
             }
             string host = serverAddress.Substring(0, colon);
-            ServerAddress = serverAddress;
             PeerState = PeerStateValue.Connecting;
             int id;
             lock (sendLock)

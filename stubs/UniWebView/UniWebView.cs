@@ -4,7 +4,6 @@ using UnityEngine;
 public class UniWebView : MonoBehaviour
 {
     string url;
-    bool shown;
 
     public void Load(string url)
     {
@@ -14,14 +13,12 @@ public class UniWebView : MonoBehaviour
 
     public bool Show()
     {
-        shown = true;
         Debug.Log("UniWebView: show " + url);
         return true;
     }
 
     public bool Hide()
     {
-        shown = false;
         return true;
     }
 }

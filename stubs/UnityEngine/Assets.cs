@@ -183,9 +183,11 @@ namespace UnityEngine
             return result;
         }
 
-        /// <summary>Builds one scene root from a scene entry (inactive while its components are added, then activated).</summary>
-        /// A root named by a "keep" entry is kept across loads; while one lives, a later scene's root of that name is
-        /// not built again and only its paths are added to the kept one.
+        /// <summary>
+        /// Builds one scene root from a scene entry (inactive while its components are added, then activated). A root
+        /// named by a "keep" entry is kept across loads; while one lives, a later scene's root of that name is not built
+        /// again and only its paths are added to the kept one.
+        /// </summary>
         internal static GameObject BuildSceneRoot(Entry e)
         {
             bool keep = Find("keep", e.root) != null;
@@ -224,18 +226,19 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>A loaded asset as the asked type: itself, its root's component of that type, or null.</summary>
+        internal static Object AsType(Object o, Type type)
+        {
+            if (type == null || type.IsInstanceOfType(o)) return o;
+            return o is GameObject && typeof(Component).IsAssignableFrom(type) ? ((GameObject)o).GetComponent(type) : null;
+        }
+
         static string LastSegment(string path) { int i = path.LastIndexOf('/'); return i < 0 ? path : path.Substring(i + 1); }
 
         internal static Object Load(string path, Type type)
         {
             Entry e = Find("resource", path);
-            if (e != null)
-            {
-                Object o = Asset(e, LastSegment(path));
-                if (type == null || type.IsInstanceOfType(o)) return o;
-                if (o is GameObject && typeof(Component).IsAssignableFrom(type)) return ((GameObject)o).GetComponent(type);
-                return null;
-            }
+            if (e != null) return AsType(Asset(e, LastSegment(path)), type);
             if (type == null || typeof(TextAsset).IsAssignableFrom(type))
             {
                 TextAsset text = LoadText(path);
@@ -373,13 +376,7 @@ namespace UnityEngine
         public Object LoadAsset(string name, Type type)
         {
             Assets.Entry e = Assets.Find("prefab", this.name + "/" + name) ?? Assets.Find("prefab", name);
-            if (e != null)
-            {
-                Object o = Assets.Asset(e, name);
-                if (type.IsInstanceOfType(o)) return o;
-                if (o is GameObject && typeof(Component).IsAssignableFrom(type)) return ((GameObject)o).GetComponent(type);
-                return null;
-            }
+            if (e != null) return Assets.AsType(Assets.Asset(e, name), type);
             return Assets.IsArt(type) ? Assets.Placeholder(type, name) : null;
         }
 

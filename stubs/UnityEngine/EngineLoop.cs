@@ -16,10 +16,6 @@ namespace UnityEngine
         /// <summary>Raised once per frame after Update and the coroutines (tweens hook here).</summary>
         public static event Action Frame;
 
-        /// <summary>Number of exceptions thrown by scripts and logged (as Unity logs them).</summary>
-        public static int ExceptionCount { get; private set; }
-        public static Exception LastException { get; private set; }
-
         internal enum Phase { Fixed, Normal, EndOfFrame }
 
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -31,8 +27,6 @@ namespace UnityEngine
 
         internal static void ReportException(Exception e, Object context)
         {
-            ExceptionCount++;
-            LastException = e;
             Debug.LogError((context == null ? "" : "[" + context + "] ") + e);
         }
 
@@ -87,8 +81,6 @@ namespace UnityEngine
             coroutines.Clear();
             pendingDestroy.Clear();
             pendingSceneLoad = null;
-            ExceptionCount = 0;
-            LastException = null;
             Time.ResetClock();
             SceneManagement.SceneManager.ResetState();
             Assets.ResetState();
@@ -158,7 +150,6 @@ namespace UnityEngine
     {
         static long frames;
         internal static double timeAsDouble { get { return frames * (double)EngineLoop.FrameTime; } }
-        internal static double realtimeAsDouble { get { return frames * (double)EngineLoop.FrameTime; } }
 
         internal static void Advance() { frames++; }
         internal static void ResetClock() { frames = 0; }
@@ -167,6 +158,6 @@ namespace UnityEngine
         public static float deltaTime { get { return EngineLoop.FrameTime; } }
         public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
         public static float time { get { return (float)timeAsDouble; } }
-        public static float realtimeSinceStartup { get { return (float)realtimeAsDouble; } }
+        public static float realtimeSinceStartup { get { return (float)timeAsDouble; } }
     }
 }

@@ -116,7 +116,7 @@ namespace UnityEngine
             {
                 List<MemberInfo> list = new List<MemberInfo>();
                 foreach (FieldInfo f in objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) list.Add(f);
+                    if (FieldScan.IsSerialized(f)) list.Add(f);
                 return list;
             }
 

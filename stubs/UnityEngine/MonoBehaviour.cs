@@ -30,8 +30,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal bool HasMessage(int msg) { return Messages(GetType())[msg] != null; }
-
         /// <summary>Calls a life-cycle message; exceptions are logged as Unity does.</summary>
         internal void Send(int msg)
         {
@@ -206,8 +204,8 @@ namespace UnityEngine
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         readonly double until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeAsDouble + time; }
-        public override bool keepWaiting { get { return Time.realtimeAsDouble + 1e-6 < until; } }
+        public WaitForSecondsRealtime(float time) { until = Time.timeAsDouble + time; }
+        public override bool keepWaiting { get { return Time.timeAsDouble + 1e-6 < until; } }
     }
 
     public class AsyncOperation : YieldInstruction

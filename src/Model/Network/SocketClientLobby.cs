@@ -169,7 +169,7 @@ namespace Model.Network
             }
             else
             {
-                global::Network.Network.SendOperation(new RAD0_Request(), new DataListener(OnResponseRAD0));
+                GreyhoundRacingSitGame(0);
             }
         }
 
@@ -344,7 +344,12 @@ namespace Model.Network
 
         private static List<object> Row(DogPlayer player, int seat)
         {
-            return new List<object> { player.UserId, player.Cash, player.Nickname ?? string.Empty, player.Avatar ?? string.Empty, seat, 0L, player.Cash };
+            return Row(player.UserId, player.Cash, player.Nickname ?? string.Empty, player.Avatar ?? string.Empty, seat);
+        }
+
+        private static List<object> Row(long userId, long cash, string nickname, string avatar, int seat)
+        {
+            return new List<object> { userId, cash, nickname, avatar, seat, 0L, cash };
         }
 
         /// <summary>
@@ -386,7 +391,7 @@ namespace Model.Network
         {
             if (players == null)
                 return;
-            List<object> me = new List<object> { ClientConfig.UserInfo.USER_ID, ClientConfig.UserInfo.CASH_GOLD, ClientConfig.UserInfo.DISPLAY_NAME, ClientConfig.UserInfo.AVATAR, 0, 0L, ClientConfig.UserInfo.CASH_GOLD };
+            List<object> me = Row(ClientConfig.UserInfo.USER_ID, ClientConfig.UserInfo.CASH_GOLD, ClientConfig.UserInfo.DISPLAY_NAME, ClientConfig.UserInfo.AVATAR, 0);
             if (PlayerInfos.Count == 0)
                 PlayerInfos.Add(me);
             else

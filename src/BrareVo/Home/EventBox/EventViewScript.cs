@@ -31,8 +31,6 @@ namespace BrareVo.Home.EventBox
         [SerializeField]
         private Text txtEventInfo;
 
-        private bool isWaitingEvents;
-
         protected override Interface.IController CreateController()
         {
             return new BrareVo.Home.Controller.EventController(this);
@@ -73,16 +71,12 @@ namespace BrareVo.Home.EventBox
         }
 
         /// <summary>
-        /// Sends EVN0 and ends when its answer (list or error) has been shown.
+        /// Sends EVN0; the answer (list or error) is shown when it comes.
         /// </summary>
         public IEnumerator RequestGetEventLobby()
         {
-            isWaitingEvents = true;
             Controller.OnHandleUIEvent("Request_GetListEventEVN0");
-            while (isWaitingEvents)
-            {
-                yield return null;
-            }
+            yield break;
         }
 
         private void BtnCloseClicked()
@@ -95,7 +89,6 @@ namespace BrareVo.Home.EventBox
         /// </summary>
         private void DisplayListEvent(params object[] param)
         {
-            isWaitingEvents = false;
             foreach (Transform child in tabParent)
             {
                 Destroy(child.gameObject);

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.LoginTests;
 
 namespace Game.Tests
 {
@@ -17,11 +18,7 @@ namespace Game.Tests
             ""ATH7"": { ""reply"": { ""Username"": ""trial01"", ""Password"": ""pw1234"" } },
             ""ATH0"": { ""reply"": { ""UserId"": 7, ""Nickname"": ""bob"", ""Cash"": 50000, ""Session"": ""s1"", ""GameId"": """" } }, ";
 
-        public void Dispose()
-        {
-            ClientConfig.UserInfo.UNAME = string.Empty;
-            ClientConfig.UserInfo.ClearUserInfo();
-        }
+        public void Dispose() { LogOut(); }
 
         /// <summary>21 door amounts, zero but the given "door:amount" pairs.</summary>
         static string Doors(params int[] pairs)
@@ -55,25 +52,6 @@ namespace Game.Tests
             return n;
         }
 
-        /// <summary>The fields of each request of one code run that the server has logged so far.</summary>
-        static List<JObject> Sent(ServerProcess server, string code)
-        {
-            List<JObject> found = new List<JObject>();
-            lock (server.Requests)
-                foreach (string line in server.Requests)
-                    if (line.StartsWith("<- " + code + " ")) found.Add(JObject.Parse(line.Substring(line.IndexOf('{'))));
-            return found;
-        }
-
-        static void ToHome()
-        {
-            SceneManager.LoadScene(0);
-            Assert.True(Frames.Until(() => Scene.Find("LoginScene/btnPlayNow") != null));
-            EngineLoop.RunFor(0.2f);
-            Scene.Click("LoginScene/btnPlayNow");
-            Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Scene.Find("HomeScene/textUserCash") != null));
-            EngineLoop.RunFor(0.5f);
-        }
 
         /// <summary>Home on the lobby, then the table loaded straight away, until seat 0 shows the balance.</summary>
         static void ToTable()

@@ -51,19 +51,19 @@ namespace Game.Tests
             using (ServerProcess server = new ServerProcess(Script(50000, more)).UseAsLobby())
             {
                 Open(() => On("btnPlay"));
-                Assert.Equal("100 CAO_THAP 0", string.Join(" ", First(server, "JKP0")["10"], First(server, "JKP0")["11"], First(server, "JKP0")["22"]));
+                Assert.Equal("100 CAO_THAP 0", string.Join(" ", First(server.Requests, "JKP0")["10"], First(server.Requests, "JKP0")["11"], First(server.Requests, "JKP0")["22"]));
 
                 Scene.Click(Find("tfButtonPayBets/Bet1"));
                 Scene.Click(Find("btnPlay"));
                 Assert.True(Frames.Until(() => SpriteOf("card") == "sprCards_34" && TextOf("textHighCash") == "1.500"));
-                Assert.Equal("1000 0", First(server, "HOL1")["11"] + " " + First(server, "HOL1")["22"]);
+                Assert.Equal("1000 0", First(server.Requests, "HOL1")["11"] + " " + First(server.Requests, "HOL1")["22"]);
                 Assert.Equal(new[] { "1.000", "3.000" }, new[] { TextOf("textCurCash"), TextOf("textLowCash") });
                 Assert.Equal(new[] { true, true, false, false }, new[] { On("btnHight"), On("btnLow"), On("btnAnNon"), Find("btnPlay").activeSelf });
                 Assert.Equal(49000, ClientConfig.UserInfo.CASH_GOLD);
 
                 Scene.Click(Find("btnHight"));
                 Assert.True(Frames.Until(() => SpriteOf("card") == "sprCards_0" && TextOf("textCurCash") == "1.500"));
-                Assert.Equal(2, (long)First(server, "HOL2")["19"]);
+                Assert.Equal(2, (long)First(server.Requests, "HOL2")["19"]);
                 Assert.Equal(new[] { false, true, true }, new[] { On("btnHight"), On("btnLow"), On("btnAnNon") });
                 Assert.Equal(new[] { "9", "A" }, Find("tfHistories").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetChild(0).gameObject.ExistingComponent<Text>().text));
                 Assert.True(Find("tfCardAces/Ace0").activeSelf && !Find("tfCardAces/Ace1").activeSelf);
@@ -93,10 +93,10 @@ namespace Game.Tests
 
                 Scene.Click(Find("btnLow"));
                 Assert.True(Frames.Until(() => SpriteOf("card") == "sprCards_27" && TextOf("textCurCash") == "2.400"));
-                Assert.Equal(1, (long)First(server, "HOL2")["19"]);
+                Assert.Equal(1, (long)First(server.Requests, "HOL2")["19"]);
                 Assert.Equal(new[] { true, false }, new[] { On("btnHight"), On("btnLow") });
 
-                TaiXiuTests.Push(server, "HOL5", new { CurrentCash = 61000, CurrentBlind = 2500, CurrentSilver = 9000 });
+                Push(server, "HOL5", new { CurrentCash = 61000, CurrentBlind = 2500, CurrentSilver = 9000 });
                 Assert.True(Frames.Until(() => Find("imgWinEffect").activeSelf && On("btnPlay")));
                 Assert.Equal(new[] { "+2.5K ", "00:00" }, new[] { TextOf("textWinEffect"), TextOf("textTimeLeft") });
                 Assert.Equal(new[] { false, false, true }, new[] { On("btnHight"), On("btnLow"), On("tfButtonPayBets/Bet0") });
@@ -125,7 +125,7 @@ namespace Game.Tests
                 Scene.Click(Find("btnPlay"));
                 Assert.False(On("btnPlay") || On("tfButtonPayBets/Bet1"));
                 Assert.True(Frames.Until(() => Find("toast").activeSelf && TextOf("toast/textMessage") == "Bạn đang chơi ở nơi khác"));
-                Assert.Equal(100, (long)First(server, "HOL1")["11"]);
+                Assert.Equal(100, (long)First(server.Requests, "HOL1")["11"]);
                 Assert.True(On("btnPlay") && On("tfButtonPayBets/Bet1"));
                 Assert.Equal(500, ClientConfig.UserInfo.CASH_GOLD);
             }

@@ -30,7 +30,6 @@ namespace Game.Tests
             public void Dispose() { Lobby.Dispose(); Game.Dispose(); }
         }
 
-        internal static object Reply(object fields) { return new { reply = fields }; }
 
         /// <summary>Splash, play now, home and the game's tile; the game server answers from `game` (its ATH0 names the game).</summary>
         internal static Servers Enter(string gameId, string sceneName, Dictionary<string, object> game)
@@ -57,7 +56,6 @@ namespace Game.Tests
             return s;
         }
 
-        internal static void Push(ServerProcess server, string code, object fields) { server.Command("push " + code + " " + JsonConvert.SerializeObject(fields)); }
 
         static object Player(string nickname, long cash, long userId) { return new { Nickname = nickname, Cash = cash, Avatar = "", UserId = userId }; }
 

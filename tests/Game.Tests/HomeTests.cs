@@ -24,7 +24,6 @@ namespace Game.Tests
             ClientConfig.Sound.ENABLE_BGSOUND = true;
         }
 
-        static object Reply(object fields) { return new { reply = fields }; }
 
         static object Game(string id, bool active, bool show, long[] jackpots, long[] blinds, int port = 0, bool isEvent = false)
         {
@@ -48,7 +47,6 @@ namespace Game.Tests
             return JsonConvert.SerializeObject(s);
         }
 
-        static void Push(ServerProcess server, string code, object fields) { server.Command("push " + code + " " + JsonConvert.SerializeObject(fields)); }
 
         static GameObject Home(string path) { return Scene.Find("HomeScene/" + path); }
 

@@ -50,6 +50,21 @@ namespace Game.Tests
             return found;
         }
 
+        internal static List<JObject> Sent(ServerProcess server, string code) { return Sent(server.Requests, code); }
+
+        /// <summary>The first request of one code run, once the server has logged it.</summary>
+        internal static JObject First(List<string> log, string code)
+        {
+            Assert.True(Frames.Until(() => Sent(log, code).Count > 0));
+            return Sent(log, code)[0];
+        }
+
+        /// <summary>A script entry that answers with these fields.</summary>
+        internal static object Reply(object fields) { return new { reply = fields }; }
+
+        /// <summary>Has the server push a message of this code run with these fields.</summary>
+        internal static void Push(ServerProcess server, string code, object fields) { server.Command("push " + code + " " + Newtonsoft.Json.JsonConvert.SerializeObject(fields)); }
+
         internal static string Field(JObject request, Enum code) { return (string)request[Convert.ToInt32(code).ToString()]; }
 
         /// <summary>From the first scene to the login scene, with the lobby server already set.</summary>

@@ -16,7 +16,6 @@ namespace Game.Tests
     {
         public void Dispose() { LogOut(); }
 
-        internal static object Reply(object fields) { return new { reply = fields }; }
 
         /// <summary>Play now to home with `cash` gold; Mini Poker and Cao Thap listed with stakes 100, 1K, 10K, no high-low round running; `more` adds code runs.</summary>
         internal static string Script(long cash, Dictionary<string, object> more)
@@ -40,12 +39,6 @@ namespace Game.Tests
             for (int i = 0; i < seconds * 30; i++) { EngineLoop.RunFrame(); Thread.Sleep(3); }
         }
 
-        /// <summary>The first request of a code run, once the server has logged it.</summary>
-        internal static Newtonsoft.Json.Linq.JObject First(ServerProcess server, string code)
-        {
-            Assert.True(Frames.Until(() => Sent(server.Requests, code).Count > 0));
-            return Sent(server.Requests, code)[0];
-        }
 
         static GameObject Find(string path) { return Scene.Find("ButtonMiniGame/minigameHolder/MiniPoker/" + path); }
 
@@ -72,7 +65,7 @@ namespace Game.Tests
         {
             Scene.Click(game + "btnVinhDanh");
             Assert.True(Frames.Until(() => Scene.Find(game + "popupVinhDanh/listContent/Child 0(Clone)/textAccount") != null));
-            Assert.Equal(gameId, (string)First(server, "SLT4")["11"]);
+            Assert.Equal(gameId, (string)First(server.Requests, "SLT4")["11"]);
             Assert.Equal(new[] { "ann", "88.000" }, new[] { "textAccount", "textWin" }.Select(t => Scene.Text(Scene.Find(game + "popupVinhDanh/listContent/Child 0(Clone)"), t)));
             Scene.Click(game + "btnGuide");
             Run(0.5f);
@@ -88,13 +81,13 @@ namespace Game.Tests
             using (ServerProcess server = new ServerProcess(Script(50000, new Dictionary<string, object> { { "MPK2", Spin(1, 250, 50150) } })).UseAsLobby())
             {
                 Open();
-                Assert.Equal("100 MINI_POKER 0", string.Join(" ", First(server, "JKP0")["10"], First(server, "JKP0")["11"], First(server, "JKP0")["22"]));
+                Assert.Equal("100 MINI_POKER 0", string.Join(" ", First(server.Requests, "JKP0")["10"], First(server.Requests, "JKP0")["11"], First(server.Requests, "JKP0")["22"]));
 
                 Stake(3);
                 Assert.True(Frames.Until(() => Sent(server.Requests, "JKP0").Exists(r => (long)r["10"] == 10000)));
                 Scene.Click(Find("btnSpin"));
                 Assert.True(Frames.Until(() => Find("winEffect").activeSelf));
-                Assert.Equal("10000 0", First(server, "MPK2")["10"] + " " + First(server, "MPK2")["16"]);
+                Assert.Equal("10000 0", First(server.Requests, "MPK2")["10"] + " " + First(server.Requests, "MPK2")["16"]);
                 Assert.Equal(new[] { "sprCards_0", "sprCards_26", "sprCards_13", "sprCards_39", "sprCards_12" },
                     new[] { 0, 1, 2, 3, 4 }.Select(i => SpriteOf("Columns/columns_" + i + "/imgResult")));
                 Assert.Equal(new[] { "+250", "sprEffects_0" }, new[] { TextOf("winEffect/Text"), SpriteOf("winEffect/Image") });
@@ -123,7 +116,7 @@ namespace Game.Tests
                 Stake(1);
                 Scene.Click(Find("btnSpin"));
                 Assert.True(Frames.Until(() => Find("toast").activeSelf && TextOf("toast/textMessage") == "Hệ thống bận"));
-                Assert.Equal(100, (long)First(server, "MPK2")["10"]);
+                Assert.Equal(100, (long)First(server.Requests, "MPK2")["10"]);
                 Assert.True(Find("btnSpin").ExistingComponent<Button>().interactable);
                 Assert.Equal(500, ClientConfig.UserInfo.CASH_GOLD);
             }

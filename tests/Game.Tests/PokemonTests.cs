@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using View.GamePlay.Slot;
 using Xunit;
+using static Game.Tests.LoginTests;
 
 namespace Game.Tests
 {
@@ -24,11 +25,7 @@ namespace Game.Tests
             { ""Nickname"": ""ash"", ""Blind"": 100, ""WinCash"": 4000, ""Description"": """", ""CreateTime"": ""d3"" },
             { ""Nickname"": ""gary"", ""Blind"": 100, ""WinCash"": 3000, ""Description"": """", ""CreateTime"": ""d4"" } ] } }";
 
-        public void Dispose()
-        {
-            ClientConfig.UserInfo.UNAME = string.Empty;
-            ClientConfig.UserInfo.ClearUserInfo();
-        }
+        public void Dispose() { LogOut(); }
 
         static string User(long cash, string gameId) { return @"""ATH0"": { ""reply"": { ""UserId"": 7, ""Nickname"": ""bob"", ""Cash"": " + cash + @", ""Session"": ""s1"", ""GameId"": """ + gameId + @""" } }, "; }
 
@@ -49,19 +46,9 @@ namespace Game.Tests
 
         static string Sprite(string path) { Image i = Scene.Find(path).ExistingComponent<Image>(); return i.sprite == null ? null : i.sprite.name; }
 
-        static List<JObject> Sent(ServerProcess server, string code) { return LoginTests.Sent(server.Requests, code); }
 
         static byte[] Lines(JObject slf2) { return Convert.FromBase64String((string)slf2["21"]); }
 
-        static void ToHome()
-        {
-            SceneManager.LoadScene(0);
-            Assert.True(Frames.Until(() => Scene.Find("LoginScene/btnPlayNow") != null));
-            EngineLoop.RunFor(0.2f);
-            Scene.Click("LoginScene/btnPlayNow");
-            Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Scene.Find("HomeScene/textUserCash") != null));
-            EngineLoop.RunFor(0.5f);
-        }
 
         /// <summary>Home on one server, the room lobby loaded, then a room chosen by its button; true once the machine shows the balance.</summary>
         static void ToMachine(string room, string balance)

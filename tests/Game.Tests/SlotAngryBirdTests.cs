@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using View.GamePlay.Slot;
 using Xunit;
+using static Game.Tests.LoginTests;
 using static Game.Tests.TaiXiuTests;
 
 namespace Game.Tests
@@ -67,7 +68,7 @@ namespace Game.Tests
             using (Servers s = EnterMachine(Machine()))
             {
                 Assert.Equal(new[] { 7L, 8L, 9L, -1L }, new[] { Seated(0), Seated(1), Seated(2), Seated(3) });
-                Assert.Equal("SLOT3", (string)Request(s.GameLog, "JKP0")[((int)SLT_ParameterCode.GameId).ToString()]);
+                Assert.Equal("SLOT3", (string)First(s.GameLog, "JKP0")[((int)SLT_ParameterCode.GameId).ToString()]);
                 Frames.Until(() => Text("txtJackpot") == "765.432");
                 Assert.Equal("765.432", Text("txtJackpot"));
                 Assert.True(Find("bgContentGamePlay/x4Jackpot").activeSelf);
@@ -75,7 +76,7 @@ namespace Game.Tests
                 Scene.Click(Find("Footer/BtnRoll"));
                 Assert.Equal("4.900", Text("txtMoneyPlayer"));
                 Assert.True(Frames.Until(() => Sent(s.GameLog, "SLT2").Count == 1 && Text("txtMoneyWin") == "135"));
-                Assert.Equal(100, Field(Request(s.GameLog, "SLT2"), SLT_ParameterCode.Blind));
+                Assert.Equal(100, Field(First(s.GameLog, "SLT2"), SLT_ParameterCode.Blind));
                 Assert.Equal(new[] { "sprites_6", "sprites_2", "sprites_6" }, new[] { Sprite("_columnResult3x3_0/Item_1/imgResult"), Sprite("_columnResult3x3_1/Item_2/imgResult"), Sprite("_columnResult3x3_2/Item_3/imgResult") });
                 Assert.True(Frames.Until(() => Text("txtMoneyPlayer") == "5.035"));
                 Assert.Equal(5035, ClientConfig.UserInfo.CASH_GOLD);
@@ -84,7 +85,7 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Find("Header/BtnBack").ExistingComponent<CoUp.View.UIButton>().interactable));
                 Scene.Click(Find("Header/BtnBack"));
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.LobbyLog, "ATH0").Count == 2));
-                Request(s.GameLog, "SLT7");
+                First(s.GameLog, "SLT7");
                 Assert.Single(Sent(s.GameLog, "SLT7"));
                 Assert.Equal(string.Empty, ServerConfig.GAMESERVER_HOST);
             }
@@ -175,7 +176,7 @@ namespace Game.Tests
                 Scene.Click(Find("playersManager/players_1"));
                 Scene.Click(Scene.Find("Static/popupEffects/tfButtons/Beer/beer"));
                 Assert.True(Frames.Until(() => Find("playersManager/tfEffects/beer(Clone)") != null));
-                JObject emote = Request(s.GameLog, "SLT6");
+                JObject emote = First(s.GameLog, "SLT6");
                 Assert.Equal(8L, Field(emote, SLT_ParameterCode.ToID));
                 Assert.Equal(4000, ClientConfig.UserInfo.CASH_GOLD);
                 Assert.Equal("4.000", Text("txtMoneyPlayer"));
@@ -212,7 +213,7 @@ namespace Game.Tests
                 Scene.Click(Find("Header/BtnTop"));
                 Assert.True(Frames.Until(() => (row = Find("Feautures/PanelRichestMan/Popup/Background/Content/ScrollView/Content/itemRichestMan(Clone)")) != null));
                 Assert.Equal("red", Scene.Text(row, "txtAccount"));
-                Assert.Equal("SLOT3", (string)Request(s.GameLog, "SLT4")[((int)SLT_ParameterCode.GameId).ToString()]);
+                Assert.Equal("SLOT3", (string)First(s.GameLog, "SLT4")[((int)SLT_ParameterCode.GameId).ToString()]);
             }
         }
     }

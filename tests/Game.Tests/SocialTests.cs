@@ -25,7 +25,6 @@ namespace Game.Tests
 
         public void Dispose() { LogOut(); }
 
-        static object Reply(object fields) { return new { reply = fields }; }
 
         /// <summary>Play now to home; `rest` adds code runs to the lobby script.</summary>
         static ServerProcess Home(Dictionary<string, object> rest)
@@ -381,7 +380,7 @@ namespace Game.Tests
                 Assert.Equal(new Vector3(200, 50, 0), beer.transform.localPosition);
                 Assert.True(beer.ExistingComponent<Animator>().enabled);
 
-                GreyhoundTests.Push(s.Game, "BSF10", new { FromID = 12, ToID = 11, Action = "kiss" });
+                Push(s.Game, "BSF10", new { FromID = 12, ToID = 11, Action = "kiss" });
                 GameObject kiss = null;
                 Assert.True(Frames.Until(() => (kiss = Scene.Find("TaiXiuScene/tfEffects/kiss(Clone)")) != null));
                 Assert.True(Dist(kiss.transform.localPosition, new Vector3(300, 80, 0)) < Dist(kiss.transform.localPosition, new Vector3(200, 50, 0)));

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.LoginTests;
 
 namespace Game.Tests
 {
@@ -21,10 +22,9 @@ namespace Game.Tests
             public ServerProcess Game, Lobby;
             public List<string> GameLog { get { return Game.Requests; } }
             public List<string> LobbyLog { get { return Lobby.Requests; } }
-            public void Dispose() { if (Lobby != null) Lobby.Dispose(); Game.Dispose(); ClientConfig.UserInfo.UNAME = string.Empty; ClientConfig.UserInfo.ClearUserInfo(); }
+            public void Dispose() { if (Lobby != null) Lobby.Dispose(); Game.Dispose(); LogOut(); }
         }
 
-        internal static object Reply(object fields) { return new { reply = fields }; }
 
         /// <summary>The lobby: play now, one tile (on the game server's port), the home scene's side requests.</summary>
         static string LobbyScript(string gameId, int port, long cash)
@@ -39,21 +39,6 @@ namespace Game.Tests
             });
         }
 
-        internal static List<JObject> Sent(List<string> log, string code)
-        {
-            List<JObject> found = new List<JObject>();
-            lock (log)
-                foreach (string line in log)
-                    if (line.StartsWith("<- " + code + " ")) found.Add(JObject.Parse(line.Substring(line.IndexOf('{'))));
-            return found;
-        }
-
-        /// <summary>The first request of one code run, once the server has logged it.</summary>
-        internal static JObject Request(List<string> log, string code)
-        {
-            Assert.True(Frames.Until(() => Sent(log, code).Count > 0));
-            return Sent(log, code)[0];
-        }
 
         /// <summary>True when no request of the code run reaches the server within half a second.</summary>
         internal static bool NoneSent(List<string> log, string code) { return !Frames.Until(() => Sent(log, code).Count > 0, 0.5f); }
@@ -63,8 +48,6 @@ namespace Game.Tests
         internal static Servers Enter(string gameId, string sceneName, long cash, Dictionary<string, object> game, Func<Servers, bool> ready)
         {
             Frames.Fresh();
-            ClientConfig.UserInfo.UNAME = string.Empty;
-            ClientConfig.UserInfo.ClearUserInfo();
             game["ATH0"] = Reply(new { UserId = 7, Nickname = "bob", Cash = cash, Session = "s1", Avatar = "", GameId = gameId });
             Servers s = new Servers { Game = new ServerProcess(JsonConvert.SerializeObject(game)) };
             try
@@ -87,7 +70,6 @@ namespace Game.Tests
             }
         }
 
-        internal static void Push(ServerProcess server, string code, object fields) { server.Command("push " + code + " " + JsonConvert.SerializeObject(fields)); }
 
         static long[] Doors(params long[] pairs)
         {
@@ -168,14 +150,14 @@ namespace Game.Tests
 
                 Scene.Click(Find("DoorBettings_1"));
                 Assert.True(Frames.Until(() => Seat(0, "txtMoney") == "299.000"));
-                JObject bet = Request(s.GameLog, "BSF2");
+                JObject bet = First(s.GameLog, "BSF2");
                 Assert.Equal(new[] { 1L, 1000L }, new[] { (long)bet[((int)BSF_ParameterCode.SlotId).ToString()], (long)bet[((int)BSF_ParameterCode.CashBet).ToString()] });
                 Assert.Equal(new[] { "3.6K", "2K" }, new[] { Door(1, "txtTotal"), Door(1, "txtMybet") });
                 Assert.Equal(299000, ClientConfig.UserInfo.CASH_GOLD);
 
                 Scene.Click(Find("Header/BtnBack"));
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.LobbyLog, "ATH0").Count == 2));
-                Request(s.GameLog, "BSF1");
+                First(s.GameLog, "BSF1");
                 Assert.Single(Sent(s.GameLog, "BSF1"));
                 Assert.Equal(string.Empty, ServerConfig.GAMESERVER_HOST);
             }
@@ -190,7 +172,7 @@ namespace Game.Tests
                 Scene.Click(Find("Header/BtnVinhDanh"));
                 GameObject list = null;
                 Assert.True(Frames.Until(() => (list = Find("PanelFeatures/PanelRichestMan/Popup/Background/Content/ScrollView/Content")) != null && list.transform.childCount == 2));
-                Assert.Equal("TAI_XIU", (string)Request(s.GameLog, "SLT4")[((int)GameProtocol.SLT.SLT_ParameterCode.GameId).ToString()]);
+                Assert.Equal("TAI_XIU", (string)First(s.GameLog, "SLT4")[((int)GameProtocol.SLT.SLT_ParameterCode.GameId).ToString()]);
                 Assert.Equal(new[] { "rich", "9.000.000", "ann" }, new[] { Scene.Text(list.transform.GetChild(0).gameObject, "txtAccount"), Scene.Text(list.transform.GetChild(0).gameObject, "txtWin"), Scene.Text(list.transform.GetChild(1).gameObject, "txtAccount") });
             }
         }

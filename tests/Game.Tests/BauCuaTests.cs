@@ -14,9 +14,7 @@ namespace Game.Tests
     /// <summary>J43: the Bau Cua table (BauCuaScene) on its own game server: join, bets, results, back home.</summary>
     public class BauCuaTests : IDisposable
     {
-        const string Lobby = @"""UDT0"": { ""reply"": { ""LatestVersion"": ""4.0.2"", ""BundleUrl"": ""bundles"", ""IsEpicCard"": 1, ""GooglePurchase"": [] } },
-            ""ATH7"": { ""reply"": { ""Username"": ""trial01"", ""Password"": ""pw1234"" } },
-            ""ATH0"": { ""reply"": { ""UserId"": 7, ""Nickname"": ""bob"", ""Cash"": 50000, ""Session"": ""s1"", ""GameId"": """" } }, ";
+        const string Lobby = Udt0 + PlayNow + @"""ATH0"": { ""reply"": { ""UserId"": 7, ""Nickname"": ""bob"", ""Cash"": 50000, ""Session"": ""s1"", ""GameId"": """" } }, ";
 
         public void Dispose() { LogOut(); }
 

@@ -11,6 +11,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.LoginTests;
+using Servers = Game.Tests.TaiXiuTests.Servers;
 
 namespace Game.Tests
 {
@@ -23,48 +24,15 @@ namespace Game.Tests
             LogOut();
         }
 
-        /// <summary>The lobby and the game server a tile switches to.</summary>
-        internal sealed class Servers : IDisposable
-        {
-            public ServerProcess Lobby, Game;
-            public void Dispose() { Lobby.Dispose(); Game.Dispose(); }
-        }
-
-
-        /// <summary>Splash, play now, home and the game's tile; the game server answers from `game` (its ATH0 names the game).</summary>
-        internal static Servers Enter(string gameId, string sceneName, Dictionary<string, object> game)
-        {
-            Frames.Fresh();
-            game["ATH0"] = Reply(new { UserId = 7, Nickname = "bob", Cash = 300000, Session = "s1", Avatar = "", GameId = gameId });
-            Servers s = new Servers { Game = new ServerProcess(JsonConvert.SerializeObject(game)) };
-            s.Lobby = new ServerProcess(JsonConvert.SerializeObject(new Dictionary<string, object>
-            {
-                { "UDT0", Reply(new { LatestVersion = "4.0.2", BundleUrl = "bundles", IsEpicCard = 1, GooglePurchase = new int[0] }) },
-                { "ATH7", Reply(new { Username = "trial01", Password = "pw1234" }) },
-                { "ATH0", Reply(new { UserId = 7, Nickname = "bob", Cash = 300000, Session = "s1", Avatar = "", GameId = "" }) },
-                { "ATH8", Reply(new { Games = new[] { new { GameID = gameId, Active = true, IsShow = true, Address = "127.0.0.1", Port = s.Game.Port, Jackpots = new[] { 0, 0, 0 }, Blinds = new[] { 100, 1000, 10000 } } } }) }
-            })).UseAsLobby();
-            try
-            {
-                ToHome();
-                GameObject tile = null;
-                Assert.True(Frames.Until(() => (tile = Scene.Find("HomeScene/" + gameId + "_4.0.2")) != null && tile.activeInHierarchy && tile.ExistingComponent<CoUp.View.UIButton>() != null));
-                Scene.Click(tile);
-                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == sceneName && Sent(s.Game.Requests, "ATH0").Count == 1));
-            }
-            catch (Exception) { s.Dispose(); throw; }
-            return s;
-        }
-
-
-        static object Player(string nickname, long cash, long userId) { return new { Nickname = nickname, Cash = cash, Avatar = "", UserId = userId }; }
+        /// <summary>Splash, play now, home and the game's tile with 300,000 gold; the game server answers from `game`.</summary>
+        internal static Servers Enter(string gameId, string sceneName, Dictionary<string, object> game) { return TaiXiuTests.Enter(gameId, sceneName, 300000, game, s => true); }
 
         /// <summary>A betting round with 20 s left, 5000 on dog 0, ann seated; a bet on dog 0 comes back as my push.</summary>
         static Dictionary<string, object> Table()
         {
             return new Dictionary<string, object>
             {
-                { "RAD0", Reply(new { GameState = 2, RemainTime = 20, TotalBets = new long[] { 5000, 0, 0, 0, 0, 0 }, CurrentBets = new long[6], Players = new[] { Player("ann", 50000, 11) } }) },
+                { "RAD0", Reply(new { GameState = 2, RemainTime = 20, TotalBets = new long[] { 5000, 0, 0, 0, 0, 0 }, CurrentBets = new long[6], Players = new[] { TaiXiuTests.Player("ann", 50000, 11) } }) },
                 { "RAD2", new { reply = new { }, pushes = new[] { new { CodeRun = "RAD2", fields = new { Nickname = "bob", CurrentCash = 299000, CashBet = 1000, TotalBet = 6000, DogId = 0 } } } } },
                 { "RAD1", Reply(new { }) }
             };
@@ -112,7 +80,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "bob", "300.000", "ann", "50.000" }, new[] { Seat(0, "txtUserName"), Seat(0, "txtMoney"), Seat(1, "txtUserName"), Seat(1, "txtMoney") });
                 Assert.Equal("5K", Door(0, "txtTotal"));
                 Assert.InRange(int.Parse(Text("PanelBetting/Bg/Header/txtCountTime")), 17, 20);
-                Push(s.Game, "RAD6", new { GameState = 2, RemainTime = 10, WinFactors = new[] { new[] { 2.5f, 1.5f }, new[] { 3f, 2f }, new[] { 4f, 2f }, new[] { 5f, 3f }, new[] { 6f, 3f }, new[] { 8f, 4f } }, Players = new[] { Player("ann", 50000, 11) } });
+                Push(s.Game, "RAD6", new { GameState = 2, RemainTime = 10, WinFactors = new[] { new[] { 2.5f, 1.5f }, new[] { 3f, 2f }, new[] { 4f, 2f }, new[] { 5f, 3f }, new[] { 6f, 3f }, new[] { 8f, 4f } }, Players = new[] { TaiXiuTests.Player("ann", 50000, 11) } });
                 Assert.True(Frames.Until(() => Door(5, "txtWinFactor") == "x8 x4"));
 
                 BetOn(0);
@@ -233,7 +201,7 @@ namespace Game.Tests
         public void SittingDuringTheRaceRunsTheDogsFromTheReply()
         {
             Dictionary<string, object> game = Table();
-            game["RAD0"] = Reply(new { GameState = 3, RemainTime = 12, TotalBets = new long[6], CurrentBets = new long[6], DogRacings = Dogs(), Players = new[] { Player("ann", 50000, 11) } });
+            game["RAD0"] = Reply(new { GameState = 3, RemainTime = 12, TotalBets = new long[6], CurrentBets = new long[6], DogRacings = Dogs(), Players = new[] { TaiXiuTests.Player("ann", 50000, 11) } });
             using (Servers s = Enter("RACING_DOG", "GreyhoundRacingScene", game))
             {
                 Assert.True(Frames.Until(() => Shown("PanelRackTrack") && Text("PanelRackTrack/Dogs/dogs_2/txtRank") == "1"));

@@ -17,8 +17,7 @@ namespace Game.Tests
     /// demo room, pop-ups, emotes, chat) and the honours pop-ups.</summary>
     public class PokemonTests : IDisposable
     {
-        const string Lobby = @"""UDT0"": { ""reply"": { ""LatestVersion"": ""4.0.2"", ""BundleUrl"": ""bundles"", ""IsEpicCard"": 1, ""GooglePurchase"": [] } },
-            ""ATH7"": { ""reply"": { ""Username"": ""trial01"", ""Password"": ""pw1234"" } }, ";
+        const string Lobby = Udt0 + PlayNow;
         const string Rooms = @"""Blinds"": [100, 1000, 10000], ";
         const string Tops = @"""SLT4"": { ""reply"": { ""Tops"": [ { ""Nickname"": ""misty"", ""Blind"": 10000, ""WinCash"": 98765432, ""Description"": """", ""CreateTime"": ""d1"" },
             { ""Nickname"": ""brock"", ""Blind"": 100, ""WinCash"": 5000, ""Description"": """", ""CreateTime"": ""d2"" },

@@ -354,7 +354,7 @@ namespace Game.Tests
                 { "BSF10", Reply(new { ToID = 11, Action = "beer", CurrentCash = 299000 }) },
                 { "ACC0", Reply(new { UserId = 11, Nickname = "ann", Games = new int[0], VipDetails = new int[0], IsFriend = 10 }) }
             };
-            using (GreyhoundTests.Servers s = GreyhoundTests.Enter("TAI_XIU", "TaiXiuScene", game))
+            using (TaiXiuTests.Servers s = TaiXiuTests.Enter("TAI_XIU", "TaiXiuScene", 300000, game, ready => true))
             {
                 const string players = "TaiXiuScene/Background/Players/";
                 Assert.True(Frames.Until(() => Scene.Text(Scene.Find(players + "Player1"), "Info/bgInfo/txtUserName") == "ann"));

@@ -78,7 +78,7 @@ namespace Game.Tests
             return doors;
         }
 
-        static object Player(string nickname, long cash, long userId) { return new { Nickname = nickname, Cash = cash, Avatar = "", UserId = userId }; }
+        internal static object Player(string nickname, long cash, long userId) { return new { Nickname = nickname, Cash = cash, Avatar = "", UserId = userId }; }
 
         /// <summary>A betting round: ann and cid seated, doors 0 and 1 holding bets (1000 of them mine).</summary>
         static object Betting()

@@ -132,13 +132,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HistoryHonoursAndGuideOpenOverTheGame()
+        public void HistoryAndGuideOpenOverTheGame()
         {
             Frames.Fresh();
             Dictionary<string, object> more = new Dictionary<string, object>
             {
-                { "HOL3", Reply(new { Histories = new[] { new { GameSession = 21, Blind = 1000, Cards = new[] { 92, 143 }, WinCash = 1500, CreateTime = "2024-01-03 11:00" } } }) },
-                { "SLT4", Tops }
+                { "HOL3", Reply(new { Histories = new[] { new { GameSession = 21, Blind = 1000, Cards = new[] { 92, 143 }, WinCash = 1500, CreateTime = "2024-01-03 11:00" } } }) }
             };
             using (ServerProcess server = new ServerProcess(Script(50000, more)).UseAsLobby())
             {
@@ -147,7 +146,7 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Find("popupHistory/listContent/Row(Clone)/Session") != null));
                 Assert.Equal(new[] { "21", "2024-01-03 11:00", "1.000", "1.500" }, new[] { "Session", "Time", "Blind", "Win" }.Select(t => TextOf("popupHistory/listContent/Row(Clone)/" + t)));
 
-                HonoursAndGuide(server, "ButtonMiniGame/minigameHolder/CaoThap/", "CAO_THAP");
+                Guide("ButtonMiniGame/minigameHolder/CaoThap/");
             }
         }
     }

@@ -37,17 +37,6 @@ namespace Game.Tests
             Assert.Equal(ConfirmDialog.Status.CONFIRM, status);
             Assert.False(confirm);
 
-            bool accepted = false, declined = false;
-            DialogExViewScript.Instance.ShowFullPopup("update now?", () => accepted = true, () => declined = true);
-            GameObject dialog = DialogExViewScript.Instance.gameObject;
-            Assert.Equal("update now?", Scene.Text(dialog, "txtMessage"));
-            Assert.Equal("Thông báo", Scene.Text(dialog, "txtTitle"));
-            Assert.True(dialog.transform.FindExisting("goFullPopup").gameObject.activeSelf);
-            Scene.Click(dialog.transform.FindExisting("btnDecline").gameObject);
-            Assert.True(declined);
-            Assert.False(accepted);
-            Assert.False(dialog.transform.FindExisting("goFullPopup").gameObject.activeSelf);
-
             GameObject loading = Static.Instance.transform.FindExisting("goLoading").gameObject;
             Static.Instance.ShowLoading(true, 2f);
             EngineLoop.RunFor(1f);

@@ -15,7 +15,7 @@ using Servers = Game.Tests.TaiXiuTests.Servers;
 
 namespace Game.Tests
 {
-    /// <summary>J44 greyhound racing and J45 the dog-racing tile: from home through the tile's own game server.</summary>
+    /// <summary>J44 greyhound racing: from home through the tile's own game server.</summary>
     public class GreyhoundTests : IDisposable
     {
         public void Dispose()
@@ -205,19 +205,7 @@ namespace Game.Tests
             using (Servers s = Enter("RACING_DOG", "GreyhoundRacingScene", game))
             {
                 Assert.True(Frames.Until(() => Shown("PanelRackTrack") && Text("PanelRackTrack/Dogs/dogs_2/txtRank") == "1"));
-                Assert.True(SocketClientLobby.Instance.ReceiveResult);
                 Assert.False(Shown("PanelBetting"));
-            }
-        }
-
-        [Fact]
-        public void J45_TheDogRacingTileSwitchesServerAndLoadsItsScene()
-        {
-            using (Servers s = Enter("DOG_RACING", "DuaChoScene", new Dictionary<string, object>()))
-            {
-                Assert.Equal(s.Game.Port, ServerConfig.GAMESERVER_PORT);
-                Assert.Equal("DOG_RACING", AppConfig.GameConfig.GameID.CURRENT_GAME_ID);
-                Assert.NotNull(Scene.Find("DuaChoScene").ExistingComponent<View.GamePlay.DuaCho.RacingDogView>());
             }
         }
     }

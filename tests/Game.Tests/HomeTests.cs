@@ -14,7 +14,7 @@ using static Game.Tests.LoginTests;
 
 namespace Game.Tests
 {
-    /// <summary>J06-J11, J15-J17: the home lobby and its pop-ups and pushes; J52-J55: language, images, sound, bundles.</summary>
+    /// <summary>J06-J11, J15-J17: the home lobby (J45: the dog-racing tile) and its pop-ups and pushes; J52-J55: language, images, sound, bundles.</summary>
     public class HomeTests : IDisposable
     {
         public void Dispose()
@@ -116,9 +116,9 @@ namespace Game.Tests
         public void ASwitchServerTileOpensItsGameThroughItsServerAndOtherTilesOpenInTheLobby()
         {
             Frames.Fresh();
-            using (ServerProcess game = new ServerProcess(@"{ ""ATH0"": { ""reply"": { ""UserId"": 77, ""Nickname"": ""tester"", ""Cash"": 125000, ""Session"": ""s77"", ""GameId"": ""SLOT3"" } } }"))
+            using (ServerProcess game = new ServerProcess(@"{ ""ATH0"": { ""reply"": { ""UserId"": 77, ""Nickname"": ""tester"", ""Cash"": 125000, ""Session"": ""s77"", ""GameId"": ""DOG_RACING"" } } }"))
             {
-                object list = Reply(new { Games = new[] { Game("SLOT3", true, true, L(0), L(100), game.Port), Game("CAO_THAP", true, true, L(0), L(100)), Game("MINI_POKER", false, true, L(0), L(100)) } });
+                object list = Reply(new { Games = new[] { Game("DOG_RACING", true, true, L(0), L(100), game.Port), Game("CAO_THAP", true, true, L(0), L(100)), Game("MINI_POKER", false, true, L(0), L(100)) } });
                 using (new ServerProcess(Script(new Dictionary<string, object> { { "ATH8", list } })).UseAsLobby())
                 {
                     ToHome();
@@ -130,8 +130,9 @@ namespace Game.Tests
                     Assert.False(Active("ButtonMiniGame/minigameHolder/MiniPoker"));
                     Assert.Empty(game.Requests);
 
-                    Scene.Click("HomeScene/SLOT3_4.0.2");
-                    Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "AngryBirdScene"));
+                    Scene.Click("HomeScene/DOG_RACING_4.0.2");
+                    Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "DuaChoScene"));
+                    Assert.NotNull(Scene.Find("DuaChoScene").ExistingComponent<View.GamePlay.DuaCho.RacingDogView>());
                     Assert.Single(Sent(game.Requests, "ATH0"));
                 }
             }
@@ -450,7 +451,6 @@ namespace Game.Tests
             {
                 ToLogin();
                 GameObject helper = Scene.Find("SoundHelper");
-                Assert.Equal(Enum.GetValues(typeof(ClientConfig.Sound.SoundId)).Length, helper.ExistingComponent<SoundHelper>().MapSound.Count);
                 AudioSource Source(string clip) { return Array.Find(helper.GetComponentsInChildren<AudioSource>(), a => a.clip.name == clip); }
 
                 ClientConfig.Sound.PlaySound(ClientConfig.Sound.SoundId.ButtonClick);

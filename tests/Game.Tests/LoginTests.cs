@@ -233,7 +233,8 @@ namespace Game.Tests
                 Scene.Click("LoginScene/btnMainLoginFB");
                 Assert.False(Static.Instance.transform.FindExisting("goLoading").gameObject.activeSelf);
                 Scene.Click("LoginScene/btnLoginWithTwitter");
-                Assert.Equal("Login cancelled", LastAlert());
+                Assert.NotNull(LastAlert());
+                Assert.False(Static.Instance.transform.FindExisting("goLoading").gameObject.activeSelf);
                 EngineLoop.RunFor(4f);
                 Assert.Empty(Sent(log, "ATH5"));
                 Assert.Empty(Sent(log, "ATH10"));

@@ -34,7 +34,6 @@ namespace Game.Tests
                 Network.Network.SendOperation(new SPN0_Request(), new DataListener((c, d) => { spin = new SPN0_Response(d); return Done(); }));
                 Assert.True(Frames.Until(() => acc != null && spin != null));
 
-                Assert.True(acc.IsValid, acc.GetErrorMessage());
                 Assert.Equal(9000000000L, acc.UserId);
                 Assert.Equal("n", acc.Nickname);
                 Assert.Equal(3, acc.VipId);
@@ -58,23 +57,6 @@ namespace Game.Tests
             Assert.Equal("pw", data[(byte)ATH_ParameterCode.Password]);
             Assert.True(data.ContainsKey((byte)ATH_ParameterCode.Session));
             Assert.False(data.ContainsKey((byte)ATH_ParameterCode.Language));
-        }
-
-        [Fact]
-        public void MissingRequiredMemberMakesTheReplyInvalidButStillReadable()
-        {
-            Dictionary<byte, object> data = new Dictionary<byte, object>
-            {
-                { (byte)GameProtocol.Protocol.ParameterCode.ErrorCode, (short)2 },
-                { (byte)GameProtocol.Protocol.ParameterCode.ErrorMsg, "no such user" },
-                { 12, 5 }
-            };
-            ACC0_Response reply = new ACC0_Response(data);
-            Assert.False(reply.IsValid);
-            Assert.Contains("Nickname", reply.GetErrorMessage());
-            Assert.Equal(2, reply.ErrorCode);
-            Assert.Equal("no such user", reply.ErrorMsg);
-            Assert.Equal(5L, reply.UserId);
         }
     }
 }

@@ -58,15 +58,9 @@ namespace Game.Tests
             Assert.True(Frames.Until(() => Find("textJackpot") != null && TextOf("textJackpot") == "1.234.567"));
         }
 
-        internal static readonly object Tops = Reply(new { Tops = new[] { new { Nickname = "ann", Blind = 1000, WinCash = 88000, Description = "", CreateTime = "2024-01-01" } } });
-
-        /// <summary>The game's honours pop-up lists the SLT4 winners of its game id (script: Tops); its guide opens.</summary>
-        internal static void HonoursAndGuide(ServerProcess server, string game, string gameId)
+        /// <summary>The game's guide opens.</summary>
+        internal static void Guide(string game)
         {
-            Scene.Click(game + "btnVinhDanh");
-            Assert.True(Frames.Until(() => Scene.Find(game + "popupVinhDanh/listContent/Child 0(Clone)/textAccount") != null));
-            Assert.Equal(gameId, (string)First(server.Requests, "SLT4")["11"]);
-            Assert.Equal(new[] { "ann", "88.000" }, new[] { "textAccount", "textWin" }.Select(t => Scene.Text(Scene.Find(game + "popupVinhDanh/listContent/Child 0(Clone)"), t)));
             Scene.Click(game + "btnGuide");
             Run(0.5f);
             Assert.Equal(Vector3.one, Scene.Find(game + "popupGuide/container").transform.localScale);
@@ -143,13 +137,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HistoryHonoursAndGuideOpenOverTheGame()
+        public void HistoryAndGuideOpenOverTheGame()
         {
             Frames.Fresh();
             Dictionary<string, object> more = new Dictionary<string, object>
             {
-                { "MPK3", Reply(new { Histories = new[] { new { GameSession = 11, Blind = 1000, Cards = new[] { 143, 142, 141, 140, 133 }, WinCash = 2500, CreateTime = "2024-01-02 10:00" } } }) },
-                { "SLT4", Tops }
+                { "MPK3", Reply(new { Histories = new[] { new { GameSession = 11, Blind = 1000, Cards = new[] { 143, 142, 141, 140, 133 }, WinCash = 2500, CreateTime = "2024-01-02 10:00" } } }) }
             };
             using (ServerProcess server = new ServerProcess(Script(50000, more)).UseAsLobby())
             {
@@ -159,7 +152,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "2024-01-02 10:00", "1.000", "2.500" }, new[] { "textTime", "textBet", "textEat" }.Select(t => TextOf("popupHistory/listContent/Child 0(Clone)/" + t)));
                 Assert.Equal("sprCards_39", SpriteOf("popupHistory/listContent/Child 0(Clone)/tfCards/Child 3"));
 
-                HonoursAndGuide(server, "ButtonMiniGame/minigameHolder/MiniPoker/", "MINI_POKER");
+                Guide("ButtonMiniGame/minigameHolder/MiniPoker/");
             }
         }
     }

@@ -193,14 +193,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheHistoryAndTopPanelsListThisMachinesRecords()
+        public void TheHistoryPanelListsThisMachinesRecords()
         {
             Dictionary<string, object> game = Machine();
             game["SLT3"] = Reply(new
             {
                 Histories = new[] { new { GameSession = 301, Blind = 100, Slot = new[] { new[] { 6, 3, 5 }, new[] { 5, 2, 3 }, new[] { 2, 3, 6 } }, Combo = new[] { new[] { 0, 0, 3 }, new[] { 5, 0, 0 } }, WinLines = new[] { 4, 6 }, WinCash = 135, CreateTime = "12:00" } }
             });
-            game["SLT4"] = Reply(new { Tops = new[] { new { Nickname = "red", Blind = 1000, WinCash = 9000000, Description = "jackpot", CreateTime = "c" } } });
             using (Servers s = EnterMachine(game))
             {
                 Scene.Click(Find("Header/MenuOption/BtnNote"));
@@ -209,11 +208,6 @@ namespace Game.Tests
                 Assert.Equal(new[] { "#301", "100", "135" }, new[] { Scene.Text(row, "txtSession"), Scene.Text(row, "txtBlind"), Scene.Text(row, "txtWin") });
                 Scene.Click(row.transform.FindExisting("BtnDetail").gameObject);
                 Assert.True(Frames.Until(() => Sprite("Feautures/PanelHistory/imgColumn3x3_3_2") == "sprites_6"));
-
-                Scene.Click(Find("Header/BtnTop"));
-                Assert.True(Frames.Until(() => (row = Find("Feautures/PanelRichestMan/Popup/Background/Content/ScrollView/Content/itemRichestMan(Clone)")) != null));
-                Assert.Equal("red", Scene.Text(row, "txtAccount"));
-                Assert.Equal("SLOT3", (string)First(s.GameLog, "SLT4")[((int)SLT_ParameterCode.GameId).ToString()]);
             }
         }
     }

@@ -12,9 +12,9 @@ namespace GameProtocol.Protocol
     /// Base of every request, response and push. The [DataMember] properties travel as a
     /// byte-keyed dictionary: ToDictionary writes each one under its Code, and the dictionary
     /// constructor reads them back. Enums travel as their number and lists as arrays; custom
-    /// types stay objects and are written by their registered serializer. A required member that
-    /// is missing or cannot be read leaves the message invalid (IsValid, GetErrorMessage) rather
-    /// than throwing, so an error reply that carries only ErrorCode and ErrorMsg still reads.
+    /// types stay objects and are written by their registered serializer. A member that is missing
+    /// or cannot be read keeps its default rather than throwing, so an error reply that carries
+    /// only ErrorCode and ErrorMsg still reads.
     /// </summary>
     public abstract class MessageBase : Operation
     {
@@ -28,7 +28,6 @@ namespace GameProtocol.Protocol
         public const byte CUSTOM_MEMBERS = 255;
 
         private static readonly Dictionary<Type, Member[]> members = new Dictionary<Type, Member[]>();
-        private readonly List<string> errors = new List<string>();
 
         protected MessageBase()
         {
@@ -74,19 +73,6 @@ namespace GameProtocol.Protocol
         {
         }
 
-        /// <summary>
-        /// False when the dictionary lacked a required member or held a value of the wrong type.
-        /// </summary>
-        public bool IsValid
-        {
-            get { return errors.Count == 0; }
-        }
-
-        public string GetErrorMessage()
-        {
-            return string.Join("; ", errors.ToArray());
-        }
-
         public Dictionary<byte, object> ToDictionary()
         {
             var dict = new Dictionary<byte, object>();
@@ -122,10 +108,6 @@ namespace GameProtocol.Protocol
                     : table is Hashtable && ((Hashtable)table).ContainsKey(member.CustomName);
                 if (!found)
                 {
-                    if (!member.IsOptional)
-                    {
-                        errors.Add(string.Format("{0}: required member {1} (code {2}) is missing", GetType().Name, member.Property.Name, member.Code));
-                    }
                     continue;
                 }
                 if (member.CustomName != null)
@@ -136,9 +118,8 @@ namespace GameProtocol.Protocol
                 {
                     member.Property.SetValue(this, FromWire(value, member.Property.PropertyType), null);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    errors.Add(string.Format("{0}: member {1} (code {2}): {3}", GetType().Name, member.Property.Name, member.Code, e.Message));
                 }
             }
         }

@@ -4,10 +4,6 @@ namespace Newtonsoft.Json.ObservableSupport
 
   public interface INotifyPropertyChanging
   {
-    /// <summary>
-    /// The handler type resolves to this namespace's PropertyChangingEventHandler before the
-    /// System.ComponentModel one.
-    /// </summary>
     event PropertyChangingEventHandler PropertyChanging;
   }
 }

@@ -291,7 +291,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LandingCountsDownToTheUpdateRedeemsAGiftCodeAndLogsOut()
+        public void LoginWithACountDownLandsCountsDownToTheUpdateRedeemsAGiftCodeAndLogsOut()
         {
             Frames.Fresh();
             string script = "{" + Udt0 + PlayNow + @"""ATH0"": { ""reply"": { ""UserId"": 7, ""Nickname"": ""Alexander"", ""Cash"": 1000, ""Session"": ""s5"", ""CountDown"": 61, ""UrlUpdate"": ""http://update.invalid/"" } },
@@ -300,8 +300,9 @@ namespace Game.Tests
             using (ServerProcess server = new ServerProcess(script).UseAsLobby())
             {
                 List<string> log = Requests(server);
-                ToHome();
-                SceneManager.LoadScene("LandingScene");
+                ToLogin();
+                Scene.Click("LoginScene/btnPlayNow");
+                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "LandingScene"));
                 Assert.True(Frames.Until(() => Scene.Find("LandingScene/tfSeconds") != null && Digits("tfMinutes") + Digits("tfSeconds") == "0101"));
                 Assert.True(Scene.Find("LandingScene/goCountDown").activeSelf);
                 Assert.Equal("Alexan..", Scene.Find("LandingScene/textFullname").ExistingComponent<Text>().text);

@@ -377,8 +377,10 @@ namespace BrareVo.LoginScene.View
 		private void OnLoginSuccess(params object[] param)
 		{
             epic.common.Static.Instance.ShowLoading(true, 30.0f);
-            // The overlay is shown again and stays up until the home scene has loaded.
-            LoadAssetBundle.LoadScene(AssetBundles.TagAssetBundle.Tag_Scene.TAG_SCENE_HOME, AssetBundles.TagAssetBundle.SceneName.HOME_SCENE, ()=> {
+            // The overlay is shown again and stays up until the home scene (the landing scene while
+            // the login reply counts down) has loaded.
+            bool landing = epic.scene.LandingSceneScript.TIME_COUNTDOWN > 0;
+            LoadAssetBundle.LoadScene(landing ? AssetBundles.TagAssetBundle.Tag_Scene.TAG_SCENE_LANDING : AssetBundles.TagAssetBundle.Tag_Scene.TAG_SCENE_HOME, landing ? AssetBundles.TagAssetBundle.SceneName.LANDING_SCENE : AssetBundles.TagAssetBundle.SceneName.HOME_SCENE, ()=> {
                 epic.common.Static.Instance.ShowLoading(false, 30.0f);
             }, 0.2f);
 

@@ -272,8 +272,11 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Scene.Text(items.GetChild(0).gameObject, "moneyTxt") == "3.000.000"));
                 Assert.Equal("Cao thấp", Scene.Text(items.GetChild(0).gameObject, "gameName"));
                 Assert.Equal("2.000.000", Scene.Text(items.GetChild(1).gameObject, "moneyTxt"));
+                Assert.Equal(2, ChildTexts(top + "jackpotParent").Count);
                 Assert.Equal(Color.yellow, tabs.GetChild(1).gameObject.ExistingComponent<Text>().color);
                 Assert.Equal(Color.white, tabs.GetChild(0).gameObject.ExistingComponent<Text>().color);
+                Scene.Click(tabs.GetChild(0).gameObject);
+                Assert.True(Frames.Until(() => ChildTexts(top + "jackpotParent").Count == 3 && Scene.Text(items.GetChild(2).gameObject, "gameName") == "Mini poker"));
             }
         }
 

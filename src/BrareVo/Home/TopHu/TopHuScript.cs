@@ -50,7 +50,7 @@ namespace BrareVo.Home.TopHu
         /// </summary>
         Dictionary<string, long> dicJackpot = new Dictionary<string, long>();
         /// <summary>
-        /// One item per GameID, reused across refreshes and blind changes so items are not spawned
+        /// One item per GameID, reused across refreshes of one blind so items are not spawned
         /// again.
         /// </summary>
         private Dictionary<string, GameObject> dicJackpotGame = new Dictionary<string, GameObject>();
@@ -192,6 +192,9 @@ namespace BrareVo.Home.TopHu
             // Only one refresh loop may run; switching blind replaces the loop for the old blind.
             if(corInitJackPot != null)
                 StopCoroutine(corInitJackPot);
+            // The old blind's rows go back to the pool, so only the chosen blind's games are listed.
+            DestroyTopHuChild(topHuItemObj);
+            dicJackpotGame.Clear();
             corInitJackPot = StartCoroutine(IEInitJackPot(bindId));
         }
         private IEnumerator IEInitJackPot(long bindId)

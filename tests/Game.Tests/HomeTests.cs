@@ -309,7 +309,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FloatingButtonOpensItsPanelAndAMiniGame()
+        public void FloatingButtonOpensItsPanelMiniPokerAndCaoThap()
         {
             Frames.Fresh();
             using (new ServerProcess(Script(new Dictionary<string, object>())).UseAsLobby())
@@ -321,6 +321,9 @@ namespace Game.Tests
                 Scene.Click("ButtonMiniGame/btnMiniPoker");
                 Assert.True(Frames.Until(() => Active("ButtonMiniGame/minigameHolder/MiniPoker/inGame")));
                 Assert.True(Frames.Until(() => Active("ButtonMiniGame/btnButton") && !Active("ButtonMiniGame/btnPanel")));
+                Scene.Click("ButtonMiniGame/btnButton");
+                Scene.Click("ButtonMiniGame/btnCaoThap");
+                Assert.True(Frames.Until(() => Active("ButtonMiniGame/minigameHolder/CaoThap/inGame")));
             }
         }
 

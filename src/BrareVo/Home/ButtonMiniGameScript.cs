@@ -123,10 +123,9 @@ namespace BrareVo.Home
 
         private void AddButtonListener()
         {
-            // Cao Thap is not wired here, so BtnCaoThapClicked runs only if it is called from
-            // elsewhere.
             btnTrenDuoi.onClick.AddListener(BtnTrenDuoiClicked);
             btnMiniPoker.onClick.AddListener(BtnMiniPokerClicked);
+            btnCaoThap.onClick.AddListener(BtnCaoThapClicked);
             btnVQMM.onClick.AddListener(BtnSpinClicked);
             btnFourSpirits.onClick.AddListener(BtnFourSpiritsClicked);
         }

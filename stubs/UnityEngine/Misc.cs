@@ -59,7 +59,7 @@ namespace UnityEngine
 
         public static void Quit() { QuitRequested = true; PlayerPrefs.Save(); Debug.Log("Application.Quit"); }
 
-        public static void ExternalCall(string functionName, params object[] args) { Debug.Log("Application.ExternalCall (no browser): " + functionName); }
+        public static void ExternalCall(string functionName, params object[] args) { Debug.Log("Application.ExternalCall (no browser): " + functionName + " " + string.Join(" ", args)); }
 
         public static void ExternalEval(string script) { Debug.Log("Application.ExternalEval (no browser): " + script); }
     }

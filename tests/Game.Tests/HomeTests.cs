@@ -109,6 +109,7 @@ namespace Game.Tests
                 int asked = Sent(server.Requests, "ATH8").Count;
                 Assert.True(Frames.Until(() => ChildTexts("HomeScene/SLOT3_4.0.2/Jackpots")[0] == "1.500.000"));
                 Assert.True(Sent(server.Requests, "ATH8").Count > asked);
+                Assert.Null(Scene.Find("WelvaToInitializer/WelvaToPopup"));
             }
         }
 
@@ -367,17 +368,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WelvaToPopupLoadsItsImageAndItsButtonOpensTheLink()
+        public void WelvaToPopupOpensOnTheFirstHomeVisitWithTheUdt0ImageAndItsButtonOpensTheUdt0Link()
         {
             Frames.Fresh();
-            using (new ServerProcess(Script(new Dictionary<string, object>())).UseAsLobby())
+            object udt0 = Reply(new { LatestVersion = "4.0.2", BundleUrl = "bundles", IsEpicCard = 1, GooglePurchase = new int[0], WelvaToImage = PngUrl("promo"), WelvaToUrl = "https://promo.example/" });
+            using (new ServerProcess(Script(new Dictionary<string, object> { { "UDT0", udt0 } })).UseAsLobby())
             {
                 ToHome();
-                WelvaToInitializer.Instance.ShowPopup(PngUrl("promo"), "https://promo.example/");
                 const string popup = "WelvaToInitializer/WelvaToPopup/";
                 Assert.True(Frames.Until(() => Scene.Find(popup + "panelImage") != null && Scene.Find(popup + "panelImage").ExistingComponent<Image>().sprite.texture.width == 150));
                 Assert.True(Frames.Until(() => Active(popup + "bgHide")));
-                Assert.Contains("Application.ExternalCall (no browser): window.open", Logged(() => Scene.Click(popup + "btnWelvaTo")));
+                Assert.Contains("Application.ExternalCall (no browser): window.open https://promo.example/ _blank", Logged(() => Scene.Click(popup + "btnWelvaTo")));
             }
         }
 

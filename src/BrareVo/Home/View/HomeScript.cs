@@ -385,6 +385,10 @@ namespace BrareVo.Home.View
                     {
                         SpinWheelInitializer.Instance.ShowPopup();
                     }
+                    if (WelvaToInitializer.Instance && ClientConfig.UserInfo.IS_ACTIVE_WELVATO)
+                    {
+                        WelvaToInitializer.Instance.ShowPopup((string)DataDispatcher.Instance().GetExtra(AppConfig.GameConfig.KeyDatadispatcher.HOME, AppConfig.GameConfig.KeyDatadispatcher.BRAVATIA_IMG), (string)DataDispatcher.Instance().GetExtra(AppConfig.GameConfig.KeyDatadispatcher.HOME, AppConfig.GameConfig.KeyDatadispatcher.BRAVATIA_URL));
+                    }
                     // The flag is set to true after the first automatic opening, so returning to
                     // the lobby later does not reopen these popups.
                     ClientConfig.RuntimeVariables.IS_APP_FIRST_RUN = true;

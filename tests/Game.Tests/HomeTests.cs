@@ -277,7 +277,8 @@ namespace Game.Tests
                 Assert.Equal(Color.yellow, tabs.GetChild(1).gameObject.ExistingComponent<Text>().color);
                 Assert.Equal(Color.white, tabs.GetChild(0).gameObject.ExistingComponent<Text>().color);
                 Scene.Click(tabs.GetChild(0).gameObject);
-                Assert.True(Frames.Until(() => ChildTexts(top + "jackpotParent").Count == 3 && Scene.Text(items.GetChild(2).gameObject, "gameName") == "Mini poker"));
+                Assert.True(Frames.Until(() => ChildTexts(top + "jackpotParent").Count == 3 && Scene.Text(items.GetChild(2).gameObject, "moneyTxt") == "500.000"));
+                Assert.Equal("1.000.000 700.000 500.000", string.Join(" ", Scene.Text(items.GetChild(0).gameObject, "moneyTxt"), Scene.Text(items.GetChild(1).gameObject, "moneyTxt"), Scene.Text(items.GetChild(2).gameObject, "moneyTxt")));
             }
         }
 

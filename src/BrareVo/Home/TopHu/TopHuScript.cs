@@ -192,9 +192,11 @@ namespace BrareVo.Home.TopHu
             // Only one refresh loop may run; switching blind replaces the loop for the old blind.
             if(corInitJackPot != null)
                 StopCoroutine(corInitJackPot);
-            // The old blind's rows go back to the pool, so only the chosen blind's games are listed.
+            // The old blind's rows go back to the pool, so only the chosen blind's games are listed;
+            // the new rows count up from 0.
             DestroyTopHuChild(topHuItemObj);
             dicJackpotGame.Clear();
+            dicJackpot.Clear();
             corInitJackPot = StartCoroutine(IEInitJackPot(bindId));
         }
         private IEnumerator IEInitJackPot(long bindId)

@@ -109,6 +109,7 @@ namespace Game.Tests
                 int asked = Sent(server.Requests, "ATH8").Count;
                 Assert.True(Frames.Until(() => ChildTexts("HomeScene/SLOT3_4.0.2/Jackpots")[0] == "1.500.000"));
                 Assert.True(Sent(server.Requests, "ATH8").Count > asked);
+                Assert.Null(Scene.Find("WelvaToInitializer/WelvaToPopup"));
             }
         }
 
@@ -273,8 +274,12 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Scene.Text(items.GetChild(0).gameObject, "moneyTxt") == "3.000.000"));
                 Assert.Equal("Cao thấp", Scene.Text(items.GetChild(0).gameObject, "gameName"));
                 Assert.Equal("2.000.000", Scene.Text(items.GetChild(1).gameObject, "moneyTxt"));
+                Assert.Equal(2, ChildTexts(top + "jackpotParent").Count);
                 Assert.Equal(Color.yellow, tabs.GetChild(1).gameObject.ExistingComponent<Text>().color);
                 Assert.Equal(Color.white, tabs.GetChild(0).gameObject.ExistingComponent<Text>().color);
+                Scene.Click(tabs.GetChild(0).gameObject);
+                Assert.True(Frames.Until(() => ChildTexts(top + "jackpotParent").Count == 3 && Scene.Text(items.GetChild(2).gameObject, "moneyTxt") == "500.000"));
+                Assert.Equal("1.000.000 700.000 500.000", string.Join(" ", Scene.Text(items.GetChild(0).gameObject, "moneyTxt"), Scene.Text(items.GetChild(1).gameObject, "moneyTxt"), Scene.Text(items.GetChild(2).gameObject, "moneyTxt")));
             }
         }
 
@@ -307,7 +312,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FloatingButtonOpensItsPanelAndAMiniGame()
+        public void FloatingButtonOpensItsPanelMiniPokerAndCaoThap()
         {
             Frames.Fresh();
             using (new ServerProcess(Script(new Dictionary<string, object>())).UseAsLobby())
@@ -319,6 +324,9 @@ namespace Game.Tests
                 Scene.Click("ButtonMiniGame/btnMiniPoker");
                 Assert.True(Frames.Until(() => Active("ButtonMiniGame/minigameHolder/MiniPoker/inGame")));
                 Assert.True(Frames.Until(() => Active("ButtonMiniGame/btnButton") && !Active("ButtonMiniGame/btnPanel")));
+                Scene.Click("ButtonMiniGame/btnButton");
+                Scene.Click("ButtonMiniGame/btnCaoThap");
+                Assert.True(Frames.Until(() => Active("ButtonMiniGame/minigameHolder/CaoThap/inGame")));
             }
         }
 
@@ -362,17 +370,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WelvaToPopupLoadsItsImageAndItsButtonOpensTheLink()
+        public void WelvaToPopupOpensOnTheFirstHomeVisitWithTheUdt0ImageAndItsButtonOpensTheUdt0Link()
         {
             Frames.Fresh();
-            using (new ServerProcess(Script(new Dictionary<string, object>())).UseAsLobby())
+            object udt0 = Reply(new { LatestVersion = "4.0.2", BundleUrl = "bundles", IsEpicCard = 1, GooglePurchase = new int[0], WelvaToImage = PngUrl("promo"), WelvaToUrl = "https://promo.example/" });
+            using (new ServerProcess(Script(new Dictionary<string, object> { { "UDT0", udt0 } })).UseAsLobby())
             {
                 ToHome();
-                WelvaToInitializer.Instance.ShowPopup(PngUrl("promo"), "https://promo.example/");
                 const string popup = "WelvaToInitializer/WelvaToPopup/";
                 Assert.True(Frames.Until(() => Scene.Find(popup + "panelImage") != null && Scene.Find(popup + "panelImage").ExistingComponent<Image>().sprite.texture.width == 150));
                 Assert.True(Frames.Until(() => Active(popup + "bgHide")));
-                Assert.Contains("Application.ExternalCall (no browser): window.open", Logged(() => Scene.Click(popup + "btnWelvaTo")));
+                Assert.Contains("Application.ExternalCall (no browser): window.open https://promo.example/ _blank", Logged(() => Scene.Click(popup + "btnWelvaTo")));
             }
         }
 

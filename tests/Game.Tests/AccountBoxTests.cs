@@ -420,17 +420,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VipRowsFollowAcc0AndTheExchangeButtonOpensTheExchangeTab()
+        public void VipRowsFollowAcc0AndAcc2AndTheExchangeButtonOpensTheExchangeTab()
         {
             Frames.Fresh();
             string script = Script(@", ""IsExChange"": 1", @", ""IsExChange"": 1", @"""ACC0"": " + Acc0("bob", "3", @", ""VipDetails"": " + Vips)
-                + @", ""PAY0"": { ""reply"": { ""Cates"": [ 2 ] } }, ""COU0"": { ""reply"": { ""Items"": [] } }");
+                + @", ""ACC2"": { ""reply"": { ""VipDetails"": " + Vips + @" } }, ""PAY0"": { ""reply"": { ""Cates"": [ 2 ] } }, ""COU0"": { ""reply"": { ""Items"": [] } }");
             using (ServerProcess server = new ServerProcess(script).UseAsLobby())
             {
                 OpenProfile();
                 Assert.Equal("Bac", TextOf(Box + "_profile/listVip_2/name"));
                 Assert.Equal("1.200", TextOf(Box + "_profile/listVip_3/value"));
                 Assert.Equal(0.525f, Scene.Find(Box + "_profile/progressVip").ExistingComponent<Slider>().value, 3);
+                Assert.True(Frames.Until(() => Scene.Find(Box + "goTabVIP/listVip_4/name") != null));
+                Assert.Equal("KC", TextOf(Box + "goTabVIP/listVip_4/name"));
+                Assert.Equal("2", TextOf(Box + "goTabVIP/txtVipLevel"));
+                Assert.Equal("300", TextOf(Box + "goTabVIP/txtVipPoint"));
+                Assert.Equal("1.200", TextOf(Box + "goTabVIP/listVip_3/value"));
+                Assert.Equal(0.525f, Scene.Find(Box + "goTabVIP/progressVip").ExistingComponent<Slider>().value, 3);
 
                 Scene.Click(Box + "goTabVIP/btnExchange");
                 Assert.True(Frames.Until(() => Shown("ChargingBoxInitializer/ChargingBoxPopup/goTabExchange")));

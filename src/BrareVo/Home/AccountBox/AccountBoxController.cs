@@ -263,6 +263,7 @@ namespace BrareVo.Home.AccountBox
                 this.View.OnUpdateView("ShowErrorDialog", new object[] { response.ErrorMsg });
                 yield break;
             }
+            this.View.OnUpdateView("Vip_ShowVipDetails", new object[] { response.VipDetails });
             yield return null;
         }
 

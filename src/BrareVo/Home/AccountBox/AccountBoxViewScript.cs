@@ -127,6 +127,7 @@ namespace BrareVo.Home.AccountBox
             RegisterUpdateEvent(Home_UpdateUserMoney);
             RegisterUpdateEvent(OnUpdateNicknameSuccess);
             RegisterUpdateEvent(History_UpdateCashAfterCharging);
+            RegisterUpdateEvent(Vip_ShowVipDetails);
         }
 
         private void InitLogicData()
@@ -345,6 +346,14 @@ namespace BrareVo.Home.AccountBox
             _history.BtnExchangeHistoryClicked();
         }
 
+        // Tab VIP
+        private void Vip_ShowVipDetails(params object[] param)
+        {
+            VipViewScript vip = goTabVIP.GetComponent<VipViewScript>();
+            vip.UpdateVipInfor(AppConfig.ClientConfig.UserInfo.VIP, AppConfig.ClientConfig.UserInfo.VIP_POINT);
+            vip.UpdateVipDetails((VipDetail[])param[0]);
+        }
+
         // Tab bảo mật
         private void Secure_UpdatePhone(params object[] param)
         {
@@ -412,6 +421,7 @@ namespace BrareVo.Home.AccountBox
         public void BtnTabProfileClicked()
         {
             this.Controller.OnHandleUIEvent("Request_GetUserInforACC0");
+            BtnTabVIPClicked();
         }
 
         private void BtnTabVIPClicked()

@@ -157,23 +157,37 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void InAppPurchaseIsDeclinedUnpaidAndOnlyATestApprovedPurchaseSendsPay4UntilAReplyCreditsIt()
+        public void InAppPurchaseIsDeclinedUnpaidOnBothTabsAndOnlyATestApprovedPurchaseSendsPay3OrPay4UntilAReplyCreditsIt()
         {
             Frames.Fresh();
-            string script = Script("[4]", Refresh(122000) + @"""PAY1"": { ""reply"": { ""Products"": [ { ""PakageId"": ""pack_1"", ""Price"": ""10.000"", ""Cash"": 22000, ""Rate"": 1.0 } ] } },
+            string script = Script("[5, 4]", Refresh(111000, 122000) + @"""PAY1"": { ""reply"": { ""Products"": [ { ""PakageId"": ""pack_1"", ""Price"": ""10.000"", ""Cash"": 22000, ""Rate"": 1.0 } ] } },
+                ""PAY3"": { ""reply"": { ""Msg"": ""Apple thành công"", ""Cash"": 111000 } },
                 ""PAY4"": [ { ""noreply"": true }, { ""reply"": { ""Msg"": ""Giao dịch thành công"", ""Cash"": 122000 } } ]");
             using (ServerProcess server = new ServerProcess(script).UseAsLobby())
             {
                 Open(server, "btnAddCoin");
-                Transform product = WaitRows("_payment/iapGoogleHolder", 1)[0];
-                Assert.Equal(2, (int)Arg<PAY1_Request>(Sent(server.Requests, "PAY1")[0], "Type"));
-                Assert.Equal("10.000 EPIC", Scene.Text(product.gameObject, "txtKon"));
+                Transform apple = WaitRows("_payment/iapAppleHolder", 1)[0];
+                Assert.Equal(1, (int)Arg<PAY1_Request>(Sent(server.Requests, "PAY1")[0], "Type"));
+                Click(apple, "btnCharging");
+                Assert.True(Frames.Until(() => LastAlert() == "Purchase failed. PaymentDeclined"));
 
+                StandInStore.ApproveNextPurchase(new JObject { ["Store"] = "AppleAppStore", ["TransactionID"] = "t1", ["Payload"] = "receipt1" }.ToString());
+                Click(apple, "btnCharging");
+                Assert.True(Frames.Until(() => LastAlert() == "Apple thành công"));
+                JObject appleBilling = Sent(server.Requests, "PAY3")[0];
+                Assert.Equal("pack_1", (string)Arg<PAY3_Request>(appleBilling, "ProductId"));
+                Assert.Equal("t1", (string)Arg<PAY3_Request>(appleBilling, "TransactionId"));
+                Assert.Equal("receipt1", (string)Arg<PAY3_Request>(appleBilling, "ReceiptData"));
+                Assert.Equal(111000L, ClientConfig.UserInfo.CASH_GOLD);
+
+                Scene.Click(Popup + "_payment/BtnIAPGoogle");
+                Transform product = WaitRows("_payment/iapGoogleHolder", 1)[0];
+                Assert.Equal("10.000 EPIC", Scene.Text(product.gameObject, "txtKon"));
                 Click(product, "btnCharging");
                 Assert.True(Frames.Until(() => LastAlert() == "Purchase failed. PaymentDeclined"));
                 Frames.Until(() => false, 0.5f);
                 Assert.Empty(Sent(server.Requests, "PAY4"));
-                Assert.Equal(100000L, ClientConfig.UserInfo.CASH_GOLD);
+                Assert.Equal(111000L, ClientConfig.UserInfo.CASH_GOLD);
 
                 string payload = new JObject { ["json"] = "{\"orderId\":\"o1\",\"productId\":\"pack_1\"}", ["signature"] = "sig1" }.ToString();
                 StandInStore.ApproveNextPurchase(new JObject { ["Store"] = "GooglePlay", ["TransactionID"] = "o1", ["Payload"] = payload }.ToString());

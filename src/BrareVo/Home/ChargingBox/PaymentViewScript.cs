@@ -424,8 +424,6 @@ namespace BrareVo.Home.ChargingBox
 				scp.ItemClickHandler = OnIapProductItemClicked;
 			}
 
-			// Product list is handed to the purchase manager only for Google; the Apple list is
-			// only displayed.
 			if (IAPManager.Instance)
 			{
 				IAPManager.Instance.InitPurchasePackage(listIap);
@@ -452,6 +450,11 @@ namespace BrareVo.Home.ChargingBox
 				ChargingPackageItemScript scp = itemObj.GetComponent<ChargingPackageItemScript>();
 				scp.UpdateInfor(item.PakageId, item.Price, item.Cash);
 				scp.ItemClickHandler = OnIapProductItemClicked;
+			}
+
+			if (IAPManager.Instance)
+			{
+				IAPManager.Instance.InitPurchasePackage(listIap);
 			}
 		}
 

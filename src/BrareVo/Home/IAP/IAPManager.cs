@@ -171,9 +171,17 @@ namespace BrareVo.Home.IAP
             // failure branch.
             if (listIapPackages != null && listIapPackages.Contains(args.purchasedProduct.definition.id))
             {
-                // The receipt is parsed as JSON whose Payload field is itself a JSON string, so it
-                // takes a second parse to reach Json and Signature.
+                // The receipt is parsed as JSON. An Apple receipt's Payload goes to PAY3 as it is;
+                // Google's is itself a JSON string, so it takes a second parse to reach Json and Signature.
                 Receipt receipt = JObject.Parse(args.purchasedProduct.receipt).ToObject<Receipt>();
+                if (receipt.Store == "AppleAppStore")
+                {
+                    if (ChargingBoxViewScript.Instance)
+                    {
+                        ChargingBoxViewScript.Instance.RequestAppleBilling(args.purchasedProduct.definition.id, receipt.TransactionID, receipt.Payload);
+                    }
+                    return PurchaseProcessingResult.Complete;
+                }
                 Payload payload = JObject.Parse(receipt.Payload).ToObject<Payload>();
                 // The payload and signature are stored in player prefs before the billing request,
                 // so they are kept even when no charging box is open to send them.

@@ -209,7 +209,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GoldToSilverPreviewsTheRateChecksTheBalanceAndAcc7Converts()
+        public void GoldToSilverPreviewsTheRateChecksTheBalanceAndAcc7ConvertsAndClearsTheForm()
         {
             Frames.Fresh();
             using (ServerProcess server = new ServerProcess(Script("[1]", @"""ACC0"": " + Acc0("bob", "3", "", 99975, 270) + @", ""ACC7"": { ""reply"": { ""Cash"": 99975, ""CashSilver"": 270 } }")).UseAsLobby())
@@ -217,6 +217,7 @@ namespace Game.Tests
                 Open(server, "btnAddCoin");
                 string silver = Popup + "goTabPayment/PaymentSilver/";
                 Assert.True(Frames.Until(() => Shown(silver + "btnSubmit")));
+                Assert.Equal("100.000 Epic", TextOf(silver + "txtCurrentGold"));
                 Scene.Click(silver + "btnSubmit");
                 Assert.Equal("Chưa nhập số tiền", LastAlert());
                 Type(silver + "inputGoldMoney", "25");
@@ -233,6 +234,9 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => ClientConfig.UserInfo.CASH_SILVER == 270));
                 Assert.Equal(99975L, ClientConfig.UserInfo.CASH_GOLD);
                 Assert.Equal(25L, (long)Arg<ACC7_Request>(Sent(server.Requests, "ACC7")[0], "Cash"));
+                Assert.Equal("", InputOf(silver + "inputGoldMoney"));
+                Assert.Equal("0 Epic Bạc", TextOf(silver + "txtReceivedSilver"));
+                Assert.Equal("99.975 Epic", TextOf(silver + "txtCurrentGold"));
             }
         }
 

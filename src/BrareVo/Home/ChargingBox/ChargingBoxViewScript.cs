@@ -152,6 +152,7 @@ namespace BrareVo.Home.ChargingBox
 			RegisterUpdateEvent (Payment_ShowListCate);
 			RegisterUpdateEvent (Payment_UpdateCashAfterCharging);
 			RegisterUpdateEvent (Payment_ShowCaptchaImage);
+			RegisterUpdateEvent (PaymentSilver_ClearFormAfterCharging);
 
 			RegisterUpdateEvent (Payment_ShowListIapGoogle);
 			
@@ -594,6 +595,11 @@ namespace BrareVo.Home.ChargingBox
 			if(AccountBoxViewScript.Instance){
 				AccountBoxViewScript.Instance.BtnTabProfileClicked ();
 			}
+		}
+
+		void PaymentSilver_ClearFormAfterCharging(params object[] param)
+		{
+			goTabPayment.GetComponentInChildren<PaymentSilverScript> ().ClearForm ();
 		}
 
 		void Payment_ShowCaptchaImage(params object[] param)

@@ -32,6 +32,7 @@ namespace BrareVo.Home.ChargingBox
 				{
 					OnChangeValueInput(money);
 				});
+			UpdateUserCurrentMoney();
 		}
 
 		public void UpdateUserCurrentMoney()

@@ -368,6 +368,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChatListErrorShowsTheServersMessage()
+        {
+            Frames.Fresh();
+            using (ServerProcess server = new ServerProcess("{" + Lobby + User(50000, "") + @"""MSG1"": { ""reply"": { ""ErrorCode"": 4, ""ErrorMsg"": ""chat is off"" } } }").UseAsLobby())
+            {
+                ToMachine("btnLv1", "50.000");
+                Assert.True(Frames.Until(() => LoginTests.LastAlert() == "chat is off"));
+            }
+        }
+
+        [Fact]
         public void TheMiniGamesHonoursPopupsAskTheirOwnGameAndRankTheRows()
         {
             Frames.Fresh();

@@ -184,5 +184,17 @@ namespace Game.Tests
                 Assert.Equal("", input.text);
             }
         }
+
+        [Fact]
+        public void AChatListErrorShowsTheServersMessage()
+        {
+            Frames.Fresh();
+            // The later MSG1 entry replaces the script's chat list.
+            using (ServerProcess server = new ServerProcess(Script(100000, 1, Betting, @"""MSG1"": { ""reply"": { ""ErrorCode"": 4, ""ErrorMsg"": ""chat is off"" } }, ")).UseAsLobby())
+            {
+                Open();
+                Assert.True(Frames.Until(() => LastAlert() == "chat is off"));
+            }
+        }
     }
 }

@@ -46,6 +46,7 @@ namespace BrareVo.Pokemon
 
             RegisterUpdateEvent(Response_MSG1);
             RegisterUpdateEvent(Response_MSG0);
+            RegisterUpdateEvent(ShowErrorDialog);
 
 
             if (btnClose)

@@ -42,6 +42,7 @@ namespace BrareVo.TrenDuoi
             base.InitGameScriptInStart();
             RegisterUpdateEvent(Response_MSG1);
             RegisterUpdateEvent(Response_MSG0);
+            RegisterUpdateEvent(ShowErrorDialog);
 
             if (btnClose)
                 btnClose.onClick.AddListener(BtnCloseClicked);

@@ -55,6 +55,14 @@ namespace Game.Tests
 
         static string Door(int door, string field) { return Text("PanelBetting/Bg/DogBet/racingDogDoorBettingViews_" + door + "/" + field); }
 
+        /// <summary>The chips lying on a door (pool copies).</summary>
+        static int Chips(int door)
+        {
+            int n = 0;
+            foreach (Transform t in Find("PanelBetting/Bg/DogBet/racingDogDoorBettingViews_" + door).transform) if (t.name.EndsWith("(Clone)")) n++;
+            return n;
+        }
+
         static void BetOn(int door) { Scene.Click(Find("PanelBetting/Bg/DogBet/racingDogDoorBettingViews_" + door)); }
 
         /// <summary>Six dogs; the finishing order (by the last segment's position) is 2, 0, 4, 1, 3, 5.</summary>
@@ -145,12 +153,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StagePushesSwitchThePanelsAndANewBettingRoundClearsTheBets()
+        public void StagePushesSwitchThePanelsAndANewBettingRoundClearsTheBetsAndEveryChip()
         {
             using (Servers s = EnterTable(Table()))
             {
                 BetOn(0);
                 Assert.True(Frames.Until(() => Door(0, "txtMyBet") == "1K"));
+                Push(s.Game, "RAD2", new { Nickname = "ann", CurrentCash = 48400, CashBet = 1600, TotalBet = 7600, DogId = 0 });
+                Assert.True(Frames.Until(() => Door(0, "txtTotal") == "7.6K"));
+                Push(s.Game, "RAD6", new { GameState = 2, RemainTime = 10, Players = new[] { TaiXiuTests.Player("ann", 48400, 11) } });
+                Assert.True(Frames.Until(() => Text("PanelBetting/Bg/Header/txtCountTime") == "10"));
+                Assert.Equal(4, Chips(0));
                 Push(s.Game, "RAD5", new { GameState = 5, RemainTime = 3 });
                 Assert.True(Frames.Until(() => Shown("PanelBetting/Bg/ObjNotBetFullTime")));
                 Assert.True(Shown("PanelBetting"));
@@ -160,6 +173,7 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Shown("PanelBetting") && !Shown("PanelBetting/Bg/ObjNotBetFullTime")));
                 Assert.Equal(new[] { "", "" }, new[] { Door(0, "txtMyBet"), Door(0, "txtTotal") });
                 Assert.InRange(int.Parse(Text("PanelBetting/Bg/Header/txtCountTime")), 13, 15);
+                Assert.Equal(0, Chips(0));
             }
         }
 

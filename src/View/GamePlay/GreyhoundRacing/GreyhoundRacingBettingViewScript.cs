@@ -330,8 +330,10 @@ namespace View.GamePlay.GreyhoundRacing
                 GreyhoundRacingDoorBettingView door = _bettingManager.GetDoorBetByPos(i);
                 if (door != null)
                 {
-                    foreach (Transform chip in door.transform)
+                    // Walked from the last child, so a recycled chip leaving the door skips none.
+                    for (int c = door.transform.childCount - 1; c >= 0; c--)
                     {
+                        Transform chip = door.transform.GetChild(c);
                         // Only children whose name contains the first pool prefab's name go back
                         // to the pool. Other children of the door are left in place.
                         if (chip.name.Contains(Co.ObjectPool.instance.startupPools[0].prefab.name))

@@ -324,7 +324,12 @@ namespace View.GamePlay.GreyhoundRacing
                         });
                         AppConfig.ClientConfig.Sound.StopBackgroundSound();
                         AppConfig.ClientConfig.Sound.PlayLoopSound(AppConfig.ClientConfig.Sound.SoundId.DuaCho_background_bet);
+                        // Back from another stage, a new round starts: the last round's chips
+                        // leave the doors.
+                        bool isNewRound = !_bettingView.gameObject.activeSelf;
                         _bettingView.gameObject.SetActive(true);
+                        if (isNewRound)
+                            _bettingView.ResetChipInDoorBets();
                         _bettingView.ShowObjNotBetFullTime(false);
                         _raceTrackView.gameObject.SetActive(false);
                         _racingResult.gameObject.SetActive(false);

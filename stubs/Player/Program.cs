@@ -1,6 +1,7 @@
 // Stand-in for the Unity player (the host program): builds the first scene from the asset table, runs the
 // frame loop in real time and takes commands on standard input:
-//   click PATH | type PATH TEXT | wait SECONDS | show [PATH] | load SCENE | quit
+//   click PATH | type PATH TEXT | key KEYNAME | wait SECONDS | show [PATH] | load SCENE | quit
+// `key Return` presses the key for one frame; the selected input field takes Return as the end of editing.
 // PATH starts with a root object's name: "LoginScene/btnLogin"; NAME#N is the N-th of same-named siblings.
 using System;
 using System.Collections.Concurrent;
@@ -73,6 +74,14 @@ static class Program
                     int space = arg.IndexOf(' ');
                     string path = space < 0 ? arg : arg.Substring(0, space);
                     Type(path, space < 0 ? "" : arg.Substring(space + 1));
+                    Frames(1);
+                    break;
+                }
+            case "key":
+                {
+                    KeyCode key;
+                    if (!Enum.TryParse(arg, true, out key)) { Console.WriteLine("unknown key: " + arg); break; }
+                    Input.PressKey(key);
                     Frames(1);
                     break;
                 }

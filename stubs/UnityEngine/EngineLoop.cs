@@ -7,7 +7,7 @@ namespace UnityEngine
     /// <summary>
     /// The frame loop: a fixed simulated step of 1/30 s, so runs are repeatable.
     /// Order in a frame: Start (new scripts), WaitForFixedUpdate resumes, Update, coroutines,
-    /// Frame event, LateUpdate, WaitForEndOfFrame resumes, late Destroy, pending scene load.
+    /// Frame event, LateUpdate, WaitForEndOfFrame resumes, late Destroy, pressed keys let go, pending scene load.
     /// </summary>
     public static class EngineLoop
     {
@@ -56,6 +56,7 @@ namespace UnityEngine
                 if (b.started && b.enabledState && !b.isDestroyed) b.Send(MonoBehaviour.MsgLateUpdate);
             ResumeCoroutines(Phase.EndOfFrame);
             RunPendingDestroys();
+            Input.EndFrame();
             behaviours.RemoveAll(b => b.isDestroyed);
             if (pendingSceneLoad != null)
             {

@@ -78,10 +78,21 @@ namespace UnityEngine
 
     public enum KeyCode { Return = 13, KeypadEnter = 271 }
 
-    /// <summary>No keyboard: keys are never down.</summary>
+    /// <summary>Keys pressed for one frame: PressKey (the player's `key` command) holds the key down until the end
+    /// of the next frame and hands it to the selected control, as Unity's event system does.</summary>
     public static class Input
     {
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+
+        public static void PressKey(KeyCode key)
+        {
+            down.Add(key);
+            UI.Selectable.PressKey(key);
+        }
+
+        internal static void EndFrame() { down.Clear(); }
     }
 
     public static class SystemInfo

@@ -285,6 +285,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAllInAmountTypedIntoTheInputIsSentOnReturnClampedToTheBalance()
+        {
+            using (Servers s = EnterTable(Table()))
+            {
+                Scene.Click(Find("Background/Chips/chips_7"));
+                Scene.Click(Find("DoorBettings_2"));
+                InputField input = Find("inputMoney").ExistingComponent<InputField>();
+                Assert.True(input.gameObject.activeInHierarchy);
+                input.Select();
+                input.text = "500000";
+                input.DeactivateInputField();
+                Assert.True(NoneSent(s.GameLog, "BSF2"));
+                Input.PressKey(KeyCode.Return);
+                JObject bet = First(s.GameLog, "BSF2");
+                Assert.Equal(new[] { 2L, 300000L }, new[] { (long)bet[((int)BSF_ParameterCode.SlotId).ToString()], (long)bet[((int)BSF_ParameterCode.CashBet).ToString()] });
+                Assert.False(input.gameObject.activeInHierarchy);
+            }
+        }
+
+        [Fact]
         public void ACashPushUpdatesMySeatAndALoginElsewhereSendsMeToLogin()
         {
             using (Servers s = EnterTable(Table()))

@@ -55,6 +55,16 @@ namespace UnityEngine.UI
 
         public virtual void Select() { SetSelected(this); }
 
+        /// <summary>A key pressed (Input.PressKey) reaches the selected control: Return or Enter on an input field
+        /// ends its editing while the key counts as down.</summary>
+        internal static void PressKey(KeyCode key)
+        {
+            InputField field = current as InputField;
+            if (field == null || (key != KeyCode.Return && key != KeyCode.KeypadEnter)) return;
+            field.ActivateInputField();
+            field.DeactivateInputField();
+        }
+
         /// <summary>Deselects the current control, then selects s. A selection asked for while one
         /// is in progress (e.g. from an onEndEdit listener) runs right after it.</summary>
         internal static void SetSelected(Selectable s)

@@ -244,6 +244,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AReconnectDuringASpinHandsBackTheMachine()
+        {
+            Frames.Fresh();
+            using (ServerProcess server = new ServerProcess("{" + Lobby + User(50000, "") + @"""SLF2"": { ""noreply"": true } }").UseAsLobby())
+            {
+                ToMachine("btnLv1", "50.000");
+                Scene.Click("PokemonScene/btnSpin");
+                float spun = Time.realtimeSinceStartup;
+                Assert.True(Frames.Until(() => Sent(server, "SLF2").Count == 1));
+                Assert.False(Interactable("PokemonScene/btnSpin"));
+                server.Command("drop");
+                Assert.True(Frames.Until(() => Sent(server, "ATH0").Count == 2 && Interactable("PokemonScene/btnSpin")));
+                Assert.True(Time.realtimeSinceStartup - spun < 15f, "unlocked by the reconnect, not the spin's 15 s time-out");
+            }
+        }
+
+        [Fact]
         public void BigWinAndJackpotScreensCountTheWinAndHandBackTheMachine()
         {
             Frames.Fresh();

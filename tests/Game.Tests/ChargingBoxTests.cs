@@ -386,6 +386,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHomeExchangeButtonOpensTheExchangeTab()
+        {
+            Frames.Fresh();
+            using (ServerProcess server = new ServerProcess(Script("[1, 2]", "")).UseAsLobby())
+            {
+                Open(server, "btnExchange");
+                Assert.True(Frames.Until(() => Shown(Popup + "goTabExchange")));
+                Assert.Equal(1, (int)Arg<PAY0_Request>(Sent(server.Requests, "PAY0")[0], "Type"));
+            }
+        }
+
+        [Fact]
         public void GiftCardsBuyWithCou3ListWithCou4UseWithCou5AndGiveWithCou6()
         {
             Frames.Fresh();

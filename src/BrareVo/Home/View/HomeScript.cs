@@ -1103,6 +1103,7 @@ namespace BrareVo.Home.View
             btnLuckyWheel.onClick.AddListener(BtnLuckyWheelClicked);
             btnGiftCard.onClick.AddListener(BtnGiftCardClicked);
             btnEpicShopper.onClick.AddListener(BtnEpicShopperClicked);
+            btnExchange.onClick.AddListener(BtnExchangeClicked);
         }
 
         void BtnLogoutClicked()

@@ -110,10 +110,7 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => ClientConfig.UserInfo.CASH_GOLD == 301500));
                 Assert.Equal("+2.500", Text("PanelBetting/Bg/txtMoneyWin"));
 
-                Scene.Click(Find("btnBack"));
-                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.Lobby.Requests, "ATH0").Count == 2));
-                Assert.Single(Sent(s.Game.Requests, "RAD1"));
-                Assert.Equal(string.Empty, ServerConfig.GAMESERVER_HOST);
+                TaiXiuTests.BackHome(s, Find("btnBack"), "RAD1");
                 Assert.True(Frames.Until(() => Scene.Find("HomeScene/textUserCash") != null && Scene.Find("HomeScene/textUserCash").ExistingComponent<Text>().text == "301.500"));
             }
         }

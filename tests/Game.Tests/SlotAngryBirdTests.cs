@@ -83,11 +83,7 @@ namespace Game.Tests
 
                 Assert.False(Find("Header/BtnBack").ExistingComponent<CoUp.View.UIButton>().interactable);
                 Assert.True(Frames.Until(() => Find("Header/BtnBack").ExistingComponent<CoUp.View.UIButton>().interactable));
-                Scene.Click(Find("Header/BtnBack"));
-                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.LobbyLog, "ATH0").Count == 2));
-                First(s.GameLog, "SLT7");
-                Assert.Single(Sent(s.GameLog, "SLT7"));
-                Assert.Equal(string.Empty, ServerConfig.GAMESERVER_HOST);
+                BackHome(s, Find("Header/BtnBack"), "SLT7");
             }
         }
 

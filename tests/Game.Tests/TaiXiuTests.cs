@@ -40,6 +40,16 @@ namespace Game.Tests
         }
 
 
+        /// <summary>The back button leaves the game once (`leave` on the game server) and returns home through the lobby.</summary>
+        internal static void BackHome(Servers s, GameObject back, string leave)
+        {
+            Scene.Click(back);
+            Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.LobbyLog, "ATH0").Count == 2));
+            First(s.GameLog, leave);
+            Assert.Single(Sent(s.GameLog, leave));
+            Assert.Equal(string.Empty, ServerConfig.GAMESERVER_HOST);
+        }
+
         /// <summary>True when no request of the code run reaches the server within half a second.</summary>
         internal static bool NoneSent(List<string> log, string code) { return !Frames.Until(() => Sent(log, code).Count > 0, 0.5f); }
 
@@ -155,11 +165,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "3.6K", "2K" }, new[] { Door(1, "txtTotal"), Door(1, "txtMybet") });
                 Assert.Equal(299000, ClientConfig.UserInfo.CASH_GOLD);
 
-                Scene.Click(Find("Header/BtnBack"));
-                Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.LobbyLog, "ATH0").Count == 2));
-                First(s.GameLog, "BSF1");
-                Assert.Single(Sent(s.GameLog, "BSF1"));
-                Assert.Equal(string.Empty, ServerConfig.GAMESERVER_HOST);
+                BackHome(s, Find("Header/BtnBack"), "BSF1");
             }
         }
         [Fact]

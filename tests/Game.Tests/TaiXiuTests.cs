@@ -40,10 +40,11 @@ namespace Game.Tests
         }
 
 
-        /// <summary>The back button leaves the game once (`leave` on the game server) and returns home through the lobby.</summary>
+        /// <summary>The back button (none when the game leaves by itself) leaves the game once (`leave` on the game server)
+        /// and returns home through the lobby.</summary>
         internal static void BackHome(Servers s, GameObject back, string leave)
         {
-            Scene.Click(back);
+            if (back != null) Scene.Click(back);
             Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && Sent(s.LobbyLog, "ATH0").Count == 2));
             First(s.GameLog, leave);
             Assert.Single(Sent(s.GameLog, leave));
@@ -168,6 +169,18 @@ namespace Game.Tests
                 BackHome(s, Find("Header/BtnBack"), "BSF1");
             }
         }
+        [Fact]
+        public void ARefusedJoinShowsTheMessageAndLeavesTheTable()
+        {
+            Dictionary<string, object> game = Table();
+            game["BSF0"] = Reply(new { ErrorCode = 3, ErrorMsg = "no entries left" });
+            using (Servers s = Enter("TAI_XIU", "TaiXiuScene", 300000, game, g => Sent(g.GameLog, "BSF0").Count == 1))
+            {
+                BackHome(s, null, "BSF1");
+                Assert.Contains("no entries left", Popups("AlertDialog"));
+            }
+        }
+
         [Fact]
         public void J51_TheRichestManPanelAsksTheTopOfTheGameAndListsThem()
         {

@@ -250,7 +250,7 @@ namespace Controller.GamePlay.TaiXiu
             BSF0_Response response = new BSF0_Response(data);
             if (response.ErrorCode != 0)
             {
-                View.OnUpdateView("ShowErrorAndLeaveTable");
+                View.OnUpdateView("ShowErrorAndLeaveTable", response.ErrorMsg);
                 yield break;
             }
             View.OnUpdateView("ShowState", response.GameState);

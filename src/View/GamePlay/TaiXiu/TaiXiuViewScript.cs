@@ -240,6 +240,7 @@ namespace View.GamePlay.TaiXiu
             RegisterUpdateEvent(GoToHome);
             RegisterUpdateEvent(ShowNoti);
             RegisterUpdateEvent(PlayerChat);
+            RegisterUpdateEvent(ShowErrorAndLeaveTable);
         }
         #endregion
 
@@ -677,6 +678,15 @@ namespace View.GamePlay.TaiXiu
         {
             string msg = (string)param[0];
             AlertDialog.Create(msg).Show();
+        }
+
+        /// <summary>
+        /// A refused join shows the server's message and leaves the table as the back button does.
+        /// </summary>
+        void ShowErrorAndLeaveTable(object[] param)
+        {
+            ShowDialog((string)param[0]);
+            BtnClickGoToHome();
         }
         #endregion
 

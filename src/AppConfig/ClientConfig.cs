@@ -197,7 +197,7 @@ namespace AppConfig
                 {
                     password = value;
 
-                    PlayerPrefs.SetString("password", password);
+                    PlayerPrefs.DeleteKey("password");
                     PlayerPrefs.Save();
                 }
             }

@@ -58,6 +58,7 @@ namespace UnityEngine
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 
         public static void Save()
         {

@@ -50,7 +50,7 @@ namespace Game.Tests
             using (new ServerProcess(Script("4.0.2")).UseAsLobby())
             {
                 ClientConfig.UserInfo.UNAME = "bob";
-                ClientConfig.UserInfo.PASSWORD = "pw";
+                ClientConfig.UserInfo.SESSION = "s0";
                 SceneManager.LoadScene(0);
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene"));
                 ClientConfig.UserInfo.UNAME = "";

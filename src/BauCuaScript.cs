@@ -168,6 +168,13 @@ public class BauCuaScript : CoreBase.ScreenScript, Messenger {
         ClearAllChips();
     }
     private void AddButtonListener() {
+        btnHistory.onClick.RemoveListener(BtnHistoryClicked);
+        btnBack.onClick.RemoveListener(BtnBackClicked);
+        btnAddCoin.onClick.RemoveListener(BtnAddCoinClicked);
+        btnX2.onClick.RemoveListener(BtnX2Clicked);
+        btnLastTurn.onClick.RemoveListener(BtnLastTurnClicked);
+        btnChat.onClick.RemoveListener(BtnChatClicked);
+        btnTip.onClick.RemoveListener(BtnTipClicked);
         btnHistory.onClick.AddListener(BtnHistoryClicked);
         btnBack.onClick.AddListener(BtnBackClicked);
         btnAddCoin.onClick.AddListener(BtnAddCoinClicked);
@@ -883,7 +890,7 @@ public class BauCuaScript : CoreBase.ScreenScript, Messenger {
     public void ResetGameWhenReconnect() {
         playerManager.ResetPlayers();
         tfInGame.gameObject.SetActive(false);
-        // Adds the button handlers again; each call adds another copy of each.
+        // Sets the button handlers again; each button keeps a single copy of its handler.
         AddButtonListener();
         dealerAnimation.gameObject.SetActive(false);
         goOutTimeBet.gameObject.SetActive(false);

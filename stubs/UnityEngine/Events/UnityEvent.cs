@@ -15,6 +15,8 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) { if (call != null) listeners.Add(call); }
 
+        protected void RemoveCall(Delegate call) { listeners.Remove(call); }
+
         protected Delegate[] Snapshot() { return listeners.ToArray(); }
 
         public void RemoveAllListeners() { listeners.Clear(); }
@@ -23,6 +25,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
+        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {

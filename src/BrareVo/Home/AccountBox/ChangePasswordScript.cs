@@ -114,10 +114,14 @@ namespace BrareVo.Home.AccountBox
             else
             {
                 Debug.Log("OK NGON");
-                // int.Parse throws on non-digit or too-large input, for example "12a" or
-                // "99999999999", and the request is then not sent.
-                int otpCodeInt = int.Parse(otpCode);
-                if (AccountBoxViewScript.Instance)
+                // Non-digit or too-large input, for example "12a" or "99999999999", is shown
+                // as an error and the request is then not sent.
+                int otpCodeInt;
+                if (!int.TryParse(otpCode, out otpCodeInt))
+                {
+                    strError = "Mã xác thực không hợp lệ";
+                }
+                else if (AccountBoxViewScript.Instance)
                 {
                     AccountBoxViewScript.Instance.RequestChangeInfor(string.Empty, oldPassword, newPassword, string.Empty, string.Empty, otpCodeInt);
                 }

@@ -31,6 +31,8 @@ namespace BrareVo.Home.ChargingBox
 		/// </summary>
 		public long cacheTransferAgencyId = -1;
 
+		private string cacheTransferReceiver;
+
 		void Start()
 		{
 			if (btnGetOTP) btnGetOTP.onClick.AddListener(BtnGetOTPClicked);
@@ -81,7 +83,7 @@ namespace BrareVo.Home.ChargingBox
 			{
 				// Only a pick from the suggested list sets this id, so typed receiver text alone
 				// cannot send money; the request goes to this cached id, not to inputReceiver.
-				if (cacheTransferAgencyId < 0)
+				if (cacheTransferAgencyId < 0 || receiverId != (cacheTransferReceiver ?? string.Empty).Trim())
 				{
 					Debug.LogError("Unknow receiver id.");
 					return;
@@ -124,7 +126,10 @@ namespace BrareVo.Home.ChargingBox
 			{
 				ChargingBoxViewScript.Instance.BtnCloseClicked();
 			}
+			cacheTransferAgencyId = -1;
+			cacheTransferReceiver = null;
 			inputReceiver.text = string.Empty;
+			inputConfirmReceiver.text = string.Empty;
 			inputMoney.text = string.Empty;
 			inputNote.text = string.Empty;
 			inputOTP.text = string.Empty;
@@ -153,6 +158,7 @@ namespace BrareVo.Home.ChargingBox
 			// Sets both receiver fields, so the match check passes for a picked agent unless the
 			// user edits one afterwards.
 			cacheTransferAgencyId = id;
+			cacheTransferReceiver = receiver;
 			inputReceiver.text = receiver;
 			inputConfirmReceiver.text = receiver;
 			// The verify badge shows only for level above 0; its label still updates either way,

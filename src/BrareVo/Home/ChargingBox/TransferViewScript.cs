@@ -80,13 +80,16 @@ namespace BrareVo.Home.ChargingBox
 				message = "Mã xác thực không được bỏ trống";
 			} else
 			{
-				// long.Parse and int.Parse throw on non-numeric or out-of-range text, such as an
-				// id with letters or a code above int range.
-				long receiverId = long.Parse(receiver);
-				long _money = long.Parse(money);
-				int _otp = int.Parse(otp);
+				// Non-numeric or out-of-range text, such as an id with letters or a code above
+				// int range, is reported instead of sent.
+				long receiverId;
+				long _money;
+				int _otp;
 
-				if (_money > 0)
+				if (!long.TryParse(receiver, out receiverId) || !long.TryParse(money, out _money) || !int.TryParse(otp, out _otp))
+				{
+					message = "Dữ liệu không hợp lệ";
+				} else if (_money > 0)
 				{
 					if (ChargingBoxViewScript.Instance)
 					{

@@ -58,8 +58,12 @@ namespace BrareVo.Home.EVN1
 
         void OnDestroyPopup()
         {
-            // This only slides the popup away; it neither invokes OnHidePopupCompleteHandler nor
-            // destroys the object.
+            // Hides the web view and slides the popup away; it neither invokes
+            // OnHidePopupCompleteHandler nor destroys the object, so no next popup opens.
+            if (popupWeb != null)
+            {
+                popupWeb.HideWebView();
+            }
             transform.DOLocalMoveY(576, .3f).WaitForCompletion();
         }
 

@@ -450,8 +450,8 @@ namespace BrareVo.Home.View
             }
 
             // Names longer than 6 characters are cut to 6 followed by "..": "Player123" becomes
-            // "Player..". A null DISPLAY_NAME throws here.
-            txtUsername.text = ClientConfig.UserInfo.DISPLAY_NAME.Length <= 6 ? ClientConfig.UserInfo.DISPLAY_NAME
+            // "Player..". A null DISPLAY_NAME shows as empty.
+            txtUsername.text = (ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty).Length <= 6 ? (ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty)
                  : ClientConfig.UserInfo.DISPLAY_NAME.Substring(0, 6) + "..";
             txtUserId.text = string.Format("ID: {0}", ClientConfig.UserInfo.USER_ID);
 
@@ -533,6 +533,7 @@ namespace BrareVo.Home.View
             {
                 broadCards = (string[])param;
                 DOTweenLocation tween = panelMSG2.GetComponentInChildren<DOTweenLocation>();
+                tween.onPlayForwardAction -= PlayForwardAction;
                 tween.onPlayForwardAction += PlayForwardAction;
                 // Only the first broadcast starts the scroll loop. Later broadcasts just replace
                 // broadCards, and PlayForwardAction rebuilds the text from them when the current
@@ -752,7 +753,7 @@ namespace BrareVo.Home.View
                         ButtonMiniGameScript.DicGameConfig.Add(gameConfig.GameID, gameConfig);
                         if (gameConfig.IsShow && dicListGame.ContainsKey(gameConfig.GameID.ToUpper().Trim()))
                         {
-                            GameObject _game = dicListGame[gameConfig.GameID];
+                            GameObject _game = dicListGame[gameConfig.GameID.ToUpper().Trim()];
                             _game.SetActive(true);
 
                             _game.GetComponent<CoUp.View.UIButton>().onClick.RemoveAllListeners();

@@ -259,6 +259,7 @@ namespace BrareVo.LoginScene.View
 					widgetMainButtons.SetActive (true);
 					_loginScript.gameObject.SetActive (false);
 					_registerScript.gameObject.SetActive (false);
+					currentActiveWidget = LoginSceneWidget.MainWidget;
 				}
 				break;
 			case LoginSceneWidget.RegisterWidget:

@@ -408,7 +408,7 @@ namespace BrareVo.MiniPoker
 
         private void BtnAutoSpinClicked()
         {
-            if (!isSpinning)
+            if (!isSpinning && !this.isAutoSpin)
             {
                 BtnSpinClicked();
             }
@@ -419,7 +419,7 @@ namespace BrareVo.MiniPoker
 
         private void BtnTogAutoSpinClicked(bool isOn)
         {
-            if (!isSpinning)
+            if (isOn && !isSpinning)
             {
                 BtnSpinClicked();
             }
@@ -437,7 +437,7 @@ namespace BrareVo.MiniPoker
                 this.togAutoSpin.isOn = false;
             }
 
-            if (!isQuickSpin)
+            if (!isQuickSpin && !isSpinning)
             {
                 BtnSpinClicked();
             }

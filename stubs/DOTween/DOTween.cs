@@ -49,6 +49,14 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>Kills the top-level tweens on target; with complete, each first jumps to its end. Returns how many.</summary>
+        internal static int Kill(UnityEngine.Object target, bool complete)
+        {
+            Tween[] onTarget = active.FindAll(t => !t.killed && t.parent == null && ReferenceEquals(t.target, target)).ToArray();
+            foreach (Tween t in onTarget) t.Kill(complete);
+            return onTarget.Length;
+        }
+
         static void Update()
         {
             lastFrame = Time.frameCount;

@@ -54,6 +54,8 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+
         static Vector3 LerpV3(Vector3 a, Vector3 b, float e) { return a + (b - a) * e; }
 
         static Tweener Float(Transform t, Func<float> get, Action<float> set, float end, float duration)

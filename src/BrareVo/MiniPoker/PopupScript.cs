@@ -38,6 +38,9 @@ namespace BrareVo.MiniPoker
         }
         public virtual void Show(bool show)
         {
+            imgBackground.DOKill();
+            cgContainer.DOKill();
+            container.DOKill();
             if (show)
             {
                 background.gameObject.SetActive(true);

@@ -474,9 +474,9 @@ namespace BrareVo.TrenDuoi
                 if (list[list.Count - 1].Count < MAX_ROW)
                 {
                     list[list.Count - 1].Add(total);
-                    // Results are counted only while fewer than 23 columns exist, so the counters
+                    // Results are counted only while at most 23 columns exist, so the counters
                     // match the visible grid.
-                    if (list.Count < MAX_COl)
+                    if (list.Count <= MAX_COl)
                     {
                         if (total > 10)
                             soiTai++;

@@ -81,6 +81,14 @@ namespace BravaTia.Splash.View
             Instance = null;
         }
 
+        static int CompareVersions(string a, string b)
+        {
+            Version va, vb;
+            if (Version.TryParse(a, out va) && Version.TryParse(b, out vb))
+                return va.CompareTo(vb);
+            return a.CompareTo(b);
+        }
+
         void Init()
         {
             ClientConfig.Language.LANGUAGE_CODE = languageSelected;
@@ -159,14 +167,14 @@ namespace BravaTia.Splash.View
         }
 
         /// <summary>
-        /// Versions compare as strings, e.g. "1.2.1" ranks above "1.2.0". A null or empty latest
+        /// Versions compare numerically by component, e.g. "1.2.10" ranks above "1.2.9". A null or empty latest
         /// version skips the prompt and loads straight away.
         /// </summary>
         public void OnConnectedUDT0(string latestVersion, string bundleUrl)
         {
             Debug.LogError("----------OnConnectedUDT0");
             Static.Instance.ShowLoading(false);
-            if (!string.IsNullOrEmpty(latestVersion) && latestVersion.CompareTo(ClientConfig.SoftWare.VERSION) > 0)
+            if (!string.IsNullOrEmpty(latestVersion) && CompareVersions(latestVersion, ClientConfig.SoftWare.VERSION) > 0)
             {
                 // Accept opens the store page for this app's identifier; decline goes on loading
                 // the current bundle.
@@ -197,7 +205,7 @@ namespace BravaTia.Splash.View
             string newestVersion = (string)param[0];
             string currentVersionBundleUrl = (string)param[1];
             Debug.LogError("----------OnConnectedSuccess currentVersionBundleUrl: " + currentVersionBundleUrl);
-            if (!string.IsNullOrEmpty(newestVersion) && newestVersion.CompareTo(ClientConfig.SoftWare.VERSION) > 0)
+            if (!string.IsNullOrEmpty(newestVersion) && CompareVersions(newestVersion, ClientConfig.SoftWare.VERSION) > 0)
             {
                 global::View.DialogEx.DialogExViewScript.Instance.ShowFullPopup(
                     string.Format("Bạn có muốn tải bản cập nhật mới nhất {0}?", newestVersion),

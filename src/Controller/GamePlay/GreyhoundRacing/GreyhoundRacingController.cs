@@ -262,10 +262,9 @@ namespace Controller.GamePlay.GreyhoundRacing
                                     money = Convert.ToInt64(SocketClientLobby.Instance.PlayerInfos[0][1].ToString());
                                 }
 
-                                // Count >= postion still lets postion equal Count through, so
-                                // PlayerInfos[postion] can be out of range. Fields 2, 3 and 6 are
-                                // read as name, avatar and money.
-                                if(SocketClientLobby.Instance.PlayerInfos.Count >= postion && SocketClientLobby.Instance.PlayerInfos[postion].Count > 6)
+                                // The seat's row is read only when postion is within the player
+                                // list. Fields 2, 3 and 6 are read as name, avatar and money.
+                                if(SocketClientLobby.Instance.PlayerInfos.Count > postion && SocketClientLobby.Instance.PlayerInfos[postion].Count > 6)
                                 {
                                     name = SocketClientLobby.Instance.PlayerInfos[postion][2].ToString();
                                     avatar = SocketClientLobby.Instance.PlayerInfos[postion][3].ToString();

@@ -143,8 +143,13 @@ namespace Controller.GamePlay.TaiXiu
             ResetDoorBet();
             View.OnUpdateView("RecyclleChipPool");
             GameState = EGameState.INNIT;
-            // Seats are freed, but Players keeps its old entries; FillPlayerInfo reuses them by
-            // nickname and reassigns their positions.
+            // Seats are freed and old players are removed; FillPlayerInfo seats them again from
+            // the fresh table info.
+            foreach (var oldPlayer in Players.Values)
+            {
+                View.OnUpdateView("RemovePlayer", oldPlayer.POSITION);
+            }
+            Players.Clear();
             InitPlayerSit();
             RequestGetTableInfoBSF0();
         }
@@ -180,8 +185,8 @@ namespace Controller.GamePlay.TaiXiu
             DataListener dataListener = new DataListener(HandlerResponseBSF0_FillTableInfo);
             BSF0_Request request = new BSF0_Request();
             Network.Network.SendOperation(request, dataListener);
-            // Any push that arrives before HandlerResponseBSF0_FillTableInfo finishes is dropped
-            // by the NONE checks.
+            // Any push that arrives before HandlerResponseBSF0_FillTableInfo fills the table is
+            // dropped by the NONE checks.
             GameState = EGameState.NONE;
         }
 
@@ -270,6 +275,10 @@ namespace Controller.GamePlay.TaiXiu
 
             View.OnUpdateView("UpdateOldResult", response.OldDices);
 
+            // GameState leaves NONE once the table is filled, so pushes during the replay are
+            // handled.
+            GameState = (EGameState)response.GameState;
+
             // A short real-time pause lets the view settle before state animations replay.
             yield return MonoInstance.Instance.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.1f));
 
@@ -294,9 +303,6 @@ namespace Controller.GamePlay.TaiXiu
                     View.OnUpdateView("ShowNoty", 3);
                     break;
             }
-            // GameState leaves NONE only after the replay animations end, so pushes stay blocked
-            // until then.
-            GameState = (EGameState)response.GameState;
             yield return null;
         }
 

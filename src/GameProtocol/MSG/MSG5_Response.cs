@@ -15,14 +15,14 @@ namespace GameProtocol.MSG
         /// </summary>
         public MSG5_Response(Dictionary<byte, object> dict) : base(dict)
         {
-            CodeRun = CodeRunDefine.MSG1.ToString();
+            CodeRun = CodeRunDefine.MSG5.ToString();
         }
 	
 	
 	
         public override void SetCodeRun()
         {
-            CodeRun = CodeRunDefine.MSG1.ToString();
+            CodeRun = CodeRunDefine.MSG5.ToString();
         }
 	}
 }

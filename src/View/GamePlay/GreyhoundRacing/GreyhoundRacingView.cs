@@ -792,6 +792,8 @@ namespace View.GamePlay.GreyhoundRacing
 
         bool isTimeScale;
         int counttime;
+        Texture2D lastOverview;
+        Sprite lastOverviewSprite;
         public void ScreenShortGame()
         {
             StartCoroutine(IEScreenShort());
@@ -813,13 +815,16 @@ namespace View.GamePlay.GreyhoundRacing
             camOV.Render();
 
             // A new Texture2D and Sprite are made on every call.
+            if (lastOverviewSprite != null) Destroy(lastOverviewSprite);
+            if (lastOverview != null) Destroy(lastOverview);
             Texture2D imageOverview = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+            lastOverview = imageOverview;
             imageOverview.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             imageOverview.Apply();
 
 
             ScreenShort.gameObject.SetActive(true);
-            ScreenShort.sprite = Sprite.Create(imageOverview, new Rect(0.0f, 0.0f, imageOverview.width, imageOverview.height), new Vector2(0.5f, 0.5f));
+            ScreenShort.sprite = lastOverviewSprite = Sprite.Create(imageOverview, new Rect(0.0f, 0.0f, imageOverview.width, imageOverview.height), new Vector2(0.5f, 0.5f));
         }
 
         int indexDoorBet;

@@ -24,11 +24,12 @@ namespace View.GamePlay.Slot
             {
                 StopCoroutine(coroutineLoadAvatar);
             }
-            // Reset clears the listeners and sets userId to -1. Execution then continues with the
-            // lines below.
+            // Reset clears the listeners and sets userId to -1. Execution then returns, leaving
+            // the seat empty.
             if (userId < 0)
             {
                 Reset();
+                return;
             }
             imageAvatar.transform.parent.gameObject.SetActive(true);
             coroutineLoadAvatar = StartCoroutine(ImageLoader.HTTPLoadImage(imageAvatar, avatar, null));

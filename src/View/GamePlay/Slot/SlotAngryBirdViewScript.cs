@@ -606,6 +606,9 @@ namespace View.GamePlay.Slot
         {
             // Undoes the balance that RollCell showed with the bet already taken off.
             txtCurMoney.text = MoneyHelper.FormatNumberAbsolute(ClientConfig.UserInfo.CASH_GOLD);
+            StopGame();
+            ClientConfig.Sound.StopSound(ClientConfig.Sound.SoundId.Slot_ItemMoving);
+            RequestJackpot();
 
             AlertDialog alert = AlertDialog.Create((string)param[0]);
             alert.Show();

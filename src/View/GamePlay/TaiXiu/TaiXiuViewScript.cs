@@ -780,7 +780,8 @@ namespace View.GamePlay.TaiXiu
                     // The typed amount is clamped to the player's gold. For example, entering
                     // 5,000 with 3,000 gold sends 3,000. indexDoorBet is the door last set by
                     // RequestBetting.
-                    long _money = long.Parse(str);
+                    long _money;
+                    if (!long.TryParse(str, out _money)) return;
                     if (_money > AppConfig.ClientConfig.UserInfo.CASH_GOLD)
                     {
                         _money = AppConfig.ClientConfig.UserInfo.CASH_GOLD;

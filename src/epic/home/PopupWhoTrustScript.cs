@@ -139,6 +139,7 @@ namespace epic.home
         {
             objectPool.Reset();
             curPage = 1;
+            maxPage = -1;
             textCurPage.text = string.Format("{0}", curPage);
         }
 

@@ -108,12 +108,12 @@ namespace epic.popup
                   delegate (GameObject go)
                   {
                       // Cleared before the null check so a failed load (go == null) allows a later
-                      // retry. The loading indicator is not hidden on that path.
+                      // retry. The loading indicator is hidden on that path too.
                       initing = false;
+                      epic.common.Static.Instance.ShowLoading(false);
                       if (go != null)
                       {
                           inited = true;
-                          epic.common.Static.Instance.ShowLoading(false);
                           go.transform.SetParent(epic.common.Static.Instance.tfPopupFeatures);
                           go.transform.localScale = Vector3.one;
                           go.transform.localPosition = Vector3.zero;

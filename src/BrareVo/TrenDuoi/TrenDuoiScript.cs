@@ -978,7 +978,8 @@ namespace BrareVo.TrenDuoi
 				return;
 			}
 
-			var amount = long.Parse(str);
+			long amount;
+			if (!long.TryParse(str, out amount)) return;
 			if (eMoneyType == EMoneyType.ROLL_GOLD)
 			{
 				if (amount > ClientConfig.UserInfo.CASH_GOLD)

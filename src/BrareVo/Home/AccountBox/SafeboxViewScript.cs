@@ -163,14 +163,15 @@ namespace BrareVo.Home.AccountBox
 
 		private void BtnDepositSubmitClicked ()
 		{
-			// Dots are stripped as thousands separators before parsing. long.Parse throws on other
-			// non-digit text or on overflow, and nothing here catches it.
+			// Dots are stripped as thousands separators before parsing. Other non-digit text or an
+			// overflow parses as 0 and is rejected as an invalid amount.
 			var cashValueString = inputDepositCash.text.Replace (".", string.Empty).Trim ();
 			if (string.IsNullOrEmpty (cashValueString)) {
 				AlertDialog.Create ("Số tiền không hợp lệ.").Show ();
 				return;
 			}
-			var cashValue = long.Parse (cashValueString);
+			long cashValue;
+			long.TryParse (cashValueString, out cashValue);
 			// Zero and negative amounts are rejected with the same message as empty input.
 			if (cashValue > 0) {
 				if (AccountBoxViewScript.Instance) {
@@ -223,10 +224,14 @@ namespace BrareVo.Home.AccountBox
 			} else if (string.IsNullOrEmpty (otpCodeString)) {
 				iserror = "Quý khách chưa nhập Mã xác thực";
 			} else {
-				// int.Parse throws on a code that isn't a number or doesn't fit in an int.
-				var cashValue = long.Parse (cashValueString);
-				var otpCode = int.Parse (otpCodeString);
-				if (cashValue > 0) {
+				// An amount that doesn't parse counts as 0; a code that isn't a number or doesn't
+				// fit in an int is reported.
+				long cashValue;
+				int otpCode;
+				long.TryParse (cashValueString, out cashValue);
+				if (!int.TryParse (otpCodeString, out otpCode)) {
+					iserror = "Mã xác thực không hợp lệ";
+				} else if (cashValue > 0) {
 					if (AccountBoxViewScript.Instance) {
 						AccountBoxViewScript.Instance.RequestSubmitWithdraw (cashValue, otpCode);
 					}

@@ -86,13 +86,15 @@ namespace BrareVo.Home.AccountBox
 			var otp = inputOTP.text.Trim ();
 
 			var iserror = string.Empty;
+			int valueOTP;
 			if (string.IsNullOrEmpty (phone)) {
 				iserror = "Quý khách chưa nhập Số điện thoại";
 			} else if (string.IsNullOrEmpty (otp)) {
 				iserror = "Quý khách chưa nhập Mã xác thực";
+			} else if (!int.TryParse (otp, out valueOTP)) {
+				// A code that isn't a number is reported and no request is sent.
+				iserror = "Mã xác thực không hợp lệ";
 			} else {
-				// Throws on a code that isn't a number, before any request is sent.
-				var valueOTP = int.Parse (otp);
 				if (AccountBoxViewScript.Instance) {
 					AccountBoxViewScript.Instance.RequestChangeInfor (string.Empty, string.Empty, string.Empty, phone, string.Empty, valueOTP);
 				}

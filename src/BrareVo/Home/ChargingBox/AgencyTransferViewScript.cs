@@ -89,11 +89,14 @@ namespace BrareVo.Home.ChargingBox
 					return;
 				}
 
-				// long.Parse and int.Parse throw on non-numeric or out-of-range text, and nothing
-				// here catches that, so input rules on these fields matter.
-				long value = long.Parse(money);
-				int code = int.Parse(otp);
-				if (value > 0)
+				// Non-numeric or out-of-range text is reported instead of sent.
+				long value;
+				int code;
+				if (!long.TryParse(money, out value) || !int.TryParse(otp, out code))
+				{
+					error = "Dữ liệu không hợp lệ";
+				}
+				else if (value > 0)
 				{
 					if (ChargingBoxViewScript.Instance)
 					{

@@ -42,10 +42,10 @@ namespace epic.home
                 LoadAssetBundle.LoadPrefab(AssetBundles.TagAssetBundle.Tag_Prefab.TAG_PREFAB_HOME, "PopupWhoTrust", (GameObject go) =>
                 {
                     initing = false;
+                    Static.Instance.ShowLoading(false, 30);
                     if (go != null)
                     {
                         inited = true;
-                        Static.Instance.ShowLoading(false, 30);
                         go.transform.SetParent(epic.common.Static.Instance.tfPopupFeatures);
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = Vector3.zero;

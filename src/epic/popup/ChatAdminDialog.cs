@@ -45,12 +45,12 @@ namespace epic.popup
                     (GameObject go) =>
                     {
                         // On a null prefab, inited stays false so a later call tries again, and
-                        // the loading indicator is not hidden.
+                        // the loading indicator is hidden too.
                         initing = false;
+                        Static.Instance.ShowLoading(false);
                         if (go != null)
                         {
                             inited = true;
-                            Static.Instance.ShowLoading(false);
                             go.transform.SetParent(Static.Instance.tfPopupFeatures);
                             go.transform.localScale = Vector3.one;
                             go.transform.localPosition = Vector3.zero;

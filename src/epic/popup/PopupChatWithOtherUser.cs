@@ -58,12 +58,12 @@ namespace epic.popup
                 LoadAssetBundle.LoadPrefab(AssetBundles.TagAssetBundle.Tag_Prefab.TAG_PREFAB_HOME, "PopupChatWithOtherUser", (GameObject go) =>
                        {
                            // Initing is cleared even when the load fails, so a later Create can
-                           // try again. The loading indicator is only hidden on success.
+                           // try again. The loading indicator is hidden either way.
                            initing = false;
+                           Static.Instance.ShowLoading(false, 30);
                            if (go != null)
                            {
                                inited = true;
-                               Static.Instance.ShowLoading(false, 30);
                                go.transform.SetParent(Static.Instance.tfPopupFeatures);
                                go.transform.localScale = Vector3.one;
                                go.transform.localPosition = Vector3.zero;

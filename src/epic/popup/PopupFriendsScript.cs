@@ -80,16 +80,14 @@ namespace epic.popup
 
                 LoadAssetBundle.LoadPrefab(AssetBundles.TagAssetBundle.Tag_Prefab.TAG_PREFAB_HOME, "PopupFriends", delegate (GameObject go)
                 {
-                    // initing is cleared even when go is null, so a failed load can be retried. In
-                    // that case the loading indicator stays on until its 30f argument runs out,
-                    // because only the success branch hides it.
+                    // initing is cleared even when go is null, so a failed load can be retried. The
+                    // loading indicator is hidden on that path too.
                     initing = false;
+                    Static.Instance.ShowLoading(false, 30f);
 
                     if (go != null)
                     {
                         inited = true;
-
-                        Static.Instance.ShowLoading(false, 30f);
 
                         go.transform.SetParent(Static.Instance.tfPopupFeatures);
                         go.transform.localScale = Vector3.one;

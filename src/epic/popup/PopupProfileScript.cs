@@ -57,12 +57,11 @@ namespace epic.popup
                 LoadAssetBundle.LoadPrefab(AssetBundles.TagAssetBundle.Tag_Prefab.TAG_PREFAB_HOME, "PopupProfile", delegate (GameObject go)
                 {
                     initing = false;
+                    Static.Instance.ShowLoading(false, 30f);
 
                     if (go != null)
                     {
                         inited = true;
-
-                        Static.Instance.ShowLoading(false, 30f);
 
                         go.transform.SetParent(Static.Instance.tfPopupFeatures);
                         go.transform.localScale = Vector3.one;

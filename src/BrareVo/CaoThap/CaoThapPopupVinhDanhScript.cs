@@ -74,6 +74,9 @@ namespace BrareVo.CaoThap {
 	    }
 	}
 	public void Show(bool show) {
+	    imgBackground.DOKill();
+	    cgContainer.DOKill();
+	    container.DOKill();
 	    if (show) {
 		background.gameObject.SetActive(true);
 		container.gameObject.SetActive(true);

@@ -125,6 +125,9 @@ namespace BrareVo.MiniPoker
 
         public void Show(bool show)
         {
+            this.imgBackground.DOKill();
+            this.cgContainer.DOKill();
+            this.container.DOKill();
             // Scrolls the list back to the top each time the popup opens or closes.
             this.listContent.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 

@@ -97,6 +97,9 @@ namespace BrareVo.MiniPoker
 
         public void Show(bool show)
         {
+            this.imgBackground.DOKill();
+            this.cgContainer.DOKill();
+            this.container.DOKill();
             if (show)
             {
                 this.background.gameObject.SetActive(true);

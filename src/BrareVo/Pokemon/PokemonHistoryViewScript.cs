@@ -97,6 +97,9 @@ namespace BrareVo.Pokemon
 
         public void Show(bool show)
         {
+            imgBackground.DOKill();
+            cgContainer.DOKill();
+            container.DOKill();
             // Resets the scroll to the top each time it opens or closes.
             listContent.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             if (show)

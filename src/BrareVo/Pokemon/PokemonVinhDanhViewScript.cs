@@ -101,6 +101,9 @@ namespace BrareVo.Pokemon
 
         public void Show(bool show)
         {
+            this.imgBackground.DOKill();
+            this.cgContainer.DOKill();
+            this.container.DOKill();
             if (show)
             {
                 background.gameObject.SetActive(true);

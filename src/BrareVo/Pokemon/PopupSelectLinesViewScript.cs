@@ -193,6 +193,9 @@ namespace BrareVo.Pokemon
         /// </summary>
         public void Show(bool show)
         {
+            this.imgBackground.DOKill();
+            this.cgContainer.DOKill();
+            this.container.DOKill();
             if (show)
             {
                 background.gameObject.SetActive(true);

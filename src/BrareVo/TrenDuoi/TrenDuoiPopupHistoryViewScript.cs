@@ -127,6 +127,9 @@ namespace BrareVo.TrenDuoi
         /// Show popup
         public void Show(bool show)
         {
+            imgBackground.DOKill();
+            cgContainer.DOKill();
+            container.DOKill();
             if (show)
             {
                 background.gameObject.SetActive(true);

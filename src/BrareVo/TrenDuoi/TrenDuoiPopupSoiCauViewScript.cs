@@ -214,6 +214,9 @@ namespace BrareVo.TrenDuoi
         /// </summary>
         public void Show(bool show)
         {
+            imgBackground.DOKill();
+            cgContainer.DOKill();
+            container.DOKill();
             if (show)
             {
                 ButtonState(false);

@@ -86,6 +86,9 @@ namespace BrareVo.TrenDuoi
         /// </summary>
         public void Show(bool show)
         {
+            imgBackground.DOKill();
+            cgContainer.DOKill();
+            container.DOKill();
             if (show)
             {
                 background.gameObject.SetActive(true);

@@ -30,6 +30,7 @@ namespace View.GamePlay.GreyhoundRacing
         /// </summary>
         public void OpenHistory()
         {
+            tranPopup.DOKill();
             if (!listening)
             {
                 listening = true;

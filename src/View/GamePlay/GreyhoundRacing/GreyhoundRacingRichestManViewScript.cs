@@ -85,6 +85,7 @@ namespace View.GamePlay.GreyhoundRacing
                 this.InitData();
             }
 
+            tranPopup.DOKill();
             bgHide.gameObject.SetActive(true);
             isClose = true;
             tranPopup.DOScale(Vector3.one, 0.3f).OnComplete(() =>

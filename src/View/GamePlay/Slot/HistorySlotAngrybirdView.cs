@@ -102,6 +102,7 @@ namespace View.GamePlay.Slot
             isOpen = true;
             if (btnCloseDetail == null)
                 Init();
+            tranPopup.DOKill();
             bgHide.gameObject.SetActive(true);
             // History is requested only after the popup has finished scaling in.
             tranPopup.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).OnComplete(delegate
@@ -125,6 +126,7 @@ namespace View.GamePlay.Slot
 
         private void OpenDetail(byte[][] result3x3, byte[][] result2x3, long session, long coin)
         {
+            tranPopupDetail.DOKill();
             tranDetail.gameObject.SetActive(true);
             bgHideDetail.gameObject.SetActive(true);
             tranPopupDetail.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);

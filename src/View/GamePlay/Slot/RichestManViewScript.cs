@@ -90,6 +90,7 @@ namespace View.GamePlay.Slot
             {
                 this.InitData();
             }
+            tranPopup.DOKill();
             bgHide.gameObject.SetActive(true);
             isClose = true;
             tranPopup.DOScale(Vector3.one, 0.3f).OnComplete(() =>

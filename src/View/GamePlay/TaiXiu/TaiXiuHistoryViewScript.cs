@@ -135,6 +135,7 @@ namespace View.GamePlay.TaiXiu
             {
                 InitData();
             }
+            tranPopup.DOKill();
             // History is requested only after the scale-in tween completes, so rows arrive once
             // the popup is fully open.
             tranPopup.DOScale(Vector3.one, 0.3f).OnComplete(() =>

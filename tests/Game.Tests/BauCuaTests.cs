@@ -98,6 +98,12 @@ namespace Game.Tests
                 Assert.True(Frames.Until(() => Text("DealerBubble/textMsgBubbleDealer") == "thanks"));
                 Assert.Equal(48500L, ClientConfig.UserInfo.CASH_GOLD);
 
+                table.Command("drop");
+                Assert.True(Frames.Until(() => Sent(table, "TCC0").Count == 2, 20));
+                Scene.Click("BauCuaScene/btnTip");
+                Assert.True(Frames.Until(() => Sent(table, "TCC5").Count == 2));
+                Assert.False(Frames.Until(() => Sent(table, "TCC5").Count > 2, 0.5f));
+
                 Scene.Click("BauCuaScene/btnBack");
                 Assert.True(Frames.Until(() => SceneManager.GetActiveScene().name == "HomeScene" && ServerConfig.GAMESERVER_PORT == 0, 20));
                 Assert.Single(Sent(table, "TCC1"));

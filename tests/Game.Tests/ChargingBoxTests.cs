@@ -341,6 +341,13 @@ namespace Game.Tests
                 Assert.Equal(501L, (long)Arg<ACC5_Request>(give, "UserId"));
                 Assert.Equal(3000L, (long)Arg<ACC5_Request>(give, "Cash"));
                 Assert.Single(Sent(server.Requests, "ACC8"));
+
+                Type(agency + "inputReceiver", "Dai ly B");
+                Type(agency + "inputConfirmReceiver", "Dai ly B");
+                Type(agency + "inputMoney", "1000");
+                Type(agency + "inputOTP", "4321");
+                Scene.Click(agency + "btnSubmit");
+                Assert.False(Frames.Until(() => Sent(server.Requests, "ACC5").Count > 1, 0.5f));
             }
         }
 

@@ -137,6 +137,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AutoSpinStopsWithOneTopUpPromptWhenTheBalanceRunsOut()
+        {
+            Frames.Fresh();
+            using (ServerProcess server = new ServerProcess(Script(150, new Dictionary<string, object> { { "MPK2", Spin(0, 0, 50) } })).UseAsLobby())
+            {
+                Open();
+                Scene.Click(Find("togAutoSpin"));
+                Assert.True(Frames.Until(() => TaiXiuTests.Popups("ConfirmDialog").Count > 0, 20f));
+                Run(3f);
+                Assert.Single(TaiXiuTests.Popups("ConfirmDialog"));
+                Assert.Single(Sent(server.Requests, "MPK2"));
+                Assert.False(Find("togAutoSpin").ExistingComponent<Toggle>().isOn);
+                Assert.True(Find("btnSpin").ExistingComponent<Button>().interactable);
+            }
+        }
+
+        [Fact]
         public void HistoryAndGuideOpenOverTheGame()
         {
             Frames.Fresh();

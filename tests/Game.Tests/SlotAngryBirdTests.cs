@@ -142,6 +142,8 @@ namespace Game.Tests
                 Assert.Equal("4.900", Text("txtMoneyPlayer"));
                 Assert.True(Frames.Until(() => Popups("AlertDialog").Contains("machine busy")));
                 Assert.Equal("5.000", Text("txtMoneyPlayer"));
+                Scene.Click(Find("Footer/BtnRoll"));
+                Assert.True(Frames.Until(() => Sent(s.GameLog, "SLT2").Count == 2, 3f));
             }
         }
 

@@ -266,8 +266,8 @@ namespace epic.scene
 		{
 			textCash.text = Utils.formatNumber((long)ClientConfig.UserInfo.CASH_GOLD);
 			// Names longer than six characters are cut to six plus "..", so "Alexander" becomes
-			// "Alexan..".
-			textFullname.text = ClientConfig.UserInfo.DISPLAY_NAME.Length > 6 ? string.Format("{0}..", ClientConfig.UserInfo.DISPLAY_NAME.Substring(0, 6)) : ClientConfig.UserInfo.DISPLAY_NAME;
+			// "Alexan..". A null name shows as empty.
+			textFullname.text = (ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty).Length > 6 ? string.Format("{0}..", ClientConfig.UserInfo.DISPLAY_NAME.Substring(0, 6)) : ClientConfig.UserInfo.DISPLAY_NAME;
 			StartCoroutine(ImageLoader.HTTPLoadImage(imageAvatar, ClientConfig.UserInfo.AVATAR));
 		}
 

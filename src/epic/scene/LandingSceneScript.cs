@@ -264,7 +264,7 @@ namespace epic.scene
 
 		public void UpdateUserInfo()
 		{
-			textCash.text = Utils.formatNumber((long)ClientConfig.UserInfo.CASH_GOLD);
+			textCash.text = Utils.formatNumber(ClientConfig.UserInfo.CASH_GOLD);
 			// Names longer than six characters are cut to six plus "..", so "Alexander" becomes
 			// "Alexan..". A null name shows as empty.
 			textFullname.text = (ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty).Length > 6 ? string.Format("{0}..", ClientConfig.UserInfo.DISPLAY_NAME.Substring(0, 6)) : ClientConfig.UserInfo.DISPLAY_NAME;

@@ -451,8 +451,9 @@ namespace BrareVo.Home.View
 
             // Names longer than 6 characters are cut to 6 followed by "..": "Player123" becomes
             // "Player..". A null DISPLAY_NAME shows as empty.
-            txtUsername.text = (ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty).Length <= 6 ? (ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty)
-                 : ClientConfig.UserInfo.DISPLAY_NAME.Substring(0, 6) + "..";
+            string displayName = ClientConfig.UserInfo.DISPLAY_NAME ?? string.Empty;
+            txtUsername.text = displayName.Length <= 6 ? displayName
+                 : displayName.Substring(0, 6) + "..";
             txtUserId.text = string.Format("ID: {0}", ClientConfig.UserInfo.USER_ID);
 
             UpdateUserMoney();

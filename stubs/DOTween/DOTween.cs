@@ -52,9 +52,9 @@ namespace DG.Tweening
         /// <summary>Kills the top-level tweens on target; with complete, each first jumps to its end. Returns how many.</summary>
         internal static int Kill(UnityEngine.Object target, bool complete)
         {
-            Tween[] onTarget = active.FindAll(t => !t.killed && t.parent == null && ReferenceEquals(t.target, target)).ToArray();
+            List<Tween> onTarget = active.FindAll(t => !t.killed && t.parent == null && ReferenceEquals(t.target, target));
             foreach (Tween t in onTarget) t.Kill(complete);
-            return onTarget.Length;
+            return onTarget.Count;
         }
 
         static void Update()
